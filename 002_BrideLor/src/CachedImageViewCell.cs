@@ -1,0 +1,49 @@
+using Xamarin.Forms;
+using FFImageLoading.Forms;
+
+namespace BrideLor
+{
+    public class CachedImageViewCell : ViewCell
+    {
+        readonly CachedImage cachedImage;
+        public CachedImageViewCell()
+        {
+            this.cachedImage = new CachedImage();
+            this.View = cachedImage;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            // Cleared first so a recycled cell never shows the previous row's picture.
+            cachedImage.Source = null;
+            var binding = this.BindingContext as CompanyEmployee;
+            // If the context is not a CompanyEmployee, the cell keeps an empty image.
+            if (binding == null)
+                return;
+            // The source stays null, and the image blank, when ProfilePicture is not an
+            // ImageSource.
+            cachedImage.Source = binding.ProfilePicture as ImageSource;
+            base.OnBindingContextChanged();
+        }
+    }
+
+    public class CachedEmployeeImageViewCell : ViewCell
+    {
+        readonly CachedImage cachedImage;
+        public CachedEmployeeImageViewCell()
+        {
+            this.cachedImage = new CachedImage();
+            this.View = cachedImage;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            cachedImage.Source = null;
+            var binding = this.BindingContext as MyTeamModel;
+            if (binding == null)
+                return;
+            cachedImage.Source = binding.ProfilePicture as ImageSource;
+            base.OnBindingContextChanged();
+        }
+    }
+}

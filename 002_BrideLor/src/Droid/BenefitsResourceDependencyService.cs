@@ -1,0 +1,19 @@
+using Android.Content;
+using Android.Net;
+
+namespace BrideLor.Droid
+{
+    public class BenefitsResourceDependencyService : IBenefitsResource, IWebView
+    {
+        /// <summary>
+        /// Opens the link in an external app through ACTION_VIEW, not inside the app.
+        /// </summary>
+        public void LoadWebView(string url)
+        {
+            // Android.Net.Uri, not System.Uri.
+            Uri webpage = Uri.Parse(url);
+            Intent launchBrowser = new Intent(Intent.ActionView, webpage);
+            MainActivity.CurrentActivity.StartActivity(launchBrowser);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Com.Twilio.Chat;
+using BrideLor.Controls.Segment;
+using BrideLor.Droid.Helpers;
+#region
+
+using BrideLor.Services.Chat;
+#endregion
+
+namespace BrideLor.Droid
+{
+    /// <summary>
+    /// Only failures are acted on.
+    /// </summary>
+    public class CreateChannelCallbackListener : CallbackListener<Channel>
+    {
+        public CreateChannelCallbackListener()
+        {
+        }
+
+        public override void OnError(ErrorInfo errorInfo)
+        {
+            Logger.ReportError($"{nameof(CreateChannelCallbackListener)} {errorInfo}");
+        }
+
+        /// <summary>
+        /// A created channel needs no action here.
+        /// </summary>
+        public override void OnSuccess(Channel result)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using BrideLor;
+using BrideLor.Droid;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(DeviceLanguageDependencyService))]
+namespace BrideLor.Droid
+{
+	public partial class DeviceLanguageDependencyService : IDeviceLanguage
+	{
+	}
+}

@@ -1,0 +1,158 @@
+using Xamarin.Forms.Xaml.Diagnostics;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml.Internals;
+using FFImageLoading.Svg.Forms;
+using BrideLor.Helpers;
+using BrideLor;
+namespace BrideLor {
+    public partial class PayDetailsView : global::Xamarin.Forms.ContentView {
+        /// <summary>
+        /// Defaults to false, so the view starts out showing single-paycheck values until
+        /// IsYearToDate is set.
+        /// </summary>
+        public static readonly global::Xamarin.Forms.BindableProperty IsYearToDateProperty = global::Xamarin.Forms.BindableProperty.Create("IsYearToDate", typeof(bool), typeof(PayDetailsView), ((object)(default(bool))));
+        private void __InitComponentRuntime() {
+    // Must run first, because FindByName only resolves names once the XAML has been loaded.
+    global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(PayDetailsView));
+    PayDetailsControl = this.FindByName<ContentView>("PayDetailsControl");
+    takeHomeLayout = this.FindByName<StackLayout>("takeHomeLayout");
+    lblNetWages = this.FindByName<Label>("lblNetWages");
+    lblNetWagesSubText = this.FindByName<Label>("lblNetWagesSubText");
+    depositsAccordion = this.FindByName<SvgCachedImage>("depositsAccordion");
+    PartialDepositsList = this.FindByName<ListView>("PartialDepositsList");
+    deductionsLayout = this.FindByName<StackLayout>("deductionsLayout");
+    lblDeductions = this.FindByName<Label>("lblDeductions");
+    deductionsAccordion = this.FindByName<SvgCachedImage>("deductionsAccordion");
+    DeductionsList = this.FindByName<ListView>("DeductionsList");
+    taxesLayout = this.FindByName<StackLayout>("taxesLayout");
+    lblTaxes = this.FindByName<Label>("lblTaxes");
+    taxesAccordion = this.FindByName<SvgCachedImage>("taxesAccordion");
+    TaxesList = this.FindByName<ListView>("TaxesList");
+    earningsLayout = this.FindByName<StackLayout>("earningsLayout");
+    lblEarnings = this.FindByName<Label>("lblEarnings");
+    earningsAccordion = this.FindByName<SvgCachedImage>("earningsAccordion");
+    EarningsList = this.FindByName<ListView>("EarningsList");
+    accrualsLayout = this.FindByName<StackLayout>("accrualsLayout");
+    lblTimeOffEarned = this.FindByName<Label>("lblTimeOffEarned");
+    accrualsAccordion = this.FindByName<SvgCachedImage>("accrualsAccordion");
+    AccrualsContainer = this.FindByName<ListView>("AccrualsContainer");
+        }
+
+        /// <summary>
+        /// Searches parentValues in order and returns the first match, so a style on a nearer
+        /// resource dictionary wins over the app-wide one.
+        /// </summary>
+        private static Style FindStyle(object[] parentValues, string key) {
+            if (parentValues != null) {
+                foreach (var parent in parentValues) {
+                    var provider = parent as global::Xamarin.Forms.Internals.IResourcesProvider;
+                    // IsResourcesCreated is checked first so that the search does not create an
+                    // empty dictionary on each parent.
+                    if (provider != null && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var value))
+                        return (Style)value;
+                }
+            }
+            // Falls back to application resources. The indexer throws if the key is absent there
+            // too, and the cast throws if the value is not a Style.
+            return (Style)Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// Builds the totals row: a thin divider followed by the right-aligned total, laid out side
+        /// by side in one horizontal row.
+        /// </summary>
+        private sealed class cn {
+            internal object[] parentValues;
+            internal PayDetailsView root;
+            public cn() {
+            }
+            internal object LoadDataTemplate() {
+                var separator = new ContentView {
+                    HeightRequest = 0.5,
+                    BackgroundColor = AppConstants.ColorGray5
+                };
+                var separatorContainer = new ContentView {
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    Padding = new OnPlatform<Thickness> {
+                        Android = new Thickness(20, 10, 20, 0),
+                        iOS = new Thickness(20, 5, 20, 5)
+                    },
+                    Content = separator
+                };
+
+                var totalLabel = new Label {
+                    HorizontalOptions = LayoutOptions.End,
+                    Style = FindStyle(parentValues, "BoldDetailValue")
+                };
+                // The path is resolved against each list item's binding context, so every item
+                // must expose Value.
+                totalLabel.SetBinding(Label.TextProperty, "Value");
+
+                var totalLayout = new StackLayout {
+                    AutomationId = "totalTemplateListItem",
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    Orientation = StackOrientation.Horizontal,
+                    Padding = new OnPlatform<Thickness> {
+                        Android = new Thickness(26, 5, 26, 5),
+                        iOS = new Thickness(20, 5, 20, 5)
+                    }
+                };
+                totalLayout.Children.Add(totalLabel);
+
+                var rowLayout = new StackLayout {
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    Orientation = StackOrientation.Horizontal
+                };
+                rowLayout.Children.Add(separatorContainer);
+                rowLayout.Children.Add(totalLayout);
+
+                return new ViewCell { View = rowLayout };
+            }
+        }
+        /// <summary>
+        /// Builds one deduction line, with its name stacked above its amount.
+        /// </summary>
+        private sealed class co {
+            internal object[] parentValues;
+            internal PayDetailsView root;
+            public co() {
+            }
+            internal object LoadDataTemplate() {
+                var keyLabel = new Label {
+                    HorizontalOptions = LayoutOptions.StartAndExpand,
+                    Style = FindStyle(parentValues, "DetailValueLeftAligned")
+                };
+                // Deduction items must expose DeductionKey and Value for both labels to fill.
+                keyLabel.SetBinding(Label.TextProperty, "DeductionKey");
+
+                var valueLabel = new Label {
+                    HorizontalOptions = LayoutOptions.End,
+                    Style = FindStyle(parentValues, "DetailValue")
+                };
+                valueLabel.SetBinding(Label.TextProperty, "Value");
+
+                var itemLayout = new StackLayout {
+                    AutomationId = "dataTemplateListItem",
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    Orientation = StackOrientation.Vertical,
+                    Padding = new OnPlatform<Thickness> {
+                        Android = new Thickness(26, 10, 26, 0),
+                        iOS = new Thickness(20, 10, 20, 0)
+                    }
+                };
+                itemLayout.Children.Add(keyLabel);
+                itemLayout.Children.Add(valueLabel);
+
+                return new ViewCell { View = itemLayout };
+            }
+        }
+        private sealed partial class cp {
+            internal object[] parentValues;
+            internal PayDetailsView root;
+            public cp() {
+            }
+        }
+    }
+}

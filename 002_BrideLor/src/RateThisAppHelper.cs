@@ -1,0 +1,11 @@
+using Plugin.Connectivity;
+
+namespace BrideLor
+{
+    public class RateThisAppHelper
+    {
+        public RateThisAppHelper()
+        {
+        }
+    }
+}
