@@ -46,7 +46,7 @@ namespace BrideLor
 
         public TapLockVars TapLockVars { get; set; }
 
-        public LoginView(bool displayFingerprintPrompt, string ssoResponse = null, string ssoUsername = null)
+        public LoginView(bool displayFingerprintPrompt = false, string ssoResponse = null, string ssoUsername = null)
         {
             InitializeComponent();
             _displayFingerprintPrompt = displayFingerprintPrompt;

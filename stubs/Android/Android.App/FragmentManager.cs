@@ -1,0 +1,41 @@
+// Stand-in for Android.App.FragmentManager: hands out transactions; fragments are only remembered by tag.
+using System.Collections.Generic;
+
+namespace Android.App
+{
+  public class FragmentManager : Java.Lang.Object
+  {
+    internal readonly Dictionary<string, Fragment> Fragments = new Dictionary<string, Fragment>();
+
+    public virtual FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+    public virtual Fragment FindFragmentByTag(string tag) => tag != null && Fragments.TryGetValue(tag, out var f) ? f : null;
+  }
+
+  public class FragmentTransaction : Java.Lang.Object
+  {
+    public FragmentTransaction(FragmentManager manager)
+    {
+      FragmentManager = manager;
+    }
+
+    public FragmentManager FragmentManager { get; }
+
+    public virtual FragmentTransaction Remove(Fragment fragment)
+    {
+      foreach (var pair in new List<KeyValuePair<string, Fragment>>(FragmentManager.Fragments))
+        if (pair.Value == fragment)
+          FragmentManager.Fragments.Remove(pair.Key);
+      return this;
+    }
+
+    public virtual FragmentTransaction AddToBackStack(string name) => this;
+
+    public virtual int Commit() => 0;
+  }
+
+  public class Fragment : Java.Lang.Object
+  {
+    public virtual Activity Activity { get; internal set; }
+  }
+}
