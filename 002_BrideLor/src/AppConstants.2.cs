@@ -62,7 +62,7 @@ namespace BrideLor
             Outgoing = 3
         }
 
-        public enum Stage { FINGERPRINT, NEW_FINGERPRINT_ENROLLED, FINGERPRINT_LOCKED};
+        public enum Stage { FINGERPRINT, NEW_FINGERPRINT_ENROLLED, FINGERPRINT_LOCKED, WORKING};
 
         
     }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Refit;
 using Xamarin.Forms;
 
-[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace BrideLor
 {
     public partial class CalendarView

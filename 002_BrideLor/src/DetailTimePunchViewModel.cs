@@ -3,6 +3,7 @@ using BrideLor.Interfaces;
 using BrideLor.Models;
 using BrideLor.Models.Time;
 using BrideLor.Services.Factory;
+using BrideLor.Services;
 using BrideLor.ViewModels.Time;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EmployeePayPeriodTimeCardView : ContentPage, ITapLock
     {
         /// <summary>

@@ -198,9 +198,9 @@ namespace BrideLor
                 }
                 
                 // Today, tomorrow and past-due tasks fall in the first state. For example,
-                // daysLeft 1 gives DueDateLessThan2Days, 5 gives DueDateGreaterThan1Day, and 11
+                // daysLeft 1 gives DueTodayOrPastDue, 5 gives DueIn10DaysOrLess, and 11
                 // returns earlier with DueDateGreaterThan10Days.
-                TaskDueState = daysLeft <= 1 ? TaskDueStates.DueDateLessThan2Days : TaskDueStates.DueDateGreaterThan1Day;
+                TaskDueState = daysLeft <= 1 ? TaskDueStates.DueTodayOrPastDue : TaskDueStates.DueIn10DaysOrLess;
                 return dueDateDisplay;
             }
         }
@@ -253,14 +253,4 @@ namespace BrideLor
         }
     }
 
-    /// <summary>
-    /// Set by EmployeeTask.DueDateDisplay: under 2 days, including past due; 2 to 10 days; more
-    /// than 10 days.
-    /// </summary>
-    public enum TaskDueStates
-    {
-        DueDateLessThan2Days,
-        DueDateGreaterThan1Day,
-        DueDateGreaterThan10Days
-    }
 }

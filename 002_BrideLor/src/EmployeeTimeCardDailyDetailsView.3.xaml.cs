@@ -10,7 +10,7 @@ namespace BrideLor
         /// Builds the row for one timecard entry. Its bindings resolve against that entry, so this
         /// is meant to be used as a list item template, not as page content.
         /// </summary>
-        internal object LoadDataTemplate()
+        internal object LoadPunchTemplate()
         {
             // Two equal star columns split the width evenly between the in and out punches. The
             // single Auto row takes the height of the taller tile.

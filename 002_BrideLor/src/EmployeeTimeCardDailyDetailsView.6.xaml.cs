@@ -87,14 +87,5 @@ namespace BrideLor
 			});
 		}
 
-		private Style FindStyle(string key)
-		{
-			// Page-level styles win over app-level ones with the same key. Resources is null when
-			// the page defines none. The cast throws if the entry is not a Style.
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-				return (Style)value;
-			// The indexer throws KeyNotFoundException when neither dictionary holds the key.
-			return (Style)Application.Current.Resources[key];
-		}
 	}
 }

@@ -10,7 +10,7 @@ namespace BrideLor
 		/// <summary>
 		/// Builds one row; every new row gets its own tap recognizer and its own child views.
 		/// </summary>
-		object LoadDataTemplate()
+		object LoadMissedPunchRequestTemplate()
 		{
 			var __r_root = new StackLayout
 			{

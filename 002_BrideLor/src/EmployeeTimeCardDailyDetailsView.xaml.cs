@@ -12,7 +12,7 @@ namespace BrideLor
 		/// Builds the row template for the day's exceptions list; each row is the item's exception
 		/// with a severity icon, an optional missed-punch link, and a 1-unit separator below.
 		/// </summary>
-		DataTemplate LoadDataTemplate()
+		DataTemplate LoadExceptionTemplate()
 		{
 			// The factory runs once per created row, so every row gets its own views, triggers and
 			// gesture recognizer.

@@ -83,7 +83,7 @@ namespace BrideLor
 			}
 		}
 
-		private sealed class xs
+		private sealed partial class xs
 		{
 			internal object[] parentValues;
 

@@ -9,7 +9,6 @@ using BrideLor.Models.Time;
 
 namespace BrideLor
 {
-    [XamlFilePath("/Users/runner/work/1/s/BrideLorShared/BrideLor/Views/Time/LocalSearchView.xaml")]
 
     public partial class LocalSearchView : ContentPage, ITapLock
     {

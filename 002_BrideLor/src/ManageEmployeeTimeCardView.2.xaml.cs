@@ -69,16 +69,5 @@ namespace BrideLor
             });
         }
 
-        private Style FindStyle(string key)
-        {
-            object value;
-            // The view's own resources win over application-wide ones. A missing key, or a value
-            // that is not a Style, yields null, leaving the control's default look.
-            if (Resources != null && Resources.TryGetValue(key, out value))
-                return value as Style;
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as Style;
-            return null;
-        }
     }
 }

@@ -5,13 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ManageEmployeeTimeCardView : ContentView, ITapLock
     {
-        public ManageEmployeeTimeCardView()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Each call of the factory builds a fresh row tree, so no view is shared between list
@@ -74,15 +69,5 @@ namespace BrideLor
             });
         }
 
-        /// <summary>
-        /// Local resources win over application ones. A key missing from both throws from the
-        /// application indexer, and a non-Style value fails the cast.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return (Style)value;
-            return (Style)Application.Current.Resources[key];
-        }
     }
 }

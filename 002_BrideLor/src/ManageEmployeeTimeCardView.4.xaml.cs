@@ -48,24 +48,5 @@ namespace BrideLor
             });
         }
 
-        /// <summary>
-        /// Looks up this view's resources first, then the application's. A key found locally but
-        /// holding a non-Style returns null without trying the application. Null means no style is
-        /// applied.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            object value;
-            if (Resources != null && Resources.TryGetValue(key, out value))
-            {
-                return value as Style;
-            }
-            if (Application.Current != null && Application.Current.Resources != null
-                && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value as Style;
-            }
-            return null;
-        }
     }
 }

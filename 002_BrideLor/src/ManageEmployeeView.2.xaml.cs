@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ManageEmployeeView : ContentPage, ITapLock
     {
         private ManageEmployeeView vwManageEmployee;

@@ -217,7 +217,7 @@ namespace BrideLor
 
                             // The image loader is reconfigured with a client built from the
                             // picture key, so profile images load with the new session.
-                            ImageService.Instance.Initialize(new Configuration{ HttpClient = ZallariaApiHttpClient.CreateAuthenticatedClientForProfileImage(Util.Instance.AuthResult.PictureKey) });
+                            ImageService.Instance.Initialize(new FFImageLoading.Config.Configuration{ HttpClient = ZallariaApiHttpClient.CreateAuthenticatedClientForProfileImage(Util.Instance.AuthResult.PictureKey) });
 
                             if (Util.Instance.AuthResult != null)
                             {

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class NewRequestTimeOff : ContentPage
 	{
         /// <summary>

@@ -9,7 +9,7 @@ namespace BrideLor
 		/// <summary>
 		/// Holds a page reference and an object array, both initially null.
 		/// </summary>
-		private sealed class sw
+		private sealed partial class sw
 		{
 			internal object[] parentValues;
 			internal NewTimeOffView root;

@@ -13,7 +13,6 @@ using Telerik.XamarinForms.DataControls.ListView;
 
 namespace BrideLor
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TimeCardDetailsView : ContentPage, ITapLock
 	{
 		public TimeCardDetailsView()

@@ -44,15 +44,6 @@ namespace BrideLor
 		private StackLayout slViewPreviousTimeCard;
 		private Label lblViewPreviousTimeCard;
 
-		/// <summary>
-		/// The generated XAML initializer is replaced by the private InitializeComponent below, so
-		/// all construction happens in code.
-		/// </summary>
-		public TimeCardSummaryView()
-		{
-			InitializeComponent();
-		}
-
 
 		/// <summary>
 		/// Part of ITapLock. Nothing in this class reads or writes it.

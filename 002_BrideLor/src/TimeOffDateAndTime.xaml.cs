@@ -5,8 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-	[XamlCompilation(XamlCompilationOptions.Compile), 
-        XamlFilePathAttribute("Views/TimeOff/TimeOffDateAndTime.xaml")]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TimeOffDateAndTime : ContentView
 	{
 		private DateTime _date;

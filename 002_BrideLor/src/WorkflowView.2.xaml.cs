@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkflowView : ContentPage, ITapLock
     {
         private WorkflowView vwWorkflow;
@@ -36,12 +35,6 @@ namespace BrideLor
         public WorkflowView()
         {
             InitializeComponent();
-        }
-
-        protected override void OnAppearing()
-        {
-            // Fires each time the page appears, not once per instance.
-            Analytics.TrackEvent("WorkflowView was appeared.");
         }
 
         /// <summary>

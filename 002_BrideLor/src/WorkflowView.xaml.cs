@@ -58,6 +58,8 @@ namespace BrideLor
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // Fires each time the page appears, not once per instance.
+            Microsoft.AppCenter.Analytics.Analytics.TrackEvent("WorkflowView was appeared.");
             // This flag stays true only while this page is showing and is cleared in
             // OnDisappearing.
             AppConstants.SubView = true;

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.BaseUrl_Android))]
 namespace BrideLor.Droid
 {
     public class BaseUrl_Android : RecognitionsListView.IBaseUrl

@@ -1,6 +1,7 @@
 using Android.Content;
 using Android.Net;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.BenefitsResourceDependencyService))]
 namespace BrideLor.Droid
 {
     public class BenefitsResourceDependencyService : IBenefitsResource, IWebView

@@ -1,9 +1,7 @@
 using Com.Twilio.Chat;
-using BrideLor.Controls.Segment;
 using BrideLor.Droid.Helpers;
 #region
 
-using BrideLor.Services.Chat;
 #endregion
 
 namespace BrideLor.Droid

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using BrideLor.Droid;
-using Tile.Tiles;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
@@ -30,7 +29,7 @@ namespace BrideLor.Droid
 	            {
 	                var formsElement = e.NewElement;
 
-	                Control.Typeface = Tile.Tiles.MainActivity.ComponentFont("Book");
+	                Control.Typeface = MainActivity.ComponentFont("Book");
 	                Control.TextAlignment = Android.Views.TextAlignment.Center;
 
 	                // StyleId picks the look: "pickerPolicies" gets 15 sp white text,

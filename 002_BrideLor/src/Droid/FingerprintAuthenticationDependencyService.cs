@@ -1,8 +1,9 @@
 using System;
 using Android.Support.V4.Hardware.Fingerprint;
 using Android.Support.V4.OS;
-using Tile.Tiles;
 using Xamarin.Forms;
+
+[assembly: Dependency(typeof(BrideLor.Droid.FingerprintAuthenticationDependencyService))]
 
 namespace BrideLor.Droid
 {

@@ -25,7 +25,7 @@ namespace BrideLor.Droid
                 // Only the left padding becomes 20 px; the other sides keep their current values.
                 Control.SetPadding(20, Control.PaddingTop, Control.PaddingRight, Control.PaddingBottom);
                 Control.Gravity = GravityFlags.CenterVertical;
-                Control.Typeface = Tile.Tiles.MainActivity.ComponentFont("Book");
+                Control.Typeface = MainActivity.ComponentFont("Book");
 
                 // One drawable per control, shared by both focus handlers, so changing its stroke
                 // changes the border shown.

@@ -4,7 +4,6 @@ using System;
 using BrideLor.Droid.Helpers;
 using BrideLor.Helpers;
 using BrideLor.Models;
-using BrideLor.Services.Chat;
 using Xamarin.Forms;
 
 namespace BrideLor.Droid

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using MelraRix;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.PendoDependencyService))]
 namespace BrideLor.Droid
 {
     /// <summary>

@@ -4,7 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 using AfTextView = Android.Support.V7.Widget.AppCompatTextView;
-using RadioButton = BrideLor.SupportMethods.CustomRadioButton;
+using RadioButton = BrideLor.CustomRadioButton;
 using ARadioButton = Android.Widget.RadioButton;
 using Android.Content.Res;
 

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics.Drawables;
-using BrideLor.Controls;
 using BrideLor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

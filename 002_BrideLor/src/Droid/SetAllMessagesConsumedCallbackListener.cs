@@ -3,7 +3,6 @@ using BrideLor.Droid.Helpers;
 using BrideLor.Helpers;
 #region
 
-using BrideLor.Services.Chat;
 #endregion
 
 namespace BrideLor.Droid

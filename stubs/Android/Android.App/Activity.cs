@@ -11,7 +11,7 @@ namespace Android.App
 {
   public class Activity : Context
   {
-    readonly FragmentManager fragmentManager = new FragmentManager();
+    FragmentManager fragmentManager;
 
     public Activity()
     {
@@ -25,7 +25,7 @@ namespace Android.App
 
     public bool IsDestroyed { get; private set; }
 
-    public virtual FragmentManager FragmentManager => fragmentManager;
+    public virtual FragmentManager FragmentManager => fragmentManager ??= new FragmentManager(this);
 
     public Intent Intent { get; set; } = new Intent();
 

@@ -1,4 +1,4 @@
-// Stand-in for Android.App.FragmentManager: hands out transactions; fragments are only remembered by tag.
+// Stand-in for Android.App.FragmentManager: hands out transactions; fragments are remembered by tag.
 using System.Collections.Generic;
 
 namespace Android.App
@@ -7,6 +7,13 @@ namespace Android.App
   {
     internal readonly Dictionary<string, Fragment> Fragments = new Dictionary<string, Fragment>();
 
+    internal FragmentManager(Activity owner)
+    {
+      Owner = owner;
+    }
+
+    internal Activity Owner { get; }
+
     public virtual FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
     public virtual Fragment FindFragmentByTag(string tag) => tag != null && Fragments.TryGetValue(tag, out var f) ? f : null;
@@ -14,7 +21,7 @@ namespace Android.App
 
   public class FragmentTransaction : Java.Lang.Object
   {
-    public FragmentTransaction(FragmentManager manager)
+    internal FragmentTransaction(FragmentManager manager)
     {
       FragmentManager = manager;
     }
@@ -36,6 +43,6 @@ namespace Android.App
 
   public class Fragment : Java.Lang.Object
   {
-    public virtual Activity Activity { get; internal set; }
+    public Activity Activity { get; internal set; }
   }
 }

@@ -1,16 +1,21 @@
-// Stand-in for Android.Content.PM.PackageManager: package queries answer plainly (version "1.0", code 1).
+// Stand-in for Android.Content.PM.PackageManager: only this app is installed (version "1.0", code 1); asking for any
+// other package throws NameNotFoundException as Android does.
 namespace Android.Content.PM
 {
   public class PackageManager : Java.Lang.Object
   {
     public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
     {
+      if (packageName != Context.AppPackageName)
+        throw new NameNotFoundException(packageName);
       return new PackageInfo { PackageName = packageName };
     }
 
-    public virtual PackageInfo GetPackageInfo(string packageName, int flags)
+    public class NameNotFoundException : Android.Util.AndroidException
     {
-      return new PackageInfo { PackageName = packageName };
+      public NameNotFoundException(string name) : base(name)
+      {
+      }
     }
   }
 
@@ -21,8 +26,6 @@ namespace Android.Content.PM
     public string VersionName { get; set; } = "1.0";
 
     public int VersionCode { get; set; } = 1;
-
-    public long LongVersionCode => VersionCode;
   }
 
   [System.Flags]

@@ -4,6 +4,20 @@ using System;
 
 namespace Java.Interop
 {
+  // The argument block of a JNI call. The binding passes a stackalloc'ed JniArgumentValue* or, for no arguments, null
+  // (also from methods not marked unsafe), so the calls below take this class, which a pointer converts to.
+  public sealed unsafe class JniArguments
+  {
+    JniArguments(JniArgumentValue* values)
+    {
+      Values = values;
+    }
+
+    public JniArgumentValue* Values { get; }
+
+    public static implicit operator JniArguments(JniArgumentValue* values) => values == null ? null : new JniArguments(values);
+  }
+
   public class JniType
   {
     public JniType(string name)
@@ -52,59 +66,59 @@ namespace Java.Interop
 
       public JniPeerMembers Members { get; }
 
-      public JniObjectReference StartCreateInstance(string constructorSignature, Type declaringType, JniArgumentValue* parameters) => default;
+      public JniObjectReference StartCreateInstance(string constructorSignature, Type declaringType, JniArguments parameters) => default;
 
-      public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters)
+      public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArguments parameters)
       {
       }
 
-      public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+      public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => default;
 
-      public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+      public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArguments parameters)
       {
       }
 
-      public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+      public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => false;
 
-      public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public long InvokeAbstractInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public long InvokeAbstractInt64Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public float InvokeAbstractSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public float InvokeAbstractSingleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public double InvokeAbstractDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public double InvokeAbstractDoubleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+      public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => default;
 
-      public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+      public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArguments parameters)
       {
       }
 
-      public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+      public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => false;
 
-      public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public double InvokeVirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public double InvokeVirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+      public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => default;
 
-      public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+      public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArguments parameters)
       {
       }
 
-      public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+      public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => false;
 
-      public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public long InvokeNonvirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public long InvokeNonvirtualInt64Method(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public float InvokeNonvirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public float InvokeNonvirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
 
-      public double InvokeNonvirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+      public double InvokeNonvirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArguments parameters) => 0;
     }
 
     public sealed unsafe class JniStaticMethods
@@ -113,21 +127,21 @@ namespace Java.Interop
       {
       }
 
-      public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default;
+      public JniObjectReference InvokeObjectMethod(string encodedMember, JniArguments parameters) => default;
 
-      public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters)
+      public void InvokeVoidMethod(string encodedMember, JniArguments parameters)
       {
       }
 
-      public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
+      public bool InvokeBooleanMethod(string encodedMember, JniArguments parameters) => false;
 
-      public int InvokeInt32Method(string encodedMember, JniArgumentValue* parameters) => 0;
+      public int InvokeInt32Method(string encodedMember, JniArguments parameters) => 0;
 
-      public long InvokeInt64Method(string encodedMember, JniArgumentValue* parameters) => 0;
+      public long InvokeInt64Method(string encodedMember, JniArguments parameters) => 0;
 
-      public float InvokeSingleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
+      public float InvokeSingleMethod(string encodedMember, JniArguments parameters) => 0;
 
-      public double InvokeDoubleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
+      public double InvokeDoubleMethod(string encodedMember, JniArguments parameters) => 0;
     }
 
     public sealed class JniInstanceFields

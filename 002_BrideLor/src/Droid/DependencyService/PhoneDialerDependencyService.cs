@@ -1,7 +1,8 @@
 using System;
 using Android.Content;
 using BrideLor.Interfaces;
-namespace BrideLor.Droid.DependencyService
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.DependencyServices.PhoneDialerDependencyService))]
+namespace BrideLor.Droid.DependencyServices
 {
     public class PhoneDialerDependencyService : IPhoneDialer
     {

@@ -3,7 +3,8 @@ using System.IO;
 using BrideLor.Interfaces;
 using Xamarin.Essentials;
 
-namespace BrideLor.Droid.DependencyService
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.DependencyServices.ShareIntent))]
+namespace BrideLor.Droid.DependencyServices
 {
     public class ShareIntent : IShareable
     {

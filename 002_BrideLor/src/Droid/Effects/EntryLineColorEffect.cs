@@ -1,11 +1,11 @@
 using Android.Graphics.Drawables;
 using BrideLor.Droid.Effects;
-using BrideLor.Utilities.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
-[assembly: ExportEffect (typeof (EntryLineColorEffect), nameof (LineColorBehavior))]
+[assembly: ResolutionGroupName (nameof (BrideLor))]
+[assembly: ExportEffect (typeof (EntryLineColorEffect), nameof (EntryLineColorEffect))]
 namespace BrideLor.Droid.Effects
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Firebase.Iid;
 using BrideLor.Droid.Helpers;
 using System.Threading.Tasks;
-using FormsApp.Helpers;
 using Xamarin.Forms;
 using Firebase.Messaging;
 

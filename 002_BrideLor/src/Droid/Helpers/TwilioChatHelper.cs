@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using FormsApp.Helpers;
 using BrideLor.Helpers;
 using BrideLor.Droid.Helpers;
 using System.Threading.Tasks;
@@ -7,15 +6,13 @@ using System;
 using Com.Twilio.Chat;
 using BrideLor.Droid.Listeners;
 using System.Linq;
-using BrideLor.Utilities;
 using Android.Support.V4.Content;
 using Android.Content;
 using Firebase.Messaging;
 using Android.App;
-using BrideLor.API;
-using BrideLor.Models.Dashboard;
 using BrideLor.Models;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BrideLor.Droid.Helpers.TwilioChatHelper))]
 namespace BrideLor.Droid.Helpers
 {
     /// <summary>

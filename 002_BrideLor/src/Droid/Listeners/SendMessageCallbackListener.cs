@@ -1,9 +1,7 @@
-using BrideLor.Controls;
 #region
 
 using Com.Twilio.Chat;
 using BrideLor.Droid.Helpers;
-using BrideLor.Services.Chat;
 using Xamarin.Forms;
 using CallbackListener = Com.Twilio.Chat.CallbackListener<Com.Twilio.Chat.Message>;
 

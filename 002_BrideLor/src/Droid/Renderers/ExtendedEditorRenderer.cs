@@ -2,7 +2,6 @@ using System.ComponentModel;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using BrideLor.Controls;
 using BrideLor.Droid;
 using BrideLor.Droid.Renderers;
 using Xamarin.Forms;

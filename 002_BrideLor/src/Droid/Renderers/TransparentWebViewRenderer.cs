@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics;
-using BrideLor.Controls;
 using BrideLor.Droid;
 using BrideLor.Droid.Renderers;
 using Xamarin.Forms;

@@ -13,6 +13,9 @@ namespace BrideLor.Services.Factory
     /// </summary>
     public class ServiceFactory
     {
+        // The models name their JSON fields with Newtonsoft's [JsonProperty].
+        static readonly RefitSettings Json = new RefitSettings(new NewtonsoftJsonContentSerializer());
+
         /// <summary>
         /// Built on the vanilla client without an AccessCredentialsMaintainer, unlike the
         /// authenticated factories further down.
@@ -29,7 +32,7 @@ namespace BrideLor.Services.Factory
             {
                 // Refit takes the base address from the HttpClient, so requests go wherever
                 // CreateVanilla points that client.
-                return RestService.For<IAuthenticationV1>(ZallariaApiHttpClient.CreateVanilla());
+                return RestService.For<IAuthenticationV1>(ZallariaApiHttpClient.CreateVanilla(), Json);
             }
             else
             {
@@ -45,7 +48,7 @@ namespace BrideLor.Services.Factory
         {
             if (BrideLorMainApp.IsNetworkReachable)
             {
-                return RestService.For<IAuthenticationMFA>(client);
+                return RestService.For<IAuthenticationMFA>(client, Json);
             }
             else
             {
@@ -60,7 +63,7 @@ namespace BrideLor.Services.Factory
         {
             if (BrideLorMainApp.IsNetworkReachable)
             {
-                return RestService.For<IAuthorizationV1>(client);
+                return RestService.For<IAuthorizationV1>(client, Json);
             }
             else
             {
@@ -75,7 +78,7 @@ namespace BrideLor.Services.Factory
         {
             if (BrideLorMainApp.IsNetworkReachable)
             {
-                return RestService.For<IAuthorizedUserInfoService>(client);
+                return RestService.For<IAuthorizedUserInfoService>(client, Json);
             }
             else
             {
@@ -93,7 +96,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<INextPayDateService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -106,7 +109,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IPayYtdCompensationService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -119,7 +122,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IPayCompensationHistoryService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -135,7 +138,7 @@ namespace BrideLor.Services.Factory
         {
             if (BrideLorMainApp.IsNetworkReachable)
             {
-                return RestService.For<IMetadataService>(ZallariaApiHttpClient.CreateVanilla());
+                return RestService.For<IMetadataService>(ZallariaApiHttpClient.CreateVanilla(), Json);
             }
             else
             {
@@ -151,7 +154,7 @@ namespace BrideLor.Services.Factory
         {
             if (BrideLorMainApp.IsNetworkReachable)
             {
-                return RestService.For<IMetadataService>(ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                return RestService.For<IMetadataService>(ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -169,7 +172,7 @@ namespace BrideLor.Services.Factory
             {
                 return RestService.For<ITimePunchService>(
                                                           ZallariaApiHttpClient.CreateAuthenticatedClientWithDecryptToken(
-                                                                                                                        Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                                                                                                                        Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -182,7 +185,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ITimeOffService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -195,7 +198,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ICalendarService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -208,7 +211,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IBenefitsService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -221,7 +224,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IStepupAuthService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -234,7 +237,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IPushNotificationService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -247,7 +250,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ISSOByPartnerService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -260,7 +263,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ICompanyDirectoryService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -273,7 +276,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IShoutoutsService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -289,7 +292,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IRecognitionService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClientForRecognition(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClientForRecognition(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -302,7 +305,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IMyDocumentsService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -315,7 +318,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IEmployeeProfileService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -331,7 +334,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ITimeSheetService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
 
             throw new AppNetworkError();
@@ -342,7 +345,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<ITasksAndNotificationsService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -355,7 +358,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IManageEmployeesService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -368,7 +371,7 @@ namespace BrideLor.Services.Factory
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 return RestService.For<IManageTimeCardService>(
-                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                    ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
             }
             else
             {
@@ -388,7 +391,7 @@ namespace BrideLor.Services.Factory
             }
 
             return RestService.For<ICompanyNewsService>(
-                ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
         }
 
         public static IATSService CreateATSService()
@@ -399,7 +402,7 @@ namespace BrideLor.Services.Factory
             }
 
             return RestService.For<IATSService>(
-                ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                ZallariaApiHttpClient.CreateAuthenticatedClient(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
         }
 
         /// <summary>
@@ -413,7 +416,7 @@ namespace BrideLor.Services.Factory
             }
 
             return RestService.For<IMobileChatService>(
-                ZallariaApiHttpClient.CreateAuthenticatedClientForChat(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                ZallariaApiHttpClient.CreateAuthenticatedClientForChat(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
         }
 
         /// <summary>
@@ -427,7 +430,7 @@ namespace BrideLor.Services.Factory
             }
 
             return RestService.For<IFeatureCheckService>(
-                ZallariaApiHttpClient.CreateAuthenticatedClientForFeatures(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                ZallariaApiHttpClient.CreateAuthenticatedClientForFeatures(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
         }
 
         /// <summary>
@@ -441,7 +444,7 @@ namespace BrideLor.Services.Factory
             }
 
             return RestService.For<IImmunizationService>(
-                ZallariaApiHttpClient.CreateAuthenticatedClientWithDecryptToken(Locator.Current.GetService<AccessCredentialsMaintainer>()));
+                ZallariaApiHttpClient.CreateAuthenticatedClientWithDecryptToken(Locator.Current.GetService<AccessCredentialsMaintainer>()), Json);
         }
     }
 }

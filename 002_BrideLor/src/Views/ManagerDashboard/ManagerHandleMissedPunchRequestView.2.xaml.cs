@@ -8,7 +8,6 @@ using BrideLor.Helpers;
 
 namespace BrideLor.Views.ManagerDashboard
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ManagerHandleMissedPunchRequestView : ContentPage
 	{
 		/// <summary>

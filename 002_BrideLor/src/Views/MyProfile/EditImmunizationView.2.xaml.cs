@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrideLor.Views.MyProfile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EditImmunizationView : ContentPage, ITapLock
     {
         private UserImmunizations2 TargetImmu =>

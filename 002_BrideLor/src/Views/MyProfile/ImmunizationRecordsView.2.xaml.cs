@@ -8,7 +8,6 @@ using ZallariaCommon.Utilities;
 
 namespace BrideLor.Views.MyProfile
 {
-    [XamlCompilation( XamlCompilationOptions.Compile )]
     public partial class ImmunizationRecordsView : ContentPage, ITapLock
     {
         private readonly ImmunizationRecordsViewModel _viewModel;

@@ -1,6 +1,5 @@
 namespace BrideLor.Views.MyProfile
 {
-	[global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class ImmunizationRecordsView : global::Xamarin.Forms.ContentPage, ITapLock
 	{
 		/// <summary>

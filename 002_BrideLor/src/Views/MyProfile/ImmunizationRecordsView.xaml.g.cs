@@ -176,12 +176,5 @@ namespace BrideLor.Views.MyProfile {
             return (T)Application.Current.Resources[key];
         }
 
-        private static string GetString(string key) {
-            return (string)((IMarkupExtension)new StringResourceExtension { Text = key }).ProvideValue(null);
-        }
-
-        private static ImageSource GetImage(string source) {
-            return (ImageSource)((IMarkupExtension)new ImageResourceExtension { Source = source }).ProvideValue(null);
-        }
     }
 }

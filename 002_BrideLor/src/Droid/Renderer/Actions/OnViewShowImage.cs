@@ -50,7 +50,7 @@ namespace BrideLor.Droid.Renderer.Actions
             }
         }
 
-        private void Fade(View view, int from, int to, int durationInMilliSeconds)
+        private void Fade(Android.Views.View view, int from, int to, int durationInMilliSeconds)
         {
             var animation = new AlphaAnimation(from, to) { Duration = durationInMilliSeconds };
             view.StartAnimation(animation);

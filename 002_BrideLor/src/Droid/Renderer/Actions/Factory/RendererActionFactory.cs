@@ -1,6 +1,4 @@
 using System.Linq;
-using BrideLor.Controls;
-using BrideLor.Droid.Renderer.Actions.Chains.Handlers.Interfaces;
 
 namespace BrideLor.Droid.Renderer.Actions.Factory
 {

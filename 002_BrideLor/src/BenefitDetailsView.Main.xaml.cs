@@ -1,0 +1,11 @@
+namespace BrideLor
+{
+    public partial class BenefitDetailsView
+    {
+        public BenefitDetailsView(BenefitDetailsViewModel viewModel)
+        {
+            InitializeComponent();
+            BindingContext = viewModel;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using BrideLor.Models.Chat;
+using Xamarin.Forms;
+using Zallaria.Mobile.Chat.Models.v1;
+
+namespace BrideLor
+{
+    /// <summary>
+    /// The user's chats, newest activity first. A chat opens its conversation; "new chat" opens the
+    /// chat directory. The list reloads when the chat SDK finishes syncing and rebuilds when a
+    /// channel changes.
+    /// </summary>
+    public partial class ChatListView : ContentPage, ITapLock
+    {
+        private readonly ChatListViewModel _vm;
+
+        public TapLockVars TapLockVars { get; set; }
+
+        public ChatListView()
+        {
+            InitializeComponent();
+            _vm = new ChatListViewModel();
+            BindingContext = _vm;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            this.ReleaseTapLock();
+            lvChannels.SelectedItem = null;
+
+            MessagingCenter.Unsubscribe<string>("ChatListView", "SyncCompleted");
+            MessagingCenter.Subscribe<string>("ChatListView", "SyncCompleted", sender =>
+                Device.BeginInvokeOnMainThread(async () => await _vm.LoadContent()));
+            MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateList");
+            MessagingCenter.Subscribe<string, string>("ChatListView", "UpdateList", (sender, action) =>
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (Util.Instance.ChatData?.Channels != null)
+                    {
+                        _vm.BuildDisplay(0);
+                    }
+                }));
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<string>("ChatListView", "SyncCompleted");
+            MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateList");
+        }
+
+        private async void NewChat_Tapped(object sender, EventArgs e)
+        {
+            if (!Util.Instance.HasValidSession() || !this.AcquireTapLock())
+            {
+                return;
+            }
+
+            await Navigation.PushAsync(new ChatDirectorySearchView(), false);
+        }
+
+        private async void Channel_Tapped(object sender, ItemTappedEventArgs e)
+        {
+            if (!(e.Item is Channel channel) || !Util.Instance.HasValidSession() || !this.AcquireTapLock())
+            {
+                return;
+            }
+
+            // A two-member chat is opened with the other member as the contact.
+            var other = channel.Members?.FirstOrDefault(m => m.Identity != Util.Instance.CurrentChatUserId);
+            var contact = new ContactModel
+            {
+                Id = Guid.TryParse(other?.Identity, out var id) ? id : Guid.Empty,
+                FirstName = other?.FirstName,
+                LastName = other?.LastName,
+                Name = other?.DisplayName ?? channel.ChannelDisplayName,
+                PhotoUrl = other?.PhotoUrl
+            };
+
+            await Navigation.PushAsync(new ChatConversationView(contact, false, channel), false);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using BrideLor.Models.ManageTimeOff;
+using Xamarin.Forms;
+
+namespace BrideLor
+{
+    public partial class ManageTimeOffDetailsView
+    {
+        private readonly ManageTimeOffDetailsViewModel _vm;
+
+        /// <summary>
+        /// Shows one time-off request for the manager to approve or deny; after a status update
+        /// the page closes.
+        /// </summary>
+        public ManageTimeOffDetailsView(ManageTimeOffRequest selectedManageTimeoffRequest)
+        {
+            InitializeComponent();
+            _vm = new ManageTimeOffDetailsViewModel(selectedManageTimeoffRequest);
+            _vm.DataUpdated += (sender, e) => Device.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    await Navigation.PopAsync(false);
+                }
+                catch (Exception ex)
+                {
+                    Logger.ReportException(ex);
+                }
+            });
+            BindingContext = _vm;
+            _vm.LoadData();
+        }
+    }
+}
