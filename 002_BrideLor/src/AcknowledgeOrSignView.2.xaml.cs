@@ -1,4 +1,3 @@
-using BrideLor.Views.Pin;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -223,10 +223,10 @@ namespace BrideLor
                 // recognition registration without waiting. On Android it is awaited. Any other
                 // platform skips chat setup.
                 if (Device.RuntimePlatform == Device.iOS) {
-                    context.InitializeChatContext(terminateExistingClientIfTokenAlreadyExists: false);
+                    context.InitializeChatContext(InitializeOnDemand: false);
                 }
                 else if (Device.RuntimePlatform == Device.Android) {
-                    await context.InitializeChatContext(terminateExistingClientIfTokenAlreadyExists: false);
+                    await context.InitializeChatContext(InitializeOnDemand: false);
                 }
             }
 

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using BrideLor.ViewModels;
-using BrideLor.Models.Cache;
 using BrideLor.Helpers;
 using BrideLor.Services.Factory;
 using FFImageLoading.Forms;

@@ -209,6 +209,7 @@ namespace BrideLor
 
         public void CheckForMetadata()
         {
+            MetadataHelper.Instance.RefreshMetadata("Start");
         }
 
         protected override async void OnResume()
@@ -279,16 +280,16 @@ namespace BrideLor
 
             Xamarin.Forms.MessagingCenter.Subscribe<string>("Metadata", "OnMetadata", (sender) =>
             {
-
+                OnMetadata = true;
             });
 
             Xamarin.Forms.MessagingCenter.Subscribe<string>("Metadata", "OffMetadata", (sender) =>
             {
-
+                OnMetadata = false;
             });
             Xamarin.Forms.MessagingCenter.Subscribe<string>("Metadata", "CheckandShow", (sender) =>
             {
-
+                SelectPageToShow();
             });
 
             Xamarin.Forms.MessagingCenter.Subscribe<string>("Home", "OnHome", (sender) =>

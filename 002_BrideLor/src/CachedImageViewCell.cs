@@ -20,9 +20,8 @@ namespace BrideLor
             // If the context is not a CompanyEmployee, the cell keeps an empty image.
             if (binding == null)
                 return;
-            // The source stays null, and the image blank, when ProfilePicture is not an
-            // ImageSource.
-            cachedImage.Source = binding.ProfilePicture as ImageSource;
+            // ProfilePicture is the picture's address; an empty one leaves the image blank.
+            cachedImage.Source = binding.ProfilePicture;
             base.OnBindingContextChanged();
         }
     }
@@ -42,7 +41,7 @@ namespace BrideLor
             var binding = this.BindingContext as MyTeamModel;
             if (binding == null)
                 return;
-            cachedImage.Source = binding.ProfilePicture as ImageSource;
+            cachedImage.Source = binding.ProfilePicture;
             base.OnBindingContextChanged();
         }
     }

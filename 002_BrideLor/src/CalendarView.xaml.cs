@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using BrideLor.Models.Enums;
 using Telerik.XamarinForms.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;

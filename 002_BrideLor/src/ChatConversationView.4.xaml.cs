@@ -1,6 +1,4 @@
 using FFImageLoading.Svg.Forms;
-using BrideLor.Abstractions.ViewModels.Chat;
-using BrideLor.Controls;
 using BrideLor.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -12,6 +12,7 @@ using BrideLor.Models.Chat;
 using BrideLor.Services.Factory;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Zallaria.Mobile.Chat.Models.v1;
 // ReSharper disable AssignNullToNotNullAttribute
 
 namespace BrideLor

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using BrideLor.Forms;
 using BrideLor.Models;
 using BrideLor.Models.Chat;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
+using Zallaria.Mobile.Chat.Models.v1;
 
 namespace BrideLor
 {

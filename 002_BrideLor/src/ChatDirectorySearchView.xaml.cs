@@ -1,10 +1,6 @@
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using FormsToolkit;
-using BrideLor.Api.ApiRestService;
-using BrideLor.Api.ApiRestService.Base;
-using BrideLor.Cache;
-using BrideLor.Droid;
 using BrideLor.Models.Chat;
 using Refit;
 using System;
@@ -14,6 +10,7 @@ using System.Linq;
 using System.Net.Http;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Zallaria.Mobile.Chat.Models.v1;
 
 namespace BrideLor
 {
@@ -145,7 +142,7 @@ namespace BrideLor
                             {
                                 isNewChannel = false;
                                 channel = c;
-                                _twilioChatHelper.GetLastMessages(channel.Sid);
+                                _twilioChatHelper.GetLastMessages(channel.Sid, 15);
                                 break;
                             }
                         }

@@ -12,6 +12,7 @@ using BrideLor.Services;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
+using Zallaria.Mobile.Chat.Models.v1;
 using ServiceFactory = BrideLor.Services.Factory.ServiceFactory;
 
 namespace BrideLor

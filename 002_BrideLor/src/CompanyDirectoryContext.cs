@@ -1,4 +1,3 @@
-using BrideLor.Models.CompanyDirectory;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Threading.Tasks;

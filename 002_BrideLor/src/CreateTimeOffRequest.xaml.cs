@@ -6,7 +6,6 @@ using System.Net.Http;
 using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using BrideLor.Models.TimeOff;
-using BrideLor.Styling;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;

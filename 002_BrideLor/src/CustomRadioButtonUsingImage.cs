@@ -23,7 +23,7 @@ namespace BrideLor
             BindableProperty.Create("TextColor", typeof(Color), typeof(CustomRadioButtonUsingImage), Color.White, BindingMode.TwoWay, propertyChanging: (bindable, oldvalue, newvalue) => { (bindable as CustomRadioButtonUsingImage).TextColor = (Color)newvalue; });
 
         public static readonly BindableProperty TintColorProperty =
-            BindableProperty.Create("TintColor", typeof(Color), typeof(SegmentedControl), Color.White, BindingMode.TwoWay, propertyChanging: (bindable, oldvalue, newvalue) =>
+            BindableProperty.Create("TintColor", typeof(Color), typeof(CustomRadioButtonUsingImage), Color.White, BindingMode.TwoWay, propertyChanging: (bindable, oldvalue, newvalue) =>
             {
                 (bindable as CustomRadioButtonUsingImage).TintColor = (Color)newvalue;
             });

@@ -188,7 +188,7 @@ namespace BrideLor
             {                
                 //Even if a Punch has been restricted, keep them in Punch Preview page so that they can see all the errors (Note that we only set PunchWasRestricted to
                 //true when all the punches (If there's more than one) are restricted).
-                if (Util.Instance.HasValidSession(cancelRefresh: false))
+                if (Util.Instance.HasValidSession())
                 {
                     if (inProcessingPunch)
                     {
@@ -464,7 +464,7 @@ namespace BrideLor
                     var title = ResourceHandler.GetPropertyValue("Error");
                     var message = ResourceHandler.GetPropertyValue("NoLaborCodeForLaborCategory") + ": " + laborCategory.Category.Name;
 
-                    BrideLor.Helpers.AlertsHelper.DisplayAlert(title, message, ResourceHandler.GetPropertyValue("AlertOk"));
+                    AlertsHelper.DisplayAlert(title, message, ResourceHandler.GetPropertyValue("AlertOk"));
                     return true;
                 }
             }

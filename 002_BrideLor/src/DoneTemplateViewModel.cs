@@ -6,9 +6,9 @@ using BrideLor.Models.ManagerDashboard;
 using BrideLor.ViewModels;
 using BrideLor.ViewModels.Time;
 using BrideLor.Models.CompanyNews;
-using ZallariaResources;
 using BrideLor.Models.Recognition;
 using Xamarin.Forms;
+using BrideLor.Models.TimeOff;
 
 namespace BrideLor
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Input;
 using BrideLor.Services.Factory;
-using BrideLor.Services.Models;
 using BrideLor.ViewModels;
 using BrideLor.Validations;
-using BrideLor.Services.Dispatcher.Response;
 using Xamarin.Forms;
 
 namespace BrideLor

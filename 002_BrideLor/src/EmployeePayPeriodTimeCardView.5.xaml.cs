@@ -1,5 +1,4 @@
 using FFImageLoading.Svg.Forms;
-using BrideLor.Alert;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using Xamarin.Forms;

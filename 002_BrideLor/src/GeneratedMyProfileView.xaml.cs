@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using BrideLor.Models;
-using BrideLor.Views.ManagerModule;
 using BrideLor.Views.MyProfile;
 using Xamarin.Forms;
 using System.Threading.Tasks;

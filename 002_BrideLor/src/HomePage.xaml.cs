@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using BrideLor.Configuration;
-using BrideLor.HelperClasses;
 using System;
 using System.Linq;
 using Xamarin.Forms;

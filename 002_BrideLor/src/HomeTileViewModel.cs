@@ -211,11 +211,21 @@ namespace BrideLor
                 };
                 var doneTemplate = ShowDone(data);
 
-                // The clock on the tile follows the server time.
-                var client = Util.Instance.SelectedClient;
-                ServiceFactory.CreateTimePunchService()
-                    .GetServerTime(client.ClientId, client.EmployeeUid.Value)
-                    .Subscribe(new PunchClockLoader((DoneTemplateViewModel)doneTemplate.BindingContext));
+                // The clock on the tile follows the server time; without it the tile still shows
+                // the punches.
+                var doneViewModel = (DoneTemplateViewModel)doneTemplate.BindingContext;
+                try
+                {
+                    var client = Util.Instance.SelectedClient;
+                    ServiceFactory.CreateTimePunchService()
+                        .GetServerTime(client.ClientId, client.EmployeeUid.Value)
+                        .Subscribe(new PunchClockLoader(doneViewModel));
+                }
+                catch (Exception exception)
+                {
+                    Logger.ReportException(exception);
+                    doneViewModel.HandleError(exception);
+                }
             });
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BrideLor.Models.Benefits;
-using BrideLor.Models.PTO;
 using BrideLor.Models.Time;
 
 namespace BrideLor

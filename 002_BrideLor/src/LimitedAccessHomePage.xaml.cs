@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using BrideLor.Controllers;
 using BrideLor.Helpers;
 using BrideLor.ViewModels;
 using BrideLor.Models;

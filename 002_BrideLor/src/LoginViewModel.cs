@@ -12,11 +12,9 @@ using System.Reflection;
 using FFImageLoading;
 using FFImageLoading.Config;
 using Telerik.XamarinForms.DataControlsInternal;
-using BrideLor.ComponentServices;
 using System.Linq;
 using AppCenterLogger = Microsoft.AppCenter.Crashes.Crashes;
 using AppCenterAnalytics = Microsoft.AppCenter.Analytics.Analytics;
-using BrideLor.ClockMobile;
 using BrideLor.ViewModels.Dashboard;
 
 namespace BrideLor

@@ -1,14 +1,10 @@
 using System;
 using BrideLor.Services;
-using BrideLor.Infrastructure;
-using BrideLor.Infrastructure.EventArg;
 using BrideLor.ViewModels;
 using FormsToolkit;
 using FFImageLoading.Svg.Forms;
-using BrideLor.Messages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BrideLor.Model;
 
 namespace BrideLor
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
-using BrideLor.Models.ManageTimeCard;
 using BrideLor.Models.ManagerDashboard;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels;

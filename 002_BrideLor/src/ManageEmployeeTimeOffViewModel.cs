@@ -2,16 +2,10 @@ namespace BrideLor
 {
     using FFImageLoading.Helpers;
     using FFImageLoading.Svg.Forms;
-    using BrideLor.Helpers.CommonUtils;
     using BrideLor.Models.Auth;
-    using BrideLor.Models.CommonUtils;
     using BrideLor.Models.ManageTimeOff;
     using BrideLor.Models.ManagerDashboard;
     using BrideLor.Services.Factory;
-    using BrideLor.Services.Interfaces;
-    using BrideLor.Services.Interfaces.EmployeeServices;
-    using BrideLor.Services.Services;
-    using BrideLor.Source.Services.Rest.API;
     using BrideLor.ViewModels;
     using System;
     using System.Collections.Generic;

@@ -10,6 +10,7 @@ using BrideLor.Services.Factory;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
 using BrideLor.Models.ManagerDashboard;
+using BrideLor.ViewModels.ManagerDashboard;
 
 namespace BrideLor
 {
@@ -312,7 +313,7 @@ namespace BrideLor
                 default:
                     // The dashboard list follows whichever dashboard tab is currently being
                     // viewed, My Team or Manage Employees.
-                    var list = Util.Instance.ManagerDashboardCurrentlyViewing == ManagerDashboardTab.MyTeam ? Util.Instance.MyTeam : Util.Instance.ManageEmployees;
+                    var list = Util.Instance.ManagerDashboardCurrentlyViewing == CurrentlyViewing.MyTeam ? Util.Instance.MyTeam : Util.Instance.ManageEmployees;
                     // If the employee is not in the list, FindIndex gives -1. HasPrev is then
                     // false, and HasNext is true for any non-empty list, with list[0] as the next
                     // employee.

@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 
 using BrideLor.Models.ManagerDashboard;
-using BrideLor.Models.User;
-using BrideLor.Utilities.Services;
 
 using HtmlLabel.FormsPlugin.Abstractions;
 using Xamarin.Forms.Internals;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using BrideLor.Controls;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.ManagerDashboard;

@@ -245,13 +245,13 @@ namespace BrideLor
 					switch (updatedStatus)
 					{
 						case "Approved":
-							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffApproved"));
+							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffApproved"), true);
 							break;
 						case "Denied":
-							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffDenied"));
+							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffDenied"), true);
 							break;
 						case "Canceled":
-							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffCanceled"));
+							_toastInterface.ShowToast(ResourceHandler.GetControlValue("lblTimeOffCanceled"), true);
 							break;
 					}
 

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using BrideLor.Models.ManageTimeOff;
 using BrideLor.Models.ManagerDashboard;
 using BrideLor.Services.Factory;
-using BrideLor.Services.SessionManagement;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 using BrideLor.Services;
+using BrideLor.ViewModels.ManagerDashboard;
 
 namespace BrideLor
 {
@@ -67,7 +68,7 @@ namespace BrideLor
 		{
 			// Counts only in the team view, with approve permission and loaded requests; otherwise
 			// the text is "0".
-			if (Util.Instance.ManagerDashboardCurrentlyViewing == ManagerDashboardViewTypeEnum.Team
+			if (Util.Instance.ManagerDashboardCurrentlyViewing == CurrentlyViewing.MyTeam
 			    && Util.Instance.AccessPermissions.HasApproveTimeOff
 			    && Util.Instance.ManageTimeOffRequests != null)
 			{

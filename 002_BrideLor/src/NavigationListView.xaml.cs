@@ -1,14 +1,11 @@
 using System;
 
-using BrideLorShared;
 using System.Globalization;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
 using BrideLor.Helpers;
-using BrideLorShared.SharedLogic;
-using BrideLorShared.SharedViewModels;
 using FFImageLoading.Cache;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;

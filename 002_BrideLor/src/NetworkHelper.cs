@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using System.Text;
 using System.Net.Http.Headers;
+using Splat;
 
 namespace BrideLor
 {

@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
+using BrideLor.Models.TimeOff;
 
 namespace BrideLor
 {

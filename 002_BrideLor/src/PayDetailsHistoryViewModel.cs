@@ -7,7 +7,6 @@ using BrideLor.ViewModels;
 using BrideLor.Services.Factory;
 using Xamarin.Forms;
 using System.Globalization;
-using BrideLor.Controls.Behaviors;
 
 namespace BrideLor
 {

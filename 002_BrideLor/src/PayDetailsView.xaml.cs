@@ -1,7 +1,5 @@
-using BrideLor.Controls;
 using BrideLor.Helpers;
 using BrideLor.ViewModels;
-using BrideLor.ViewModels.Paychecks;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Xamarin.Forms;

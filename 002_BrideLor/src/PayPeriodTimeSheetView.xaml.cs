@@ -31,7 +31,7 @@ namespace BrideLor
             InitializeComponent();
 
             vwPayPeriodTimeSheet.StyleId = currentPayPeriod ? "CurrentPayPeriodTimeSheet" : "PreviousPayPeriodTimeSheet";
-            lblPayPeriod.Text = currentPayPeriod ? BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblCurrentPayPeriod") : BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblPreviousPayPeriod");
+            lblPayPeriod.Text = currentPayPeriod ? ResourceHandler.GetPropertyValue("lblCurrentPayPeriod") : ResourceHandler.GetPropertyValue("lblPreviousPayPeriod");
             // This must be set before any day rows are built, because CreateDayHoursLayout reads
             // it to decide whether to mark today.
             _currentPayPeriod = currentPayPeriod;
@@ -49,12 +49,12 @@ namespace BrideLor
             {
                 vwPayPeriodTimeSheet.Title = ToolbarTitleValue.GetNewPageTitle(this.StyleId, BindingContext);
             }
-            lblApproveTimeSheetInfo.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblApproveTimeSheetInfo");
-            btnTimeSheetApproval.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("btnTimeSheetApproval");
-            lblApprovalPopupTitle.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblApproveTimeSheet");
-            btnCancelApproval.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblCancel");
-            btnConfirmApproval.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblApprove");
-            lblTimeSheetLocked.Text = BrideLor.Helpers.ResourceHandler.GetPropertyValue("TimeSheetLocked");
+            lblApproveTimeSheetInfo.Text = ResourceHandler.GetPropertyValue("lblApproveTimeSheetInfo");
+            btnTimeSheetApproval.Text = ResourceHandler.GetPropertyValue("btnTimeSheetApproval");
+            lblApprovalPopupTitle.Text = ResourceHandler.GetPropertyValue("lblApproveTimeSheet");
+            btnCancelApproval.Text = ResourceHandler.GetPropertyValue("lblCancel");
+            btnConfirmApproval.Text = ResourceHandler.GetPropertyValue("lblApprove");
+            lblTimeSheetLocked.Text = ResourceHandler.GetPropertyValue("TimeSheetLocked");
         }
 
         protected override void OnAppearing()
@@ -130,10 +130,10 @@ namespace BrideLor
                 var counter = allocations.Select(a => a).Distinct().Count();
                 
 					slPayPeriodItems.Children.Add(CreateSummaryLayout
-                                                 (counter + " " + BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblTotalAllocations"), 0));
+                                                 (counter + " " + ResourceHandler.GetPropertyValue("lblTotalAllocations"), 0));
                     slPayPeriodItems.Children.Add(CreateDivider(false));
 
-                    slPayPeriodItems.Children.Add(CreateSummaryLayout(BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblTotalHours"), payPeriodTotal, true));
+                    slPayPeriodItems.Children.Add(CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalHours"), payPeriodTotal, true));
                     _activityIndicator.HideActivityIndicator();
             });
         }
@@ -294,7 +294,7 @@ namespace BrideLor
             };
             if (todayDiff == 0)
             {
-                dayText.Text += String.Format("{0}{1}", " -", BrideLor.Helpers.ResourceHandler.GetPropertyValue("lblToday"));
+                dayText.Text += String.Format("{0}{1}", " -", ResourceHandler.GetPropertyValue("lblToday"));
             }
             dayHoursGrid.Children.Add(dateText, 1, 1);
 

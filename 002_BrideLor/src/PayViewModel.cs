@@ -6,12 +6,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using BrideLor.Helpers;
-using BrideLor.Helpers.Mappers;
 using BrideLor.Models;
 using BrideLor.ViewModels;
 using BrideLor.ViewModels.PayDetails;
 using BrideLor.Services;
-using BrideLor.Services.Compensation;
 using BrideLor.Services.Factory;
 using Xamarin.Forms;
 
@@ -186,7 +184,7 @@ namespace BrideLor
         {
             try
             {
-                YearToDateHistoryServiceModel model = await ServiceFactory.CreateYtdCompensationService().GetYearToDateHistory(
+                PayDetail model = await ServiceFactory.CreateYtdCompensationService().GetYearToDateHistory(
                     Util.Instance.SelectedClient.ClientId,
                     Util.Instance.SelectedClient.EmployeeUid.GetValueOrDefault(),
                     DateTimeHelper.Get_enUS_DateString(selectedPayStub.PayDetailModel.CheckDate.GetValueOrDefault()));

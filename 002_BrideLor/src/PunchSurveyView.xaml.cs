@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using BrideLor.Helpers;
-using BrideLor.Constants;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -66,7 +66,7 @@ namespace BrideLor
             // shown.
             if (firstOrDefault != null)
             {
-                _toastInterface.ShowToast(ResourceHandler.GetPropertyValue("AnswerAllQuestions"), toastAsAlert: true);
+                _toastInterface.ShowToast(ResourceHandler.GetPropertyValue("AnswerAllQuestions"), false);
                 return;
             }
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
-using BrideLor.Enums;
-using BrideLor.Exceptions;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.Recognition;

@@ -58,7 +58,7 @@ namespace BrideLor
 
         public RetryLoadingView()
         {
-            SetBinding(RetryCommandProperty, "RetryCommand");
+            SetBinding(RetryCommandProperty, new Binding("RetryCommand"));
 
             var lblLoading = new Label
             {

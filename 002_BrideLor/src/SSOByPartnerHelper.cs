@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 
 using BrideLor.Services.Factory;
 using BrideLor.Styles;
-using BrideLor.Shared;
 using Xamarin.Forms;
 
 namespace BrideLor

@@ -387,6 +387,27 @@ namespace BrideLor
             get { return AppSettings.GetValueOrDefault(WasPayActivLinkAccessedKey, false); }
             set { AppSettings.AddOrUpdateValue(WasPayActivLinkAccessedKey, value); }
         }
+
+        /// <summary>
+        /// The App Center key of this platform, from the app's configuration.
+        /// </summary>
+        public static string AppCenterSecret =>
+            Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS ? Configuration.AppConfiguration.Instance.AppKey_iOS : Configuration.AppConfiguration.Instance.AppKey_Android;
+
+        /// <summary>
+        /// True while a signed-in session is open.
+        /// </summary>
+        public static bool IsEmployeeLoggedIn => Util.Instance.ValidSession;
+
+        /// <summary>
+        /// The second factor is skipped on a device the user asked to remember.
+        /// </summary>
+        public static bool IsMFABypassed => RememberDeviceForMFA;
+
+        /// <summary>
+        /// The API address the app talks to, for crash reports.
+        /// </summary>
+        public static string EnvironmentInUse => Configuration.AppConfiguration.Instance.BaseUrl;
         
         #endregion        
     }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using System.Windows.Input;
 using System.Collections.Generic;
-using BrideLor_Shared_Library.Localization;
 using Xamarin.Forms;
 
 namespace BrideLor

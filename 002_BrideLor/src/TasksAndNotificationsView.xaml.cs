@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using BrideLor.Helpers;
 using BrideLor.Models;
-using BrideLor.Models.Api;
 using BrideLor.ViewModels.TasksAndNotifications;
 using Plugin.Connectivity;
 using Plugin.Settings;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels;
-using BrideLor.Controls;
 using BrideLor.Interfaces;
 using BrideLor.Services;
 

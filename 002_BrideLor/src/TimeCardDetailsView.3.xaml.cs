@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BrideLor.Objects;
 using BrideLor.Styles;
 using BrideLor.Services.Factory;
-using BrideLor.Helpers.TimeCardHelpers;
-using BrideLor.Shared;
 using RestSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

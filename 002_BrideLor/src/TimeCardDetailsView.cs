@@ -1,5 +1,4 @@
 using System;
-using BrideLor.Entities;
 using BrideLor.ViewModels.Time;
 using Xamarin.Forms;
 

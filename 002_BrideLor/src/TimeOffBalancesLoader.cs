@@ -1,5 +1,6 @@
 using System;
 using BrideLor.ViewModels;
+using BrideLor.Models.TimeOff;
 
 namespace BrideLor
 {

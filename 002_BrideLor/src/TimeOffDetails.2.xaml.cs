@@ -1,11 +1,8 @@
-using BrideLor.Base.ViewModels;
 using BrideLor.Services;
 using Plugin.Connectivity;
-using BrideLor.Views.Timecard;
 using Xamarin.Forms;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using BrideLor.Views.TimeOff;
 
 namespace BrideLor
 {

@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using FFImageLoading.Svg.Forms;
 using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
-using BrideLor.Common;
-using BrideLor.Common.Helpers;
 using BrideLor.Models.Calendar;
 using BrideLor.Models.TimeOff;
 using BrideLor.Services.Factory;

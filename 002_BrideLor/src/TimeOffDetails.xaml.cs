@@ -1,13 +1,10 @@
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
-using Zallaria.Phone.Models;
-using BrideLor.Common;
 using BrideLor.Models;
 using BrideLor.Models.Calendar;
 using BrideLor.Models.ManageTimeOff;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
-using BrideLor.Services.V2;
 using System;
 using System.Net;
 using Xamarin.Forms;
@@ -155,7 +152,7 @@ namespace BrideLor
 								MessagingCenter.Send<string, string>("RefreshTimeOffRequestsMenu", "RefreshMenu", _timeOffRequestId);
 							}
 							await Navigation.PopAsync(true);
-							_toastInterface.ShowToast(ResourceHandler.GetControlValue("toastCancelApprovedPTO"));
+							_toastInterface.ShowToast(ResourceHandler.GetControlValue("toastCancelApprovedPTO"), true);
 							break;
 						case HttpStatusCode.NotAcceptable:
 							AlertsHelper.DisplayAlertWithDictionaryData("CancelPTOErrorTitle", "CancelPTOErrorMessage", "AlertOk");
@@ -215,7 +212,7 @@ namespace BrideLor
 								MessagingCenter.Send<string, string>("RefreshTimeOffRequestsMenu", "RefreshMenu", _timeOffRequestId);
 							}
 							OnBackButtonPressed();
-							_toastInterface.ShowToast(ResourceHandler.GetControlValue("toastCancelPTO"));
+							_toastInterface.ShowToast(ResourceHandler.GetControlValue("toastCancelPTO"), true);
 							break;
 
 						// NotFound leaves the page and shows the request-exists alert instead of

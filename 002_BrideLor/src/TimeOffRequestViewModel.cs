@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using BrideLor.Models.Response.en_US;
 using BrideLor.Models.TimeOff;
 using BrideLor.Services.Factory;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using BrideLor.Converters;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.ViewModels.TimeOff;
-using BrideLor.ViewModels.Utilities;
 using Telerik.XamarinForms.Primitives.PullToRefresh;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

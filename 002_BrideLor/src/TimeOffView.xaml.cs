@@ -4,9 +4,7 @@ using Xamarin.Forms.Xaml;
 using BrideLor.ViewModels;
 using BrideLor.Models;
 using BrideLor.Interfaces;
-using BrideLor.Logic;
 using BrideLor.ViewModels.TimeOff;
-using BrideLor.Views.TimeOff;
 
 namespace BrideLor
 {

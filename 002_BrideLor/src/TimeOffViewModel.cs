@@ -1,4 +1,3 @@
-using BrideLor.Serialization;
 using BrideLor.Services.Factory;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BrideLor.BusinessLayer;
 
 namespace BrideLor
 {

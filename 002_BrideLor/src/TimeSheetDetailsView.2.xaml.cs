@@ -1,6 +1,5 @@
 using BrideLor.Helpers;
 using BrideLor.Models;
-using BrideLor.Models.Enums;
 using BrideLor.Services;
 using BrideLor.ViewModels.TimeSheet;
 using System;

@@ -48,7 +48,7 @@ namespace BrideLor
                 Setters = {
                         new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorGray2 },
                         new Setter { Property = Label.FontSizeProperty, Value = AppConstants.Font18 },
-                        new Setter { Property = Label.FontFamilyProperty, Value = BrideLor.Helpers.DeviceStyles.GetDeviceFontFamily() }
+                        new Setter { Property = Label.FontFamilyProperty, Value = DeviceStyles.GetDeviceFontFamily() }
                     }
             };
 
@@ -57,7 +57,7 @@ namespace BrideLor
                 Setters = {
                         new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorGray2 },
                         new Setter { Property = Label.FontSizeProperty, Value = AppConstants.Font13 },
-                        new Setter { Property = Label.FontFamilyProperty, Value = BrideLor.Helpers.DeviceStyles.GetDeviceFontFamily_Light() }
+                        new Setter { Property = Label.FontFamilyProperty, Value = DeviceStyles.GetDeviceFontFamily_Light() }
                     }
             };
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using FormsToolkit;
 using Newtonsoft.Json;
 using BrideLor.Authentication;
-using BrideLor.Exceptions;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.Auth;
@@ -14,19 +13,17 @@ using BrideLor.Models.Calendar;
 using BrideLor.Models.Chat;
 using BrideLor.Models.ManageTimeOff;
 using BrideLor.Models.ManagerDashboard;
-using BrideLor.Models.PayCheck;
 using BrideLor.Models.Recognition;
 using BrideLor.Models.Time;
-using BrideLor.Models.Time.Enums;
 using BrideLor.Models.TimeOff;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels.Dashboard;
 using BrideLor.ViewModels.ManagerDashboard;
-using BrideLor.ViewModels.Recognition;
 using Plugin.Geolocator.Abstractions;
 using Splat;
 using Xamarin.Auth;
 using Xamarin.Forms;
+using BrideLor.Models;
 
 namespace BrideLor
 {
@@ -978,6 +975,20 @@ namespace BrideLor
             }
 
             return decryptToken;
+        }
+
+        /// <summary>
+        /// Asks the server for its time for the signed-in employee; Initialize takes the answer.
+        /// </summary>
+        public void CheckServerStatus()
+        {
+            var client = Instance.SelectedClient;
+            if (client?.EmployeeUid != null && HasValidSession())
+            {
+                ServiceFactory.CreateTimePunchService()
+                    .GetServerTime(client.ClientId, client.EmployeeUid.Value)
+                    .Subscribe(new ServerTimeLoader(this));
+            }
         }
 
         /// <summary>

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using FFImageLoading.Svg.Forms;
 using Microsoft.AppCenter.Analytics;
 using BrideLor.Helpers;
-using BrideLor.Locale;
 using BrideLor.ViewModels;
-using BrideLor.ViewModels.TaskModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

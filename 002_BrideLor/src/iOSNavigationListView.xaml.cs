@@ -1,6 +1,3 @@
-using BrideLor.Models.Accounts;
-using BrideLor.Services.Dashboard;
-using BrideLor.Services.User;
 using Xamarin.Forms;
 
 namespace BrideLor

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using Android.Runtime;
 using BrideLor.Droid;
 using Xamarin.Forms;
@@ -46,8 +45,8 @@ namespace AndroidHost
       });
       Activity = new MainActivity();
       MainThread.Invoke(() => Lifecycle("OnCreate", new[] { typeof(Android.OS.Bundle) }, (object)null));
-      MainThread.Invoke(() => Lifecycle("OnStart", System.Type.EmptyTypes));
-      MainThread.Invoke(() => Lifecycle("OnResume", System.Type.EmptyTypes));
+      MainThread.Invoke(() => Lifecycle("OnStart", Type.EmptyTypes));
+      MainThread.Invoke(() => Lifecycle("OnResume", Type.EmptyTypes));
       WaitIdle();
     }
 
@@ -124,7 +123,7 @@ namespace AndroidHost
         case "tap":
           return Tap(Unquote(rest));
         case "type":
-          return Type(rest);
+          return TypeInto(rest);
         case "back":
           return Back();
         default:
@@ -219,7 +218,7 @@ namespace AndroidHost
       }
     }
 
-    string Type(string rest)
+    string TypeInto(string rest)
     {
       var items = ScreenReader.Read().Where(i => i.Kind == ItemKind.Field || i.Kind == ItemKind.Picker || i.Kind == ItemKind.Switch || i.Kind == ItemKind.Date || i.Kind == ItemKind.Time).ToList();
       ScreenItem field = null;
@@ -392,7 +391,7 @@ namespace AndroidHost
       return $"{e.GetType().Name}: {e.Message}";
     }
 
-    void Lifecycle(string method, System.Type[] parameters, params object[] arguments)
+    void Lifecycle(string method, Type[] parameters, params object[] arguments)
     {
       // Android calls the protected lifecycle methods; so does the phone.
       var info = typeof(Android.App.Activity).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, parameters, null);

@@ -1,5 +1,6 @@
 using Android.Content;
 using Android.Graphics.Drawables;
+using BrideLor;
 using BrideLor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

@@ -14,7 +14,7 @@ namespace BrideLor.Droid
 	{
 		public void ShowToast(string toastMessage, bool isSuccess, bool isSingleLine = true)
 		{
-			Toast.MakeText(Application.Context, toastMessage, isSingleLine ? ToastLength.Short : ToastLength.Long).Show();
+			Toast.MakeText(Android.App.Application.Context, toastMessage, isSingleLine ? ToastLength.Short : ToastLength.Long).Show();
 		}
 	}
 }

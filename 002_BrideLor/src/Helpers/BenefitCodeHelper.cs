@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrideLor.Models.TimeOff;
 
 namespace BrideLor.Helpers
 {

@@ -3,6 +3,8 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using BrideLor.Models;
+using BrideLor.Models.UpdateService;
+using BrideLor.Services.Factory;
 using BrideLor.ViewModels.UpdateService;
 using Xamarin.Forms;
 
@@ -99,6 +101,23 @@ namespace BrideLor.Helpers
 
             // This is sent after every flag is settled, so listeners see the final state.
             MessagingCenter.Send<string>("Metadata", "CheckandShow");
+        }
+
+        /// <summary>
+        /// Asks the metadata service whether this app version has an update or an announcement;
+        /// ProcessMetadataService takes the answer. source names the moment that asks.
+        /// </summary>
+        public void RefreshMetadata(string source)
+        {
+            var request = new UserSettingsRequestModel
+            {
+                AppVersion = BrideLorMainApp.AppVersion ?? string.Empty,
+                Platform = Device.RuntimePlatform,
+                Lastupdate = Settings.LastUpdatedDate.ToString("o"),
+                Language = BrideLorMainApp.Language
+            };
+            Logger.TrackEvent($"Metadata check: {source}");
+            ServiceFactory.CreateMetadataService().RequestUpdatesObservable(request).Subscribe(new MetadataServiceLoader());
         }
 
         private bool IsAvailableInAppStore(string appVersion)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using BrideLor.Models.TimeSheet;
 using Refit;
 
 namespace BrideLor.Services

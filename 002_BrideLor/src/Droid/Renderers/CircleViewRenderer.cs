@@ -5,7 +5,7 @@ using BrideLor.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(CircleView), typeof(CircleViewRenderer))]
+[assembly: ExportRenderer(typeof(BrideLor.CircleView), typeof(CircleViewRenderer))]
 namespace BrideLor.Droid.Renderers
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
+using BrideLor;
 using BrideLor.Droid;
 using BrideLor.Droid.Renderers;
 using Xamarin.Forms;

@@ -1,5 +1,6 @@
 // The head's renderer for the shared PullToRefreshLayout: plain, it adds no native pull gesture of its own.
 using Android.Content;
+using BrideLor;
 using BrideLor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

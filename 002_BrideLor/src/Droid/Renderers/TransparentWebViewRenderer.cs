@@ -1,5 +1,6 @@
 using Android.Content;
 using Android.Graphics;
+using BrideLor;
 using BrideLor.Droid;
 using BrideLor.Droid.Renderers;
 using Xamarin.Forms;

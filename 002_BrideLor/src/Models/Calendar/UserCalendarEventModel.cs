@@ -100,6 +100,11 @@ namespace BrideLor.Models.Calendar
             }
         }
 
+        /// <summary>
+        /// The event's time range, as in "8:00 AM – 4:00 PM".
+        /// </summary>
+        public string EventData => $"{StartTime:h:mm tt} – {EndTime:h:mm tt}";
+
         public string HoursTakenFormatted => $"{TimeOffTotalHours:0.##} hrs";
 
         public string StatusFormatted => TimeOffStatusCode;

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using BrideLor.Interfaces;
-using BrideLor.ViewModels.ManageEmployees;
 using Xamarin.Forms;
 using BrideLor.ViewModels;
 

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.ManagerDashboard;
-using BrideLor.Zallaria.Multinational.Source.IO;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
 using Xamarin.Forms;
@@ -174,7 +173,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile
         public ICommand PopBackCommand => new Command(() =>
             {
                 if (!this.AcquireTapLock()) return;
-                MessagingCenter.Send(nameof(ResourceHandler.KeyName.AcknowledgeExceptionModal), "PopBack");
+                MessagingCenter.Send("AcknowledgeExceptionModal", "PopBack");
             });
 
         public ICommand TapToRefreshCommand => new Command(async () =>
@@ -206,7 +205,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile
             var response = await AcknowledgeException(SelectedException);
             // An exception inside AcknowledgeException comes back as status 300, which is not a
             // success status, so it ends in "PopFail".
-            MessagingCenter.Send(nameof(ResourceHandler.KeyName.AcknowledgeExceptionModal), response.IsSuccessStatusCode ? "PopSuccess" : "PopFail");
+            MessagingCenter.Send("AcknowledgeExceptionModal", response.IsSuccessStatusCode ? "PopSuccess" : "PopFail");
             Device.BeginInvokeOnMainThread(() => _activityIndicator.HideActivityIndicator());
         });
 
@@ -288,7 +287,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile
             {
                 AreReasonCodesVisible = true;
                 ReasonCodes = new ObservableCollection<ReasonCategory>(reasonCodes);
-                SelectedReasonCodeDisplay = ResourceHandler.GetControlValue(nameof(ResourceHandler.KeyName.SelectOne));
+                SelectedReasonCodeDisplay = ResourceHandler.GetControlValue("SelectOne");
             }
             OnPropertyChanged(nameof(CanActOnException));
             

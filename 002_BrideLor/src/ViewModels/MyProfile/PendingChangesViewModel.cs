@@ -5,11 +5,9 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
-using BrideLor.Zallaria.Multinational.Source.IO;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
 using BrideLor.Views.MyProfile;
-using BrideLor.Views.NavHelpers;
 using Xamarin.Forms;
 
 namespace BrideLor.ViewModels.MyProfile

@@ -1,3 +1,4 @@
+using BrideLor.Models.TimeOff;
 namespace BrideLor.ViewModels.NewTimeOff
 {
     using System;

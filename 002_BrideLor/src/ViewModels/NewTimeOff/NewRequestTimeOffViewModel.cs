@@ -6,8 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BrideLor.Constants;
-using BrideLor.Exceptions;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.TimeOff;
@@ -952,7 +950,7 @@ namespace BrideLor.ViewModels.NewTimeOff
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     Util.Instance.IsCurrentViewModal = true;
-                    _toastInterface.ShowToast(ResourceHandler.GetControlValue("ScheduleLoadingError"), longAlert: false, isCurrentViewModal: true);
+                    _toastInterface.ShowToast(ResourceHandler.GetControlValue("ScheduleLoadingError"), false);
                     Util.Instance.IsCurrentViewModal = false;
                 });
             }

@@ -3,7 +3,6 @@ using OxyPlot;
 using OxyPlot.Series;
 using BrideLor.Helpers;
 using BrideLor.Models;
-using BrideLor.Models.Accruals;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
 using System;

@@ -1,8 +1,6 @@
 using FormsToolkit;
 using BrideLor.Models;
-using BrideLor.Resx;
 using BrideLor.Services;
-using BrideLor.Utilities;
 
 namespace BrideLor.ViewModels.PayDetails
 {

@@ -9,6 +9,7 @@ using BrideLor.Models;
 using BrideLor.Models.Time;
 using BrideLor.Services;
 using Color = Xamarin.Forms.Color;
+using Factory = BrideLor.Services.Factory;
 
 namespace BrideLor.ViewModels.TimeSheet
 {

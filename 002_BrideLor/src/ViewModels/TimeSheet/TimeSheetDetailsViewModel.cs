@@ -9,7 +9,6 @@ using BrideLor.Models;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
 using BrideLor.Views;
-using BrideLor.Views.TimeSheet;
 using Xamarin.Forms;
 
 namespace BrideLor.ViewModels.TimeSheet

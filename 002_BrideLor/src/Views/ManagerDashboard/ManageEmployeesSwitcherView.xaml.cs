@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using FFImageLoading.Svg.Forms;
 using BrideLor.Helpers;
 using BrideLor.Models.ManagerDashboard;
-using BrideLor.PopUps.TimeCardTotalsPopUp;
 using BrideLor.ViewModels.ManagerDashboard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

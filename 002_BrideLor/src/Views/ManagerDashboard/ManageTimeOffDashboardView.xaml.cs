@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using BrideLor.Models.ManageTimeOff;
-using BrideLor.Types;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
 

@@ -1,15 +1,10 @@
 using FFImageLoading.Svg.Forms;
-using BrideLor.Core.Languages;
-using BrideLor.Model;
 using BrideLor.Services;
 using BrideLor.ViewModels;
 using BrideLor.Helpers;
-using BrideLor.Utils;
 using Telerik.XamarinForms.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BrideLor.Core.Helpers;
-using BrideLor.Core.Managers;
 
 namespace BrideLor.Views.ManagerDashboard
 {

@@ -3,8 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using BrideLor.ViewModels.MyProfile;
 
-using ZallariaCommon.Interfaces;
-using ZallariaCommon.Utilities;
 
 namespace BrideLor.Views.MyProfile
 {

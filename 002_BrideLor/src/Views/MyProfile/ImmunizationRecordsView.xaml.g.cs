@@ -4,7 +4,6 @@ namespace BrideLor.Views.MyProfile {
     using Xamarin.Forms.Xaml;
     using FFImageLoading.Svg.Forms;
     using BrideLor;
-    using BrideLor.Controls;
     using BrideLor.Converters;
     using BrideLor.Helpers;
     

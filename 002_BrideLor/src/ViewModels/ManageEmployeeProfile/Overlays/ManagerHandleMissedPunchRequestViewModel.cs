@@ -8,13 +8,10 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BrideLor.DataObjects.Responses;
 using BrideLor.Helpers;
 using BrideLor.Interfaces;
 using BrideLor.Models.ManagerDashboard;
-using BrideLor.Renderers;
 using BrideLor.Services.Factory;
-using BrideLor.ViewModels.Benefits.EmployeeDetails;
 using Xamarin.Forms;
 
 namespace BrideLor.ViewModels.ManageEmployeeProfile.Overlays
@@ -229,7 +226,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile.Overlays
             _displayPunchDate = SelectedPunch?.FormattedPunchDateTime ?? "";
             // Single entry keyed by hex string that maps the light gray colour to orange.
             var orangeReplacement = new Dictionary<string, string>();
-            orangeReplacement.Add(AppConstants.ColorLightGray.GetHexString(), AppConstants.ColorOrange1.GetHexString());
+            orangeReplacement.Add("#6A7280", AppConstants.ColorOrange1.GetHexString());
             OrangeReplacement = orangeReplacement;
         }
 
