@@ -6,12 +6,6 @@ namespace BrideLor
     public partial class AcknowledgeOrSignView : ContentPage, ITapLock
     {
 #pragma warning disable 0169, 0649
-        void __InitComponentRuntime ()
-        {
-            Xamarin.Forms.Xaml.Extensions.LoadFromXaml (this, typeof(AcknowledgeOrSignView));
-            // Must follow LoadFromXaml, because the named element exists only after loading.
-            vwAcknowledgeOrSign = this.FindByName<ContentPage> ("vwAcknowledgeOrSign");
-        }
     }
 
     public class AcknowledgeOrSignActionModel

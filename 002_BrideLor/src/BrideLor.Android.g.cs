@@ -83,7 +83,7 @@ namespace BrideLor {
                 Spacing = 0
             };
             slEarningCodes.SetBinding(BindableStackLayout.ItemsSourceProperty, "Earnings");
-            slEarningCodes.SetValue(BindableStackLayout.ItemTemplateProperty, new DataTemplate(CreateEarningTemplate));
+            slEarningCodes.SetValue(BindableStackLayout.ItemTemplateProperty, CreateEarningAmountTemplate());
             root.Children.Add(slEarningCodes);
 
             var nameScope = new NameScope();

@@ -129,7 +129,7 @@ namespace BrideLor
                 _twilioChatHelper.SendTypingIndicator(_vm.ConversationChannelSid);
             }
         }
-        public void Message_Tapped(object sender, ItemTappedEventArgs e)
+        public void Message_Tapped(object sender, EventArgs e)
         {
             ((ListView)sender).SelectedItem = null;
             MessagingCenter.Send(nameof(ChatInputView), "ClearEditor");

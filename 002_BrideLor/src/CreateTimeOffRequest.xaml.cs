@@ -32,7 +32,7 @@ namespace BrideLor
 
         public int TotalHours { get; set; }
 
-        public CreateTimeOffRequest(bool menuRequest, DateTime? defaultDate = null)
+        public CreateTimeOffRequest(bool menuRequest = true, DateTime? defaultDate = null)
         {
             _defaultDate = !defaultDate.HasValue ? DateTime.Now : Convert.ToDateTime(defaultDate);
             _activityIndicator = DependencyService.Get<IActivityIndicator>();

@@ -347,7 +347,7 @@ namespace BrideLor
             // With the network up, the failure had another cause, so a toast is shown instead of
             // the network error.
             if (BrideLorMainApp.IsNetworkReachable)
-                _toastInterface.ShowToast(ResourceHandler.GetControlValue("LoadingError"));
+                _toastInterface.ShowToast(ResourceHandler.GetControlValue("LoadingError"), false);
             else
             {
                 BrideLorMainApp.DisplayNetworkError();

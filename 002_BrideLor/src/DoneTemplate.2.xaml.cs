@@ -1,4 +1,3 @@
-using Android.Content.PM;
 using FFImageLoading.Svg.Forms;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels;

@@ -2,6 +2,7 @@ using FFImageLoading.Svg.Forms;
 using BrideLor.Helpers;
 using BrideLor.Models;
 using BrideLor.Models.Time;
+using BrideLor.Models.TimeOff;
 using BrideLor.Services;
 using BrideLor.Services.Factory;
 using BrideLor.ViewModels;
@@ -459,14 +460,14 @@ namespace BrideLor
                 {
                     // The detail view model gets this tile as its IPunchCollection, and the page
                     // is kept in _detailView.
-                    var pvm = new DetailTimePunchViewModel(this, punchService, toast);
+                    var pvm = new DetailTimePunchViewModel(this, punchService, toast, null);
                     PunchViewModel = pvm;
                     _detailView = new DetailPunchView(pvm);
                     await Navigation.PushModalAsync(_detailView);
                 }
                 else
                 {
-                    PunchViewModel = new QuickTimePunchViewModel(punchService, toast);
+                    PunchViewModel = new QuickTimePunchViewModel(punchService, toast, null);
 
                     var result = await PunchViewModel.PerformPunch();
 
@@ -482,7 +483,7 @@ namespace BrideLor
                             && Util.Instance.LastPunchResponse.AttestationResponse.AttestationSurvey.Responses.Any())
                         {
                             await Navigation.PushModalAsync((new PunchSurveyView()), false);
-                            _toastInterface.ShowToast(ResourceHandler.GetPropertyValue("PunchCaptured"));
+                            _toastInterface.ShowToast(ResourceHandler.GetPropertyValue("PunchCaptured"), true);
                         }
                         else
                         {

@@ -38,7 +38,7 @@ namespace BrideLor
 
             BoxView separator = new BoxView
             {
-                Style = (Style)App.Current.Resources["Gray6_Separator"]
+                Style = (Style)Application.Current.Resources["Gray6_Separator"]
             };
 
             timeOffLayout.Children.Add(separator);
@@ -59,7 +59,7 @@ namespace BrideLor
 
             Span spnDate = new Span
             {
-                Style = (Style)App.Current.Resources["DetailsData"]
+                Style = (Style)Application.Current.Resources["DetailsData"]
             };
 
             spnDate.SetBinding(Span.TextProperty, new Binding("DisplayTimeOffDates"));
@@ -70,7 +70,7 @@ namespace BrideLor
 
             Span spnHoursTotalSpan = new Span
             {
-                Style = (Style)App.Current.Resources["Gray2_Font16_Default"]
+                Style = (Style)Application.Current.Resources["Gray2_Font16_Default"]
             };
 
             // "#0.##" always shows at least one digit and at most two decimals, e.g. 8 shows as
@@ -82,7 +82,7 @@ namespace BrideLor
 
             Span spnHoursSpan = new Span
             {
-                Style = (Style)App.Current.Resources["Gray2_Font16_Default"],
+                Style = (Style)Application.Current.Resources["Gray2_Font16_Default"],
                 Text = (string)((IMarkupExtension)new StringResourceExtension { Text = "lblHours#LOWER" }).ProvideValue(null)
             };
 
@@ -100,7 +100,7 @@ namespace BrideLor
             {
                 Margin = new Thickness(0, 0, 0, 10),
                 HorizontalOptions = LayoutOptions.StartAndExpand,
-                Style = (Style)App.Current.Resources["LinkLabel"],
+                Style = (Style)Application.Current.Resources["LinkLabel"],
                 FontSize = smallFont,
                 Text = (string)((IMarkupExtension)new StringResourceExtension { Text = "View" }).ProvideValue(null)
             };
@@ -109,7 +109,7 @@ namespace BrideLor
 
             displayHstackLayout.Children.Add(viewLayout);
 
-            SvgCachedImage timeOffChevron = new SvgCachedImage { Style = (Style)App.Current.Resources["Chevron_Right"] };
+            SvgCachedImage timeOffChevron = new SvgCachedImage { Style = (Style)Application.Current.Resources["Chevron_Right"] };
 
             displayHstackLayout.Children.Add(timeOffChevron);
 

@@ -24,6 +24,18 @@ namespace BrideLor
             _timeCardDayInfo = timeCardDayInfo;
             InitializeComponent();
 
+            // The row templates are the page's own template pieces.
+            var parents = new object[] { this };
+            slSchedules.ItemTemplate = new DataTemplate(new PunchRangeTemplate { root = this, parentValues = parents }.LoadDataTemplate);
+            slPunches.ItemTemplate = new DataTemplate(LoadPunchTemplate);
+            slAddedHours.ItemTemplate = new DataTemplate(new rq { root = this, parentValues = parents }.LoadDataTemplate);
+            slOtherPay.ItemTemplate = new DataTemplate(new rv { root = this, parentValues = parents }.LoadDataTemplate);
+            slDeptLaborCodes.ItemTemplate = new DataTemplate(CreateDepartmentTemplate);
+            slEarningCodeTotals.ItemTemplate = CreateEarningHoursTemplate();
+            slCriticalExceptions.ItemTemplate = LoadExceptionTemplate();
+            slNonCriticalExceptions.ItemTemplate = LoadExceptionTemplate();
+            slMissedPunchRequests.ItemTemplate = new DataTemplate(LoadMissedPunchRequestTemplate);
+
             _vm = new EmployeeTimeCardDailyDetailsViewModel(timeCardDayInfo);
             _vm.ViewMissedPunch += (sender, e) => PushModal(new ManagerHandleMissedPunchRequestView(new MissedPunchRequestInfo
             {

@@ -26,7 +26,7 @@ namespace BrideLor
 		void LoadUIControls()
 		{
 			if (Device.RuntimePlatform == global::Xamarin.Forms.Device.iOS)
-				FindByName<ContentPage>("vwFeedback").Title = ToolbarTitleValue.GetNewPageTitle(StyleId, BindingContext);
+				this.FindByName<ContentPage>("vwFeedback").Title = ToolbarTitleValue.GetNewPageTitle(StyleId, BindingContext);
 			_vm.ViewAllFAQsHandler += ViewAllFAQsView;
 		}
 

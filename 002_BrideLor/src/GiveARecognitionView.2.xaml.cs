@@ -6,23 +6,6 @@ namespace BrideLor
 {
 	public partial class GiveARecognitionView : global::Xamarin.Forms.ContentPage, ITapLock
 	{
-		private void __InitComponentRuntime()
-		{
-			// The XAML must load first, because FindByName only finds names that the load has
-			// registered in this page's scope.
-			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(GiveARecognitionView));
-			vwGiveRecognition = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "vwGiveRecognition");
-			ModalHeader = global::Xamarin.Forms.NameScopeExtensions.FindByName<ModalHeaderView>(this, "ModalHeader");
-			scrollView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ScrollView>(this, "scrollView");
-			SearchBar = global::Xamarin.Forms.NameScopeExtensions.FindByName<SearchBarV2>(this, "SearchBar");
-			lvSearchResults = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>(this, "lvSearchResults");
-			profileImage = global::Xamarin.Forms.NameScopeExtensions.FindByName<FFImageLoading.Forms.CachedImage>(this, "profileImage");
-			SelectedEmployee = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "SelectedEmployee");
-			slRecognition = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.StackLayout>(this, "slRecognition");
-			frmNote = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Frame>(this, "frmNote");
-			recognitionComment = global::Xamarin.Forms.NameScopeExtensions.FindByName<CustomEditor>(this, "recognitionComment");
-			btnGiveRecognition = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Button>(this, "btnGiveRecognition");
-		}
 
 		private sealed class xr
 		{
@@ -61,14 +44,14 @@ namespace BrideLor
 				// The style is a dynamic resource, so the row follows later changes to that
 				// resource key.
 				suggestionName.SetDynamicResource(global::Xamarin.Forms.VisualElement.StyleProperty, "Gray1_Font16_Light");
-				suggestionName.SetBinding(global::Xamarin.Forms.Label.TextProperty, "Name");
+				suggestionName.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("Name"));
 				slSuggestion.Children.Add(suggestionName);
 
 				var separator = new global::Xamarin.Forms.BoxView();
 				separator.SetDynamicResource(global::Xamarin.Forms.VisualElement.StyleProperty, "Gray6_Separator");
 				// The binding resolves against the row's item rather than the page, so each item
 				// needs its own HasSearchResults.
-				separator.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, "HasSearchResults");
+				separator.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("HasSearchResults"));
 				slSuggestion.Children.Add(separator);
 
 				// Each row gets its own name scope, so that every row can register the same two

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using FFImageLoading.Forms;
@@ -6,6 +7,7 @@ using FFImageLoading.Svg.Forms;
 using FFImageLoading.Transformations;
 using BrideLor.Converters;
 using BrideLor.Helpers;
+using BrideLor.Models.Recognition;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -401,7 +403,7 @@ namespace BrideLor
         {
             // A tap is ignored unless the item is an Employee, the page has its view model and the
             // tap lock is off.
-            if (!(e.Item is Employee employee) || !(BindingContext is GiveARecognitionViewModel vm) || IsLocked())
+            if (!(e.Item is UserProfile employee) || !(BindingContext is GiveARecognitionViewModel vm) || IsLocked())
                 return;
 
             vm.SelectedSearchResult = employee;
@@ -421,7 +423,7 @@ namespace BrideLor
             vm.IsSearchResultsVisible = false;
             SearchBar.Text = string.Empty;
             if (clearResults)
-                vm.SearchResults = new List<Employee>();
+                vm.SearchResults = new ObservableCollection<UserProfile>();
         }
 
         /// <summary>

@@ -333,7 +333,7 @@ namespace BrideLor
                     var result = await _recognitionService.CreateRecognition(postRecognitionModel);
                     // Only status 200 counts as success. Any other status shows the not-posted
                     // alert, and RecognitionCreated is not raised.
-                    if (result.StatusCode == 200)
+                    if ((int)result.StatusCode == 200)
                     {
                         RecognitionCreated?.Invoke("Create Recognition", EventArgs.Empty);
                     }

@@ -298,7 +298,7 @@ namespace BrideLor
                     tapGestureRecognizer.NumberOfTapsRequired = 1;
                     tapGestureRecognizer.Tapped += async (sender, e) =>
                     {
-                        if (Util.Instance.HasValidSession(ignoreOfflineCheck: false))
+                        if (Util.Instance.HasValidSession(false))
                         {
                             // Navigation only happens when the network is reachable and the user
                             // may view their own profile.
@@ -580,7 +580,7 @@ namespace BrideLor
         {
             // Same checks as the greeting tap recognizer set up in LoadUIControls. Keep the two in
             // step.
-            if (Util.Instance.HasValidSession(ignoreOfflineCheck: false))
+            if (Util.Instance.HasValidSession(false))
             {
                 BrideLorMainApp.DisplayNetworkError();
                 if (BrideLorMainApp.IsNetworkReachable && Util.Instance.AccessPermissions.HasViewEmployeeProfile)

@@ -22,7 +22,7 @@ namespace BrideLor
         {
             // The factory runs once for each row built, so every row gets its own recognizer,
             // spans and bindings; nothing is shared between rows.
-            vwManageEmployeeTimeCard.LoadDataTemplate = () =>
+            slCurrentTimeOff.ItemTemplate = slPreviousTimeOff.ItemTemplate = new DataTemplate(() =>
             {
                 var cell = new TapGestureRecognizer();
                 // The command lives on the list's view model, not on the row item, so the binding
@@ -85,7 +85,7 @@ namespace BrideLor
                     Style = (Style)Application.Current.Resources["Gray2_Font16_Default"]
                 };
 
-                hoursSpanArm3.Text = "lblHoursLower".StringResource().ToString();
+                hoursSpanArm3.Text = ResourceHandler.GetControlValue("lblHoursLower");
                 formattedString.Spans.Add(hoursSpanArm3);
 
                 dateLabel.FormattedText = formattedString;
@@ -97,7 +97,7 @@ namespace BrideLor
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     Style = (Style)Application.Current.Resources["LinkLabel"],
                     FontSize = AppConstants.Font14,
-                    Text = "View".StringResource().ToString()
+                    Text = ResourceHandler.GetControlValue("View")
                 };
                 layoutActualLower.Children.Add(labelView);
                 layout.Children.Add(layoutActualLower);
@@ -113,7 +113,7 @@ namespace BrideLor
                 layoutLower.Children.Add(layout);
 
                 return layoutLower;
-            };
+            });
         }
     }
 }

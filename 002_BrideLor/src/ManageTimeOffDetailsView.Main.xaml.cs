@@ -15,6 +15,7 @@ namespace BrideLor
         public ManageTimeOffDetailsView(ManageTimeOffRequest selectedManageTimeoffRequest)
         {
             InitializeComponent();
+            slTimeOffDays.ItemTemplate = new DataTemplate(CreateDayItemView);
             _vm = new ManageTimeOffDetailsViewModel(selectedManageTimeoffRequest);
             _vm.DataUpdated += (sender, e) => Device.BeginInvokeOnMainThread(async () =>
             {

@@ -126,7 +126,7 @@ namespace BrideLor
             shiftsLayout.SetBinding(BindableStackLayout.ItemsSourceProperty, "Shifts");
             // Each shift gets its view from CreateShiftItemView through the template, so shift
             // rows bind to shift objects, not to this day.
-            shiftsLayout.SetValue(BindableStackLayout.ItemTemplateProperty, new DataTemplate(CreateShiftItemView));
+            shiftsLayout.SetValue(BindableStackLayout.ItemTemplateProperty, new DataTemplate(CreateShiftDetailView));
 
             var partialLayout = new StackLayout
             {

@@ -182,29 +182,8 @@ namespace BrideLor
 
                 // The subscriber key is a plain string. The Unsubscribe call in ClosePage only
                 // matches if it uses the same string, message and type arguments.
-                MessagingCenter.Subscribe<string, LookupItem>("LocalSearchSelectedIndex", "LookupItemSelectedIndex", (obj, SelectedItem) => {
-                    _vm.SelectedDepartment = SelectedItem.Description;
-                    _vm.FormattedSelectedDepartment = SelectedItem.DisplayName;
-                    // Labor categories from the previously chosen department are cleared before
-                    // the new department's categories load.
-                    _vm.LaborCategoryDetails = new List<LaborCategoryItemsForEmployee>();
-
-                    _vm
-                        .GetLaborCategoryDetails(SelectedItem.Id)
-                        .SafeFireAndForget(ex => Util.Instance.HandleException(ex, "MissedPunchViewModel", "GetLaborCategoryDetails", showAlerts: false));
-
-                    // This indicator is hidden by HandleActivityIndicator once the labor-category
-                    // load reports done.
-                    _activityIndicator.ShowActivityIndicator();
-                });
-
-                MessagingCenter.Subscribe<string, CategoryItem>("LocalSearchSelectedIndex", "LaborCodeSelectedIndex", (obj, SelectedItem) =>
-                {
-                    // A null selection is ignored, and the labor codes stay unchanged.
-                    if (SelectedItem == null) { return; }
-                    this._vm.AddUpdateLaborCodeFromLocalSearch(SelectedItem);
-                    ((ViewCell)lvLaborCodes.ItemTemplate.CreateContent()).ForceUpdateSize();;
-                });
+                MessagingCenter.Subscribe<string, LookupItem>("LocalSearchSelectedIndex", "LookupItemSelectedIndex", LookupItemSelected);
+                MessagingCenter.Subscribe<string, CategoryItem>("LocalSearchSelectedIndex", "LaborCodeSelectedIndex", LaborCategoryItemSelected);
             }
             else
             {

@@ -934,7 +934,7 @@ namespace BrideLor
                     FileName = fileName,
                     ClientId = Util.Instance.SelectedClient.ClientId,
                     CompanyId = Util.Instance.SelectedClient.CompanyId,
-                    EmployeeUId = (Guid)Util.Instance.SelectedClient.EmployeeUid,
+                    EmployeeUId = (long)Util.Instance.SelectedClient.EmployeeUid,
                     File = Base64UrlEncode(data)
                 };
 

@@ -323,7 +323,7 @@ namespace BrideLor
                 case "ManageEmployees":
                     // Users who may manage employees but not their team open on Employees.
                     // Everyone else opens on My Team.
-                    _detailPage = new CustomNavigationPage(new BrideLor.Views.ManagerDashboard.ManageEmployeesSwitcherView((!Util.Instance.AppContext.ManageMyTeamVisible && Util.Instance.AppContext.ManageEmployeesVisible) ? BrideLor.ViewModels.ManagerDashboard.CurrentlyViewing.Employees : BrideLor.ViewModels.ManagerDashboard.CurrentlyViewing.MyTeam));
+                    _detailPage = new CustomNavigationPage(new BrideLor.Views.ManagerDashboard.ManageEmployeesSwitcherView((!Util.Instance.AppContext.ManageMyTeamVisible && Util.Instance.AppContext.ManageEmployeesVisible) ? BrideLor.ViewModels.ManagerDashboard.CurrentlyViewing.AllPeople : BrideLor.ViewModels.ManagerDashboard.CurrentlyViewing.MyTeam));
                     _detailPage.PageName = "ManageEmployees";
                     _detailPage.ViewName = ResourceHandler.GetPropertyValue("ManageEmployees");
                     return _detailPage;

@@ -48,13 +48,13 @@ namespace BrideLor {
                 {
                     Binding = new Binding("BindingContext.IsDeleteAllowed", source: newRequestView),
                     Value = "true",
-                    Setters = { new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0, 0, 10, 0) } }
+                    Setters = { new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0, 0, 10, 0) } }
                 });
                 deleteArea.Triggers.Add(new DataTrigger(typeof(StackLayout))
                 {
                     Binding = new Binding("BindingContext.IsDeleteAllowed", source: newRequestView),
                     Value = "false",
-                    Setters = { new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0, 0, 0, 0) } }
+                    Setters = { new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0, 0, 0, 0) } }
                 });
                 // Both the area and the icon send DeleteDayCommand with the day's Date. A tap on
                 // the area's padding still deletes, and so does a tap on the icon itself.

@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace BrideLor
 {
     public partial class NewRequestTimeOff
@@ -6,6 +8,18 @@ namespace BrideLor
         {
             internal object[] parentValues;
             internal NewRequestTimeOff root;
+        }
+
+        /// <summary>
+        /// The day row of slTimeOffHours: the cell built by vd, looking up resources on the list
+        /// and the page.
+        /// </summary>
+        private DataTemplate DayTemplate()
+        {
+            var loader = new vd { root = this };
+            var template = new DataTemplate(loader.LoadDataTemplate);
+            loader.parentValues = new object[] { template, slTimeOffHours, this };
+            return template;
         }
 
         /// <summary>

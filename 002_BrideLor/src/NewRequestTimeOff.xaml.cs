@@ -24,6 +24,7 @@ namespace BrideLor
         public NewRequestTimeOff(NewRequestTimeOffParams newRequestTimeOffParams)
         {
             InitializeComponent();
+            slTimeOffHours.ItemTemplate = DayTemplate();
 
             _newRequestTimeOffParams = newRequestTimeOffParams;
             BindingContext = _vm = new NewRequestTimeOffViewModel(newRequestTimeOffParams);
@@ -444,8 +445,8 @@ namespace BrideLor
                         foreach(var schedule in timeOffRequestDay.Schedules)
                         {
                             schedule.IsImpactedByTimeOff = true;
-                            var scheduleStartTime = DateTimeHelper.GetTimeSpan(schedule.StartTime);
-                            var scheduleEndTime = DateTimeHelper.GetTimeSpan(schedule.EndTime);
+                            var scheduleStartTime = DateTimeHelper.GetTimeSpan(schedule.StartTime, true);
+                            var scheduleEndTime = DateTimeHelper.GetTimeSpan(schedule.EndTime, false);
 
                             DateTime convertedScheduleStart, convertedScheduleEnd;
                             if(scheduleEndTime > scheduleStartTime)
@@ -486,8 +487,8 @@ namespace BrideLor
                 {
                     if(timeOffRequestDay.Schedules.Any())
                     {
-                        timeOffRequestDay.StartTimeSpan = DateTimeHelper.GetTimeSpan(timeOffRequestDay.Schedules[0].StartTime);
-                        timeOffRequestDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(timeOffRequestDay.Schedules[0].EndTime);
+                        timeOffRequestDay.StartTimeSpan = DateTimeHelper.GetTimeSpan(timeOffRequestDay.Schedules[0].StartTime, true);
+                        timeOffRequestDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(timeOffRequestDay.Schedules[0].EndTime, false);
                     }
                     else
                     {

@@ -41,14 +41,14 @@ namespace BrideLor {
                     foreach (var candidate in lookup) {
                         // Checking IsResourcesCreated first skips elements that have no dictionary
                         // of their own.
-                        if (candidate is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var value)) {
+                        if (candidate is VisualElement provider && provider.Resources.TryGetValue(key, out var value)) {
                             return value;
                         }
                         if (candidate is ResourceDictionary dictionary && dictionary.TryGetValue(key, out var dictionaryValue)) {
                             return dictionaryValue;
                         }
                     }
-                    if (Application.Current is IResourcesProvider application && application.IsResourcesCreated && application.Resources.TryGetValue(key, out var applicationValue)) {
+                    if (Application.Current is Application application && application.Resources.TryGetValue(key, out var applicationValue)) {
                         return applicationValue;
                     }
                     // A key found nowhere throws instead of returning null, so a missing style

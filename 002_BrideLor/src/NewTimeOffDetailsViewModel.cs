@@ -226,7 +226,7 @@ namespace BrideLor
                 {
                     HttpResponseMessage apiResponse = await timeOffService.DeleteTimeOffRequest(
                         Util.Instance.SelectedClient.ClientId,
-                        (Guid)Util.Instance.SelectedClient.EmployeeUid,
+                        (long)Util.Instance.SelectedClient.EmployeeUid,
                         _detailsParams.TimeOffRequestId);
                     // The indicator is hidden before the status switch, so every status branch
                     // runs with it already hidden.
@@ -332,7 +332,7 @@ namespace BrideLor
                 if (Util.Instance.SelectedClient.EmployeeUid != null)
                     service.GetNewTimeOffRequestDetailsObservable(
                             _detailsParams.TimeOffRequestId, Util.Instance.SelectedClient.ClientId,
-                            (Guid)Util.Instance.SelectedClient.EmployeeUid, HasSchedulePriv)
+                            (long)Util.Instance.SelectedClient.EmployeeUid, HasSchedulePriv)
                         .Subscribe(
                             new TimeOffRequestDetailsLoader(this));
             }

@@ -73,7 +73,7 @@ namespace BrideLor
                 // the first false.
                 if (Util.Instance.HasValidSession() && this.AcquireTapLock())
                 {
-                    await Navigation.PushModalAsync(new NewRequestTimeOff(new NewRequestTimeOffParams(DateTime.Now)));
+                    await Navigation.PushModalAsync(new NewRequestTimeOff(new NewRequestTimeOffParams(DateTime.Now, null)));
                 }
             }
             catch (AppNetworkError appNetEx)
@@ -128,7 +128,7 @@ namespace BrideLor
                 {
                     if (Util.Instance.HasValidSession())
                     {
-                        await Navigation.PushModalAsync(new NewRequestTimeOff(new NewRequestTimeOffParams(DateTime.Now, requestId: _vm.SelectedRequest.TimeOffRequestId)));
+                        await Navigation.PushModalAsync(new NewRequestTimeOff(new NewRequestTimeOffParams(DateTime.Now, timeOffRequestId: _vm.SelectedRequest.TimeOffRequestId)));
                     }
                 }
                 catch (AppNetworkError appNetEx)

@@ -12,32 +12,6 @@ namespace BrideLor {
         /// IsYearToDate is set.
         /// </summary>
         public static readonly global::Xamarin.Forms.BindableProperty IsYearToDateProperty = global::Xamarin.Forms.BindableProperty.Create("IsYearToDate", typeof(bool), typeof(PayDetailsView), ((object)(default(bool))));
-        private void __InitComponentRuntime() {
-    // Must run first, because FindByName only resolves names once the XAML has been loaded.
-    global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(PayDetailsView));
-    PayDetailsControl = this.FindByName<ContentView>("PayDetailsControl");
-    takeHomeLayout = this.FindByName<StackLayout>("takeHomeLayout");
-    lblNetWages = this.FindByName<Label>("lblNetWages");
-    lblNetWagesSubText = this.FindByName<Label>("lblNetWagesSubText");
-    depositsAccordion = this.FindByName<SvgCachedImage>("depositsAccordion");
-    PartialDepositsList = this.FindByName<ListView>("PartialDepositsList");
-    deductionsLayout = this.FindByName<StackLayout>("deductionsLayout");
-    lblDeductions = this.FindByName<Label>("lblDeductions");
-    deductionsAccordion = this.FindByName<SvgCachedImage>("deductionsAccordion");
-    DeductionsList = this.FindByName<ListView>("DeductionsList");
-    taxesLayout = this.FindByName<StackLayout>("taxesLayout");
-    lblTaxes = this.FindByName<Label>("lblTaxes");
-    taxesAccordion = this.FindByName<SvgCachedImage>("taxesAccordion");
-    TaxesList = this.FindByName<ListView>("TaxesList");
-    earningsLayout = this.FindByName<StackLayout>("earningsLayout");
-    lblEarnings = this.FindByName<Label>("lblEarnings");
-    earningsAccordion = this.FindByName<SvgCachedImage>("earningsAccordion");
-    EarningsList = this.FindByName<ListView>("EarningsList");
-    accrualsLayout = this.FindByName<StackLayout>("accrualsLayout");
-    lblTimeOffEarned = this.FindByName<Label>("lblTimeOffEarned");
-    accrualsAccordion = this.FindByName<SvgCachedImage>("accrualsAccordion");
-    AccrualsContainer = this.FindByName<ListView>("AccrualsContainer");
-        }
 
         /// <summary>
         /// Searches parentValues in order and returns the first match, so a style on a nearer
@@ -46,10 +20,10 @@ namespace BrideLor {
         private static Style FindStyle(object[] parentValues, string key) {
             if (parentValues != null) {
                 foreach (var parent in parentValues) {
-                    var provider = parent as global::Xamarin.Forms.Internals.IResourcesProvider;
-                    // IsResourcesCreated is checked first so that the search does not create an
-                    // empty dictionary on each parent.
-                    if (provider != null && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var value))
+                    var provider = parent as global::Xamarin.Forms.VisualElement;
+                    // IResourcesProvider (with IsResourcesCreated) is internal in Xamarin.Forms 5, so
+                    // the element's Resources are read directly.
+                    if (provider != null && provider.Resources.TryGetValue(key, out var value))
                         return (Style)value;
                 }
             }

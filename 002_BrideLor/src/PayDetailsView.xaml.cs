@@ -4,6 +4,7 @@ using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using PayItem = BrideLor.ViewModels.PayDetails.PayDetailSummaryViewModel;
 
 namespace BrideLor
 {
@@ -17,7 +18,7 @@ namespace BrideLor
             // Must run first: it creates listView, which the command provider call below needs.
             InitializeComponent();
 
-            _desktopDataTemplateSelector = new DesktopDataTemplateSelector(Theme.DetailValueLeftAligned.ToStyle());
+            _desktopDataTemplateSelector = new DesktopDataTemplateSelector((Style)Application.Current.Resources["DetailValueLeftAligned"]);
 
             ListViewCommandManager.SetCommandProvider(listView, new ListCommandProvider());
 
@@ -40,12 +41,12 @@ namespace BrideLor
                         {
                             // StartAndExpand lets the header take the spare width, which pushes
                             // the value label to the right edge.
-                            Style = Theme.DetailValueLeftAligned.ToStyle(),
+                            Style = (Style)Application.Current.Resources["DetailValueLeftAligned"],
                             HorizontalOptions = LayoutOptions.StartAndExpand
                         }.Bind(Label.TextProperty, nameof(PayItem.Header)),
                         new Label
                         {
-                            Style = Theme.DetailValue.ToStyle(),
+                            Style = (Style)Application.Current.Resources["DetailValue"],
                             HorizontalOptions = LayoutOptions.End
                         }.Bind(Label.TextProperty, nameof(PayItem.Hours))
                     }
@@ -70,12 +71,12 @@ namespace BrideLor
                     {
                         new Label
                         {
-                            Style = Theme.DetailValueLeftAligned.ToStyle(),
+                            Style = (Style)Application.Current.Resources["DetailValueLeftAligned"],
                             HorizontalOptions = LayoutOptions.StartAndExpand
                         }.Bind(Label.TextProperty, nameof(PayItem.Header)),
                         new Label
                         {
-                            Style = Theme.DetailValue.ToStyle(),
+                            Style = (Style)Application.Current.Resources["DetailValue"],
                             HorizontalOptions = LayoutOptions.End
                         }.Bind(Label.TextProperty, nameof(PayItem.Amount))
                     }
@@ -126,7 +127,7 @@ namespace BrideLor
                             }.Bind(Label.TextProperty, nameof(PayItem.Header)),
                             new Label
                             {
-                                Style = Theme.DetailValue.ToStyle(),
+                                Style = (Style)Application.Current.Resources["DetailValue"],
                                 HorizontalOptions = LayoutOptions.End
                             }.Bind(Label.TextProperty, nameof(PayItem.Hours))
                             }

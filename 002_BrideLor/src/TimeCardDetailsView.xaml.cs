@@ -20,7 +20,7 @@ namespace BrideLor
             // The view model takes the work date as a US-English date string, not as a DateTime.
             // It is set as BindingContext before InitializeComponent so the XAML bindings resolve
             // against it.
-            this.BindingContext = _vm = new TimeCardDetailsViewModel(workDate.Get_enUS_DateString(), hasException);
+            this.BindingContext = _vm = new TimeCardDetailsViewModel(DateTimeHelper.Get_enUS_DateString(workDate), hasException);
             InitializeComponent();
             LoadUIControls();
             _activityIndicator = DependencyService.Get<IActivityIndicator>();

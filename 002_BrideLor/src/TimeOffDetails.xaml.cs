@@ -69,7 +69,7 @@ namespace BrideLor
 
 			foreach (var day in _timeOffRequestDetails.Days)
 			{
-				var dateAndTime = new TimeOffDateAndTime(day.Date, day.Hours, day.Minutes, isExtendedTimeOff: false)
+				var dateAndTime = new TimeOffDateAndTime(day.Date, day.Hours, day.Minutes, isTOD: false)
 				{
 					HorizontalOptions = LayoutOptions.EndAndExpand
 				};
@@ -136,7 +136,7 @@ namespace BrideLor
 						Comment = NoteEditor.Text.Trim()
 					};
 
-					var statusResult = await Factory.ServiceFactory.CreateTimeOffService()
+					var statusResult = await ServiceFactory.CreateTimeOffService()
 						.CancelApprovedTimeOffRequest(updatePTORequest);
 					// Hidden before the switch so every status branch leaves the indicator off.
 					// The catch blocks hide it for thrown errors.
@@ -193,7 +193,7 @@ namespace BrideLor
 					_activityIndicator?.ShowActivityIndicator();
 					// EmployeeUid.Value throws if the client has no employee id, which is reported
 					// as an unknown error.
-					var statusResult = await Factory.ServiceFactory.CreateTimeOffService().DeleteTimeOffRequest(Util.Instance.SelectedClient.ClientId, Util.Instance.SelectedClient.EmployeeUid.Value, _timeOffRequestId);
+					var statusResult = await ServiceFactory.CreateTimeOffService().DeleteTimeOffRequest(Util.Instance.SelectedClient.ClientId, Util.Instance.SelectedClient.EmployeeUid.Value, _timeOffRequestId);
 
 					switch (statusResult.StatusCode)
 					{

@@ -107,7 +107,7 @@ namespace BrideLor
                 var response = await
                     ServiceFactory
                     .CreateTimeOffService()
-                    .DeleteTimeOffRequest(Util.Instance.SelectedClient.ClientId, (Guid)Util.Instance.SelectedClient.EmployeeUid, _timeOffRequestId);
+                    .DeleteTimeOffRequest(Util.Instance.SelectedClient.ClientId, (long)Util.Instance.SelectedClient.EmployeeUid, _timeOffRequestId);
 
                 // Only status 200 counts as success. Any other 2xx status falls through to the
                 // unknown-error alert.

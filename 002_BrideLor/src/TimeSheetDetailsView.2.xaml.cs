@@ -14,7 +14,7 @@ namespace BrideLor
         {
             InitializeComponent();
 
-            var vm = new TimeSheetDetailsViewModel(Navigation);
+            var vm = new TimeSheetDetailsViewModel();
             BindingContext = vm;
         }
 

@@ -430,7 +430,7 @@ namespace BrideLor
                     {
                         if (BrideLorMainApp.IsNetworkReachable)
                         {
-                            await Navigation.PushAsync(new PayPeriodTimeSheetView(isCurrentPayPeriod: true, endDate: DateTime.Now.Date), false);
+                            await Navigation.PushAsync(new PayPeriodTimeSheetView(true, DateTime.Now.Date), false);
                         }
                         else
                         {

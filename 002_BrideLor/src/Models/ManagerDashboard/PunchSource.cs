@@ -3,7 +3,7 @@ namespace BrideLor.Models.ManagerDashboard
     public enum PunchSource : int
     {
         /// <summary>
-        /// Codes run 1 to 10, so 0 maps to no named source.
+        /// Codes run 1 to 11, so 0 maps to no named source.
         /// </summary>
         Manual = 1,
         Clock = 2,
@@ -14,6 +14,7 @@ namespace BrideLor.Models.ManagerDashboard
         UnassignedPunch = 7,
         Portal = 8,
         Partner = 9,
-       MissedPunch = 10
+       MissedPunch = 10,
+        ManagerTimeCardPage = 11
     }
 }

@@ -8,6 +8,9 @@ namespace BrideLor.Models.ManagerDashboard
         None = 0,
         Auto = 1,
        In = 2,
-      Out = 3
+      Out = 3,
+        New = 4,
+        Edited = 5,
+        Deleted = 6
     }
 }

@@ -95,7 +95,7 @@ namespace BrideLor.ViewModels.MyProfile
             _checkpointInstanceUid = checkpointInstanceUid;
             RefreshObj = new RefreshObject
             {
-                ErrorText = ResourceHandler.GetControlValue(nameof(ResourceHandler.KeyName.lblPendingChangesRefreshError)),
+                ErrorText = ResourceHandler.GetControlValue("lblPendingChangesRefreshError"),
                 IsNoRecordsTextVisible = false,
                 DataRefresh = false
             };
@@ -115,7 +115,7 @@ namespace BrideLor.ViewModels.MyProfile
         /// </summary>
         public void LoadPendingChangesData()
         {
-            NoRecordsText = ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.LoadingPendingChanges));
+            NoRecordsText = ResourceHandler.GetPropertyValue("LoadingPendingChanges");
             RefreshObj.DataRefresh = false;
             RefreshObj.IsNoRecordsTextVisible = true;
             try
@@ -167,7 +167,7 @@ namespace BrideLor.ViewModels.MyProfile
                 HasPendingChangesData = true;
             }
             else
-                NoRecordsText = ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.NoPendingChangesRecords));
+                NoRecordsText = ResourceHandler.GetPropertyValue("NoPendingChangesRecords");
         }
 
         /// <summary>
@@ -182,10 +182,10 @@ namespace BrideLor.ViewModels.MyProfile
             if (!this.AcquireTapLock())
                 return;
 
-            AlertsHelper.DisplayQuestion(ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.lblCancelInfoTitle)),
-                    ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.lblCancelInfoMessage)),
-                    ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.AlertYes)),
-                    ResourceHandler.GetPropertyValue(nameof(ResourceHandler.KeyName.AlertNo)),
+            AlertsHelper.DisplayQuestion(ResourceHandler.GetPropertyValue("lblCancelInfoTitle"),
+                    ResourceHandler.GetPropertyValue("lblCancelInfoMessage"),
+                    ResourceHandler.GetPropertyValue("AlertYes"),
+                    ResourceHandler.GetPropertyValue("AlertNo"),
                     async (bool yes) =>
                     {
                         if (yes)

@@ -386,8 +386,8 @@ namespace BrideLor.ViewModels.NewTimeOff
                                 if (!tempTimeOff.ValidateHours())
                                     invalidIndex++;
                                 IsSubmitButtonEnabled = invalidIndex == 0;
-                                var isSelectedStartTime = DateTimeHelper.GetTimeSpan(tempTimeOff.StartTime);
-                                var isSelectedEndTime = DateTimeHelper.GetTimeSpan(tempTimeOff.EndTime);
+                                var isSelectedStartTime = DateTimeHelper.GetTimeSpan(tempTimeOff.StartTime, true);
+                                var isSelectedEndTime = DateTimeHelper.GetTimeSpan(tempTimeOff.EndTime, false);
                                 // The filter does not depend on the shift. In ManageTimeOff every
                                 // shift of the day is marked as clashing, since a full day covers
                                 // all of them. In TimeOff no shift is touched.
@@ -983,7 +983,7 @@ namespace BrideLor.ViewModels.NewTimeOff
                     // are the sum of all its shifts. For example, shifts of 4 and 3.5 hours give
                     // 7.5.
                     timeOffDay.DefaultStartTimeSpan = timeOffDay.StartTimeSpan = DateTimeHelper.GetTimeSpan(timeOffDay.Schedules[0].StartTime, true);
-                    timeOffDay.DefaultEndTimeSpan = timeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(timeOffDay.Schedules[0].EndTime);
+                    timeOffDay.DefaultEndTimeSpan = timeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(timeOffDay.Schedules[0].EndTime, false);
                     timeOffDay.Schedules.ForEach(e => { timeOffDay.TotalWorkHours += e.TotalWorkHours; });
                     timeOffDay.DefaultHours = timeOffDay.Hours = timeOffDay.TotalWorkHours;
                     timeOffDay.HasScheduleOnDay = true;
@@ -991,7 +991,7 @@ namespace BrideLor.ViewModels.NewTimeOff
                 else
                 {
                     timeOffDay.DefaultStartTimeSpan = timeOffDay.StartTimeSpan = DateTimeHelper.GetTimeSpan(null, true);
-                    timeOffDay.DefaultEndTimeSpan = timeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(null);
+                    timeOffDay.DefaultEndTimeSpan = timeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(null, false);
                     // TimeSpan.Hours keeps only whole hours, so a 09:00 to 17:30 window would
                     // count as 8.
                     timeOffDay.DefaultHours = timeOffDay.Hours = (timeOffDay.Date.Date.Add(timeOffDay.EndTimeSpan) - timeOffDay.Date.Date.Add(timeOffDay.StartTimeSpan)).Hours;
@@ -1048,7 +1048,7 @@ namespace BrideLor.ViewModels.NewTimeOff
                 // The stored times also become the defaults, so resetting the day to full restores
                 // them rather than the shift times.
                 tempTimeOffDay.DefaultStartTimeSpan = tempTimeOffDay.StartTimeSpan = DateTimeHelper.GetTimeSpan(tempTimeOffDay.StartTime, true);
-                tempTimeOffDay.DefaultEndTimeSpan = tempTimeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(tempTimeOffDay.EndTime);
+                tempTimeOffDay.DefaultEndTimeSpan = tempTimeOffDay.EndTimeSpan = DateTimeHelper.GetTimeSpan(tempTimeOffDay.EndTime, false);
                 tempTimeOffDay.Schedules = GetSchedulesForDay(timeOffDateDetail.Date, tempTimeOffDay.StartTime, tempTimeOffDay.EndTime, tempTimeOffDay.IsPartial.Value);
                 
                 if (tempTimeOffDay.Schedules.Any())
@@ -1095,8 +1095,8 @@ namespace BrideLor.ViewModels.NewTimeOff
             }
             var schedulesForDate = new List<TimeOffRequestDay.ScheduleInfo>();
             var newScheduleInfo = new TimeOffRequestDay.ScheduleInfo();
-            var isSelectedStartTime = DateTimeHelper.GetTimeSpan(startTime);
-            var isSelectedEndTime = DateTimeHelper.GetTimeSpan(endTime);
+            var isSelectedStartTime = DateTimeHelper.GetTimeSpan(startTime, true);
+            var isSelectedEndTime = DateTimeHelper.GetTimeSpan(endTime, false);
 
             foreach (var schedule in dayList)
             {
@@ -1108,8 +1108,8 @@ namespace BrideLor.ViewModels.NewTimeOff
                     newScheduleInfo.IsImpactedByTimeOff = true;
                     if (isPartial)
                     {
-                        var isShiftStart = DateTimeHelper.GetTimeSpan(new DateTime?(schedule.StartTime));
-                        var isShiftEnd = DateTimeHelper.GetTimeSpan(new DateTime?(schedule.EndTime));
+                        var isShiftStart = DateTimeHelper.GetTimeSpan(new DateTime?(schedule.StartTime), true);
+                        var isShiftEnd = DateTimeHelper.GetTimeSpan(new DateTime?(schedule.EndTime), false);
 
                         if (isSelectedEndTime <= isShiftStart || isSelectedStartTime >= isShiftEnd)
                         {

@@ -50,6 +50,11 @@ namespace BrideLor.ViewModels.TimeSheet
         /// selectedDate.
         /// </summary>
         public bool IsUpdate { get; set; }
+
+        /// <summary>
+        /// The day's hours by note, as the page's hour fields change them.
+        /// </summary>
+        public List<GroupedTimeSheet> TimeSheet { get; } = new List<GroupedTimeSheet>();
         
         private RefreshObject _refreshObj;
         public RefreshObject RefreshObj

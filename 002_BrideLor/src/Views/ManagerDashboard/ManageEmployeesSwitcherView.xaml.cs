@@ -192,7 +192,7 @@ namespace BrideLor.Views.ManagerDashboard
                 var item = args.Item as MyTeamSearchResultsModel;
                 var employeeInfo = new EmployeeInfo(item.EmployeeUid, item.EmployeeName, string.Empty, Util.Instance.GetProfilePicture(item.EmployeeUid));
 
-                var manageEmployeeView = new ManageEmployeeView(employeeInfo, backButtonTitle: "Summary", fromSearch: fromSearch);
+                var manageEmployeeView = new ManageEmployeeView(employeeInfo, tab: "Summary", fromSearch: fromSearch);
                 await Navigation.PushAsync(manageEmployeeView, false);
             }
             catch(AppNetworkError appError)
@@ -328,7 +328,7 @@ namespace BrideLor.Views.ManagerDashboard
             switch(_vm.CurrentlyViewingOption)
             {
                 case CurrentlyViewing.ManageTimeOff:
-                    return new ManageTimeOffDashboardView(Util.Instance.AppContext.ManageTOContext.ManageTimeOffViewModel ?? new ManageTimeOffViewModel());
+                    return new ManageTimeOffDashboardView(Util.Instance.AppContext.ManageTOContext.ManageTimeOffViewModel ?? new ManageTimeOffViewModel(null, null));
                 case CurrentlyViewing.ManageTimeCardApprovals:
                     return new ManageTimeCardApprovalsDashboardView();                  
                 case CurrentlyViewing.AllPeople:
@@ -336,7 +336,7 @@ namespace BrideLor.Views.ManagerDashboard
                     return new MyTeamView(false);
                 case CurrentlyViewing.MyTeam:
                 default:
-                    return new MyTeamView();
+                    return new MyTeamView(true);
             }
         }
 

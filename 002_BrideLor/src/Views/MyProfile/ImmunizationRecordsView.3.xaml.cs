@@ -213,7 +213,7 @@ namespace BrideLor.Views.MyProfile
 			// BindableLayout renders one CreateDocumentationImageCell per entry in Images without
 			// virtualization, so every image is built up front.
 			slDocumenationLayout.SetBinding(global::Xamarin.Forms.BindableLayout.ItemsSourceProperty, new global::Xamarin.Forms.Binding("Images"));
-			global::Xamarin.Forms.BindableLayout.SetItemTemplate(slDocumenationLayout, new global::Xamarin.Forms.DataTemplate(CreateDocumentationImageCell));
+			global::Xamarin.Forms.BindableLayout.SetItemTemplate(slDocumenationLayout, new global::Xamarin.Forms.DataTemplate(LoadImmunizationRecordTemplate));
 			slDocumentation.Children.Add(slDocumenationLayout);
 
 			var separator = new global::Xamarin.Forms.BoxView

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace BrideLor.Tests
+{
+    /// <summary>
+    /// Runs the start (stubs/AndroidHost) as its own process, as `dotnet run --project
+    /// stubs/AndroidHost` does, with settings and accounts in fresh files, and keeps what it printed.
+    /// </summary>
+    public sealed class Phone : IDisposable
+    {
+        readonly Process process;
+        readonly StringBuilder output = new StringBuilder();
+        readonly string folder = Path.Combine(Path.GetTempPath(), "bridelor-test-" + Guid.NewGuid().ToString("N"));
+
+        public Phone()
+        {
+            Directory.CreateDirectory(folder);
+            var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "AndroidHost.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            start.Environment["BRIDELOR_SETTINGS_FILE"] = Path.Combine(folder, "settings.json");
+            start.Environment["BRIDELOR_ACCOUNTS_FILE"] = Path.Combine(folder, "accounts.json");
+            process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+        }
+
+        /// <summary>Sends one command; the host runs it once the previous one is done.</summary>
+        public void Send(string command) => process.StandardInput.WriteLine(command);
+
+        /// <summary>Ends the input, waits for the host to finish and returns each screen it printed.</summary>
+        public List<string> Screens()
+        {
+            process.StandardInput.Close();
+            if (!process.WaitForExit(120_000))
+                process.Kill(true);
+            process.WaitForExit();
+            string text;
+            lock (output) text = output.ToString();
+            var screens = new List<string>();
+            var current = new StringBuilder();
+            foreach (var line in text.Split('\n').Select(l => l.TrimEnd('\r')))
+            {
+                if (line.StartsWith("> "))
+                {
+                    screens.Add(current.ToString());
+                    current.Clear();
+                }
+                current.AppendLine(line);
+            }
+            screens.Add(current.ToString());
+            return screens;
+        }
+
+        /// <summary>Runs the commands and returns the last screen.</summary>
+        public static string Run(params string[] commands)
+        {
+            using var phone = new Phone();
+            foreach (var command in commands)
+                phone.Send(command);
+            return phone.Screens().Last();
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+                process.Kill(true);
+            process.Dispose();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+    }
+}
