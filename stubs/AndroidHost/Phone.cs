@@ -17,6 +17,7 @@ namespace AndroidHost
   {
     readonly List<object> dialogs = new List<object>();
     int shownUris;
+    DateTime lastTap;
 
     public MainApplication Application { get; private set; }
 
@@ -121,6 +122,7 @@ namespace AndroidHost
         case "":
           return null;
         case "tap":
+          Pace();
           return Tap(Unquote(rest));
         case "type":
           return TypeInto(rest);
@@ -129,6 +131,15 @@ namespace AndroidHost
         default:
           return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back)";
       }
+    }
+
+    /// <summary>A person takes a moment between two taps; the app's tap lock refuses faster ones.</summary>
+    void Pace()
+    {
+      var wait = lastTap + TimeSpan.FromSeconds(1.2) - DateTime.Now;
+      if (wait > TimeSpan.Zero)
+        System.Threading.Thread.Sleep(wait);
+      lastTap = DateTime.Now;
     }
 
     string Tap(string target)
