@@ -8,9 +8,9 @@ using Xamarin.Forms;
 namespace BrideLor
 {
     /// <summary>
-    /// The app's log: errors go to App Center Crashes and events to App Center Analytics. Every
-    /// entry is also written to the debug output, and errors to the standard error stream.
-    /// Logging never throws to the caller.
+    /// The app's log: errors go to App Center Crashes and events to App Center Analytics and the
+    /// in-app guides. Every entry is also written to the debug output, and errors to the standard
+    /// error stream. Logging never throws to the caller.
     /// </summary>
     public static class Logger
     {
@@ -58,6 +58,8 @@ namespace BrideLor
             try
             {
                 Analytics.TrackEvent(eventName, properties);
+                // The in-app guides get the event too, when the platform provides them.
+                DependencyService.Get<IPendoSdk>()?.LogEvent(eventName);
             }
             catch (Exception)
             {

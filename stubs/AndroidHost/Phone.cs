@@ -1,12 +1,15 @@
-// The start program's phone: starts the Android head as Android would, shows the current page as text and runs tap/type/back commands.
+// The start program's phone: starts the Android head as Android would, shows the current page as text and runs tap/type/back/push commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Android.Runtime;
 using BrideLor.Droid;
+using Firebase.Messaging;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -17,6 +20,7 @@ namespace AndroidHost
   {
     readonly List<object> dialogs = new List<object>();
     int shownUris;
+    int shownIntents;
     DateTime lastTap;
 
     public MainApplication Application { get; private set; }
@@ -70,7 +74,7 @@ namespace AndroidHost
       return error == null ? screen : error + Environment.NewLine + screen;
     }
 
-    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, crashes).</summary>
+    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, started activities, crashes).</summary>
     public string Screen()
     {
       var text = new StringBuilder();
@@ -89,6 +93,11 @@ namespace AndroidHost
       lock (AndroidPlatformServices.OpenedUris)
         for (; shownUris < AndroidPlatformServices.OpenedUris.Count; shownUris++)
           text.AppendLine($"[OPENED {AndroidPlatformServices.OpenedUris[shownUris]}]");
+      for (; shownIntents < Android.Content.Context.StartedActivities.Count; shownIntents++)
+      {
+        var intent = Android.Content.Context.StartedActivities[shownIntents];
+        text.AppendLine($"[STARTED {intent.Action ?? intent.Component?.Name} {intent.Data}]".Replace(" ]", "]"));
+      }
       foreach (var error in MainThread.TakeErrors())
       {
         text.AppendLine($"! crash: {Describe(error)}");
@@ -128,8 +137,10 @@ namespace AndroidHost
           return TypeInto(rest);
         case "back":
           return Back();
+        case "push":
+          return Push(rest);
         default:
-          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back)";
+          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back, push KEY=VALUE ...)";
       }
     }
 
@@ -322,6 +333,29 @@ namespace AndroidHost
 
       Activity.OnBackPressed();
       return null;
+    }
+
+    /// <summary>
+    /// Hands a push message with the given data to the head's messaging service, as Firebase does (off the main
+    /// thread), then taps the notification it shows: the single-top activity is paused and resumed with its intent.
+    /// </summary>
+    string Push(string rest)
+    {
+      var builder = new RemoteMessage.Builder("host");
+      foreach (Match pair in Regex.Matches(rest, "([^\\s=]+)=(\"[^\"]*\"|\\S*)"))
+        builder.AddData(pair.Groups[1].Value, Unquote(pair.Groups[2].Value));
+      var manager = Android.App.NotificationManager.FromContext(Application);
+      var shown = manager.ActiveNotifications.Values.ToList();
+      Task.Run(() => new FirebaseNotificationService().OnMessageReceived(builder.Build())).Wait();
+
+      var posted = manager.ActiveNotifications.FirstOrDefault(n => !shown.Contains(n.Value));
+      if (posted.Value == null)
+        return "! no notification was shown";
+      if (posted.Value.AutoCancel)
+        manager.Cancel(posted.Key);
+      Lifecycle("OnPause", Type.EmptyTypes);
+      Lifecycle("OnResume", Type.EmptyTypes);
+      return $"[NOTIFICATION {posted.Value.ContentTitle}: {posted.Value.ContentText}]";
     }
 
     void Open(object dialog)

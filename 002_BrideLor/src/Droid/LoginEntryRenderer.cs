@@ -6,6 +6,7 @@ using BrideLor.Droid;
 using Xamarin.Forms.Platform.Android;
 using EntryRenderer = Xamarin.Forms.Platform.Android.EntryRenderer;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(LoginEntry), typeof(LoginEntryRenderer))]
 namespace BrideLor.Droid
 {
     /// <summary>

@@ -32,6 +32,9 @@ using Environment = Android.OS.Environment;
 using Uri = Android.Net.Uri;
 using Firebase;
 
+[assembly: ExportRenderer(typeof(Telerik.XamarinForms.Input.RadCalendar), typeof(BrideLor.Droid.OverrideCalendarRenderer))]
+[assembly: ExportRenderer(typeof(BrideLor.CustomEditor), typeof(BrideLor.Droid.CustomEditorRenderer))]
+[assembly: ExportRenderer(typeof(BrideLor.SearchBarV2), typeof(BrideLor.Droid.SearchBarV2Renderer))]
 namespace BrideLor.Droid
 {
   /// <summary>

@@ -8,6 +8,7 @@ using RadioButton = BrideLor.CustomRadioButton;
 using ARadioButton = Android.Widget.RadioButton;
 using Android.Content.Res;
 
+[assembly: ExportRenderer(typeof(BrideLor.CustomRadioButton), typeof(BrideLor.Droid.RadioButtonRenderer))]
 namespace BrideLor.Droid
 {
 	/// <summary>

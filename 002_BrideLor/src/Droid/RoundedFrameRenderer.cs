@@ -10,6 +10,7 @@ using AColor = Android.Graphics.Color;
 using AView = Android.Views.View;
 using AApplication = Android.App.Application;
 
+[assembly: ExportRenderer(typeof(RoundedFrame), typeof(RoundedFrameRenderer))]
 namespace BrideLor.Droid
 {
 	public class RoundedFrameRenderer : FrameRenderer

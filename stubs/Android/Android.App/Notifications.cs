@@ -108,5 +108,7 @@ namespace Android.App
     public void CreateNotificationChannel(NotificationChannel channel) => channels[channel.Id] = channel;
 
     public void Notify(int id, Notification notification) => active[id] = notification;
+
+    public void Cancel(int id) => active.Remove(id);
   }
 }

@@ -29,7 +29,7 @@ namespace ApiServer
                 }
                 lock (store.Sync)
                 {
-                    store.DeviceRegistrations[registrationId] = new DeviceRecord
+                    store.DeviceRegistrations[registrationId] = Store.LastDeviceRegistration = new DeviceRecord
                     {
                         RegistrationId = registrationId,
                         Platform = fields.Field("platform"),
@@ -47,6 +47,11 @@ namespace ApiServer
     public partial class Store
     {
         public Dictionary<string, DeviceRecord> DeviceRegistrations { get; } = new Dictionary<string, DeviceRecord>();
+
+        /// <summary>
+        /// The latest registration stored, as LastMfaCode is the latest code.
+        /// </summary>
+        public static DeviceRecord LastDeviceRegistration { get; set; }
     }
 
     public class DeviceRecord
