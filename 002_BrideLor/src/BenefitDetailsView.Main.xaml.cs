@@ -5,6 +5,7 @@ namespace BrideLor
         public BenefitDetailsView(BenefitDetailsViewModel viewModel)
         {
             InitializeComponent();
+            LoadUIControls();
             BindingContext = viewModel;
         }
     }

@@ -188,9 +188,7 @@ namespace BrideLor
 
 			// Menu entries
 			HomeMenu = CreateMenuItem ("HomeMenu", Localize ("HomeMenu"), "home_active_menu", "home_inactive", null, "Home");
-			// Passing null as the name leaves MenuNameProperty unset, so this entry keeps the
-			// control's default text.
-			ManageEmployeesMenu = CreateMenuItem ("ManageEmployeesMenu", null, "org_active_menu", "org_inactive", "ManageEmployeesVisible", "ManageEmployees");
+			ManageEmployeesMenu = CreateMenuItem ("ManageEmployeesMenu", Localize ("ManageEmployees"), "org_active_menu", "org_inactive", "ManageEmployeesVisible", "ManageEmployees");
 			ChatMenu = CreateMenuItem ("ChatMenu", Localize ("lblChat"), "app_feedback_active", "app_feedback_inactive", "ChatVisible", "Chat");
 			ATSMenu = CreateMenuItem ("ATSMenu", Localize ("ATS"), "icon_recruiting_active", "icon_recruiting_gray", "ATSVisible", "ATS");
 			// The "TimeCard" label is a fixed string, not localized, so it shows the same in every
