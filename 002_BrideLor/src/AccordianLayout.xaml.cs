@@ -150,8 +150,7 @@ namespace BrideLor
 
         private void PrivacyPolicy_Clicked(object sender, System.EventArgs e)
         {
-            // Needs an IWebView implementation registered with DependencyService on each platform.
-            DependencyService.Get<IWebView>().LoadWebView("http://www.employer-portal.example/privacy-policy");
+            Navigation.PushAsync(new PrivacyPolicyView(), false);
         }
 
         private void NavigateToFeedbackView(object sender, System.EventArgs args)

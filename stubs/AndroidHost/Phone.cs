@@ -17,6 +17,7 @@ namespace AndroidHost
   {
     readonly List<object> dialogs = new List<object>();
     int shownUris;
+    int shownIntents;
     DateTime lastTap;
 
     public MainApplication Application { get; private set; }
@@ -89,6 +90,10 @@ namespace AndroidHost
       lock (AndroidPlatformServices.OpenedUris)
         for (; shownUris < AndroidPlatformServices.OpenedUris.Count; shownUris++)
           text.AppendLine($"[OPENED {AndroidPlatformServices.OpenedUris[shownUris]}]");
+      // Links the head hands to another app (ACTION_VIEW intents: the browser, the store).
+      for (; shownIntents < Android.Content.Context.StartedActivities.Count; shownIntents++)
+        if (Android.Content.Context.StartedActivities[shownIntents].Data != null)
+          text.AppendLine($"[OPENED {Android.Content.Context.StartedActivities[shownIntents].Data}]");
       foreach (var error in MainThread.TakeErrors())
       {
         text.AppendLine($"! crash: {Describe(error)}");

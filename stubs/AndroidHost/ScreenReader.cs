@@ -96,7 +96,8 @@ namespace AndroidHost
             Add(ItemKind.Tappable, $"[IMAGE {NameOf(image) ?? SourceName(image.Source)}]", image, SourceName(image.Source));
           return;
         case WebView web:
-          Add(ItemKind.Text, $"[WEB {(web.Source as UrlWebViewSource)?.Url ?? "html"}]", web);
+          // The app's CustomWebView names its page in Uri (its renderer loads it with headers).
+          Add(ItemKind.Text, $"[WEB {(web.Source as UrlWebViewSource)?.Url ?? (web as BrideLor.CustomWebView)?.Uri ?? "html"}]", web);
           return;
         case ListView list:
           WalkList(list);

@@ -15,11 +15,18 @@ namespace BrideLor.Tests
     {
         readonly Process process;
         readonly StringBuilder output = new StringBuilder();
-        readonly string folder = Path.Combine(Path.GetTempPath(), "bridelor-test-" + Guid.NewGuid().ToString("N"));
+        readonly string folder;
+        readonly bool ownFolder;
 
-        public Phone()
+        /// <summary>
+        /// folder: where the phone keeps its settings and accounts (given, it outlives the phone: a
+        /// second Phone on it is the same phone restarted); environment: extra variables for the host.
+        /// </summary>
+        public Phone(string folder = null, Dictionary<string, string> environment = null)
         {
-            Directory.CreateDirectory(folder);
+            ownFolder = folder == null;
+            this.folder = folder ?? Path.Combine(Path.GetTempPath(), "bridelor-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this.folder);
             var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "AndroidHost.dll"))
             {
                 RedirectStandardInput = true,
@@ -27,8 +34,10 @@ namespace BrideLor.Tests
                 RedirectStandardError = true,
                 UseShellExecute = false,
             };
-            start.Environment["BRIDELOR_SETTINGS_FILE"] = Path.Combine(folder, "settings.json");
-            start.Environment["BRIDELOR_ACCOUNTS_FILE"] = Path.Combine(folder, "accounts.json");
+            start.Environment["BRIDELOR_SETTINGS_FILE"] = Path.Combine(this.folder, "settings.json");
+            start.Environment["BRIDELOR_ACCOUNTS_FILE"] = Path.Combine(this.folder, "accounts.json");
+            foreach (var variable in environment ?? new Dictionary<string, string>())
+                start.Environment[variable.Key] = variable.Value;
             process = Process.Start(start);
             process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             process.ErrorDataReceived += (s, e) => { };
@@ -77,7 +86,8 @@ namespace BrideLor.Tests
             if (!process.HasExited)
                 process.Kill(true);
             process.Dispose();
-            try { Directory.Delete(folder, true); } catch (IOException) { }
+            if (ownFolder)
+                try { Directory.Delete(folder, true); } catch (IOException) { }
         }
     }
 }

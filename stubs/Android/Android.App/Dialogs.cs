@@ -63,14 +63,17 @@ namespace Android.App
       Theme = theme;
     }
 
-    // Added to the manager under its tag; the fragment lifecycle is not run here.
+    // Added to the manager under its tag, then created, shown and resumed as Android does.
     public virtual void Show(FragmentManager manager, string tag)
     {
       Tag = tag;
       Activity = manager.Owner;
       manager.Fragments[tag ?? string.Empty] = this;
+      OnCreate(null);
       Dialog = new Dialog(Activity);
+      OnCreateView(new LayoutInflater(Activity), null, null);
       Dialog.Show();
+      OnResume();
     }
 
     public virtual void Dismiss()

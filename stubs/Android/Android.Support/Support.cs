@@ -1,5 +1,6 @@
-// Stand-in for the Android support libraries' members the head uses: FingerprintManagerCompat (this device has no
-// fingerprint hardware), CancellationSignal, LocalBroadcastManager, NotificationManagerCompat, AppCompatTextView.
+// Stand-in for the Android support libraries' members the head uses: FingerprintManagerCompat (no fingerprint hardware,
+// unless BRIDELOR_FINGERPRINT=match: an enrolled finger whose scans match), CancellationSignal, LocalBroadcastManager,
+// NotificationManagerCompat, AppCompatTextView.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -37,14 +38,27 @@ namespace Android.Support.V4.Hardware.Fingerprint
 
     public static FingerprintManagerCompat From(Context context) => new FingerprintManagerCompat();
 
-    public bool IsHardwareDetected => false;
+    static readonly string Finger = System.Environment.GetEnvironmentVariable("BRIDELOR_FINGERPRINT");
 
-    public bool HasEnrolledFingerprints => false;
+    public bool IsHardwareDetected => Finger == "match";
 
-    // Without hardware the request ends at once with the hardware-unavailable error.
+    public bool HasEnrolledFingerprints => IsHardwareDetected;
+
+    // Without hardware the request ends at once with the hardware-unavailable error; with it, the finger is
+    // laid on the sensor once the main thread is free again (unless the request was cancelled by then).
     public void Authenticate(CryptoObject crypto, int flags, Android.Support.V4.OS.CancellationSignal cancel, AuthenticationCallback callback, Handler handler)
     {
-      callback?.OnAuthenticationError(ErrorHardwareUnavailable, new Java.Lang.String("Fingerprint hardware not available."));
+      if (!IsHardwareDetected)
+      {
+        callback?.OnAuthenticationError(ErrorHardwareUnavailable, new Java.Lang.String("Fingerprint hardware not available."));
+        return;
+      }
+      Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+      {
+        if (cancel != null && cancel.IsCanceled)
+          return;
+        callback?.OnAuthenticationSucceeded(new AuthenticationResult(crypto));
+      });
     }
 
     public class CryptoObject : Java.Lang.Object

@@ -180,13 +180,33 @@ namespace Android.Views
 
     public Context Context { get; }
 
-    // Layout files are not read here: a layout becomes an empty frame.
+    // Layout files are not read here: a layout becomes a frame that makes each view asked for by id.
     public virtual View Inflate(int resource, ViewGroup root, bool attachToRoot)
     {
-      var view = new Android.Widget.FrameLayout(Context);
+      var view = new InflatedLayout(Context);
       if (root != null && attachToRoot)
         root.AddView(view);
       return view;
+    }
+  }
+
+  // A layout whose file is not read: a view asked for by id is made, of the type asked, on first request.
+  public class InflatedLayout : Android.Widget.FrameLayout
+  {
+    public InflatedLayout(Context context) : base(context)
+    {
+    }
+
+    public override T FindViewById<T>(int id)
+    {
+      var found = base.FindViewById<T>(id);
+      if (found == null && typeof(T).GetConstructor(new[] { typeof(Context) }) != null)
+      {
+        found = (T)Activator.CreateInstance(typeof(T), Context);
+        found.Id = id;
+        AddView(found);
+      }
+      return found;
     }
   }
 
