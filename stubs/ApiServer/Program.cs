@@ -30,6 +30,7 @@ namespace ApiServer
             app.MapMetadata(store);
             app.MapDevices(store);
             app.MapPeople(store);
+            app.MapSettings(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
