@@ -24,6 +24,11 @@ namespace BrideLor
             BindingContext = _viewModel = new NavigationListViewModel(this);
             _viewModel.ShowHideNavigationMenuItems();
 
+            // The client switcher (shown for a user of several clients) opens the client list.
+            var clientSwitcherTap = new TapGestureRecognizer();
+            clientSwitcherTap.Tapped += async (sender, e) => await Navigation.PushModalAsync(new ClientSelectionView());
+            imgClientSwitcher.GestureRecognizers.Add(clientSwitcherTap);
+
             // The master-detail page reports which entry ended up showing (Home after a failure),
             // or asks to go back to the previous one after a cancelled sign-out.
             MessagingCenter.Unsubscribe<string, string>("NavigationListSelectedIndex", "SelectedMenuItem");

@@ -11,10 +11,14 @@ namespace Xamarin.Forms
   {
     public static bool IsInitialized { get; private set; }
 
+    /// <summary>The activity Init was called with (renderers are created with it).</summary>
+    public static global::Android.Content.Context Context { get; private set; }
+
     public static void Init(Activity activity, Bundle bundle)
     {
       // The calling thread is the main thread: awaits resume through its queue.
       SynchronizationContext.SetSynchronizationContext(MainThread.Context);
+      Context = activity;
 
       Device.PlatformServices = new AndroidPlatformServices(activity);
       Device.Info = new PhoneDeviceInfo();

@@ -121,7 +121,12 @@ namespace Xamarin.Forms.Platform.Android
     {
       base.OnElementChanged(e);
       if (e.NewElement != null && Control == null)
+      {
         SetNativeControl(new AWebView(Context));
+        // As the Forms web view client does: a finished page is reported as the element's navigation.
+        Control.PageFinished += url => ((IWebViewController)Element)?.SendNavigated(
+          new WebNavigatedEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url, WebNavigationResult.Success));
+      }
     }
   }
 

@@ -74,6 +74,7 @@ namespace Xamarin.Forms.Platform.Android
         {
           // What a page's renderer does on attach; alerts wait for it.
           isPlatformEnabled.SetValue(page, true);
+          WebViewRenderers.Attach(page);
           page.SendAppearing();
         }
       }

@@ -6,6 +6,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
@@ -22,6 +23,8 @@ namespace ApiServer
 
         public static void MapAuth(this WebApplication app, Store store)
         {
+            Store.Current = store;
+
             app.MapGet(Infra + "/v3/GetSSOIdentityProvider", (HttpRequest request) =>
             {
                 var user = store.FindUser(request.Query("username"));
@@ -167,6 +170,7 @@ namespace ApiServer
                 {
                     grant.ClientId = clientId;
                 }
+                Interlocked.Increment(ref store.Refreshes);
                 return Results.Json(Token(store.CreateSession(grant), true), Store.Json);
             });
 
@@ -243,28 +247,35 @@ namespace ApiServer
                 }, Store.Json);
             });
 
-            // The SSO identity provider's page, opened by the app's web view; its callback page's
-            // body is "<string>{token reply}</string>", which LoginViewModel.SSOLoginUser reads.
+            // The SSO identity provider, opened by the app's web view. It knows its users (the
+            // device's sign-in with it is kept), so it signs the named SSO user in and redirects to
+            // its callback page with a one-time ticket; that page's body is
+            // "<string>{token reply}</string>", which LoginViewModel.SSOLoginUser reads.
             app.MapGet("/sso/login", (HttpRequest request) =>
             {
-                var username = WebUtility.HtmlEncode(request.Query("username"));
-                var failed = request.Query("failed") == "1" ? "<p>The user name or password is incorrect.</p>" : "";
-                return Results.Content("<html><body><h1>Single sign-on</h1>" + failed
-                    + "<form method=\"post\" action=\"/sso/callback\">"
-                    + "<input name=\"username\" value=\"" + username + "\"/>"
-                    + "<input name=\"password\" type=\"password\"/>"
-                    + "<button type=\"submit\">Sign in</button></form></body></html>", "text/html");
+                var user = store.FindUser(request.Query("username"));
+                if (user == null || !user.Sso)
+                {
+                    return Results.Content("<html><body><h1>Single sign-on</h1><p>There is no single sign-on account for this user.</p></body></html>", "text/html");
+                }
+                var ticket = Guid.NewGuid().ToString("N");
+                lock (store.Sync)
+                {
+                    store.SsoTickets[ticket] = store.CreateSession(store.CreateGrant(user, store.ChooseClient(user, 0)));
+                }
+                return Results.Redirect("/sso/callback?ticket=" + ticket);
             });
 
-            app.MapPost("/sso/callback", async (HttpRequest request) =>
+            app.MapGet("/sso/callback", (HttpRequest request) =>
             {
-                var fields = await Requests.ReadFieldsAsync(request);
-                var user = store.FindUser(fields.Field("username"));
-                if (user == null || !user.Sso || user.Password != fields.Field("password"))
+                Session session;
+                lock (store.Sync)
                 {
-                    return Results.Redirect("/sso/login?failed=1&username=" + WebUtility.UrlEncode(fields.Field("username")));
+                    if (!store.SsoTickets.Remove(request.Query("ticket") ?? "", out session))
+                    {
+                        return Results.Content("<html><body><p>The sign-in has expired. Please try again.</p></body></html>", "text/html");
+                    }
                 }
-                var session = store.CreateSession(store.CreateGrant(user, store.ChooseClient(user, 0)));
                 // The SSO reply carries the token as is; the app rotates it itself (TokenEncrypt).
                 return Results.Content("<string>" + JsonSerializer.Serialize(Token(session, false), Store.Json) + "</string>", "text/html");
             });
@@ -403,6 +414,25 @@ namespace ApiServer
                 DaysTillPasswordExpiry = user.PasswordExpiresInDays,
             };
         }
+    }
+
+    public partial class Store
+    {
+        /// <summary>
+        /// The store of the server started last, for tests running it in-process (they flip seed
+        /// switches, such as the metadata versions, through it).
+        /// </summary>
+        public static Store Current { get; set; }
+
+        /// <summary>
+        /// Access tokens issued by RefreshToken so far.
+        /// </summary>
+        public int Refreshes;
+
+        /// <summary>
+        /// SSO sign-ins waiting for the app's web view to fetch the callback page.
+        /// </summary>
+        public readonly Dictionary<string, Session> SsoTickets = new Dictionary<string, Session>();
     }
 
     public class SsoProviderReply
