@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using ApiServer;
+using Xunit;
+
+namespace BrideLor.Tests
+{
+    /// <summary>
+    /// Sign in (password, MFA, SSO), start-up metadata, client switch, no access, password expiry,
+    /// staying signed in, the home dashboard with its drawer, and sign out.
+    /// </summary>
+    [Collection("app")]
+    public class AuthTests
+    {
+        static string[] SignIn(string user, string password = "Passw0rd!") =>
+            new[] { "type Username " + user, "tap Next", "type Password " + password, "tap LoginButton" };
+
+        static string[] Then(string[] first, params string[] more) => first.Concat(more).ToArray();
+
+        /// <summary>Runs the phone with a seed switch flipped, and sets it back afterwards.</summary>
+        static string RunWith(Action flip, Action restore, params string[] commands)
+        {
+            flip();
+            try
+            {
+                return Phone.Run(commands);
+            }
+            finally
+            {
+                restore();
+            }
+        }
+
+        static Store Store => Store.Current;
+
+        // Job 1
+        [Fact]
+        public void TheRightPasswordOpensHome()
+        {
+            var screen = Phone.Run(SignIn("employee"));
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Contains("Emma Reyes", screen);
+        }
+
+        // Login error mapping: the server's codes and the app's own checks become the app's messages.
+        [Theory]
+        [InlineData("employee", "Wrong-pass1", "[ALERT Sign In Error: The username or password you entered is incorrect.]")]
+        [InlineData("employee", "short", "[ALERT Sign In Error: The username or password you entered is incorrect.]")]
+        [InlineData("locked", "Passw0rd!", "[ALERT Sign In Error: Your account is locked.")]
+        [InlineData("expired", "Passw0rd!", "[ALERT Sign In Error: Your password has expired. Would you like to change it now?]")]
+        public void RefusedSignInsShowTheAppsMessage(string user, string password, string alert)
+        {
+            var screen = Phone.Run(SignIn(user, password));
+
+            Assert.Contains(alert, screen);
+            Assert.Contains("== LoginView", screen);
+        }
+
+        [Fact]
+        public void AnEmptyPasswordIsRefusedBeforeAsking()
+        {
+            var screen = Phone.Run("type Username employee", "tap Next", "tap LoginButton");
+
+            Assert.Contains("[ALERT Sign In Error: Please enter your username and password.]", screen);
+        }
+
+        // Job 2
+        [Fact]
+        public void AnUnsupportedVersionShowsTheUpdatePage()
+        {
+            var screen = RunWith(() => Store.Seed.Metadata.MinimumAppVersion = "99.0", () => Store.Seed.Metadata.MinimumAppVersion = "1.0");
+
+            Assert.Contains("== UpdateAppView", screen);
+            Assert.Contains("Update Required", screen);
+        }
+
+        [Fact]
+        public void AnAnnouncementShowsAtStart()
+        {
+            var announcement = new SeedAnnouncement
+            {
+                AnnouncementId = "a1",
+                AnnouncementTitle = "Scheduled maintenance",
+                AnnouncementText = "The service is down tonight.",
+                IsBlocking = true,
+                DateStart = DateTimeOffset.UtcNow.AddHours(-1),
+                DateEnd = DateTimeOffset.UtcNow.AddHours(1),
+            };
+            var screen = RunWith(() => Store.Seed.Metadata.Announcements.Add(announcement), () => Store.Seed.Metadata.Announcements.Remove(announcement));
+
+            Assert.Contains("== AnnouncementView", screen);
+            Assert.Contains("Scheduled maintenance", screen);
+        }
+
+        // Job 3, and the refused wrong code
+        [Fact]
+        public void TheSentMfaCodeSignsInAndAWrongOneIsRefused()
+        {
+            using var phone = new Phone();
+            Store.LastMfaCode = null;
+            foreach (var command in Then(SignIn("mfauser"), "tap lblText", "tap Send Code"))
+                phone.Send(command);
+            var code = WaitFor(() => Store.LastMfaCode);
+            phone.Send("type entryMFACode " + (code == "000000" ? "111111" : "000000"));
+            phone.Send("tap Submit Code");
+            phone.Send("tap OK");
+            phone.Send("type entryMFACode " + code);
+            phone.Send("tap Submit Code");
+            var screens = phone.Screens();
+
+            Assert.Contains(screens, s => s.Contains("== MultiFactorSelect") && s.Contains("(***) ***-0199"));
+            Assert.Contains(screens, s => s.Contains("[ALERT Alert: The code you entered is not valid. Please try again.]"));
+            Assert.Contains("== HomePage", screens.Last());
+            Assert.Contains("Nadia Okafor", screens.Last());
+        }
+
+        // Job 4
+        [Fact]
+        public void AnSsoUserSignsInThroughTheIdentityProvidersPage()
+        {
+            var screen = Phone.Run("type Username ssouser", "tap Next");
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Contains("Sam Ito", screen);
+        }
+
+        // Job 5
+        [Fact]
+        public void TheClientSwitcherChangesTheClient()
+        {
+            using var phone = new Phone();
+            foreach (var command in Then(SignIn("twoclients"), "tap Menu", "tap ClientSelector", "tap Lakeside Clinic", "tap Menu"))
+                phone.Send(command);
+            var screens = phone.Screens();
+
+            Assert.Contains(screens, s => s.Contains("== ClientSelectionView") && s.Contains("- Lakeside Clinic | ID: | 1002"));
+            Assert.Contains("Lakeside Clinic\nID: 1002", screens.Last().Replace("\r", ""));
+        }
+
+        // Job 6: the phone has no fingerprint hardware, so sign-in offers no fingerprint and goes home.
+        [Fact]
+        public void WithoutFingerprintHardwareNoFingerprintIsOffered()
+        {
+            using var phone = new Phone();
+            foreach (var command in SignIn("employee"))
+                phone.Send(command);
+            var screens = phone.Screens();
+
+            Assert.DoesNotContain(screens, s => s.Contains("TouchIdView") || s.Contains("Sign in with fingerprint"));
+            Assert.Contains("== HomePage", screens.Last());
+        }
+
+        // Job 7
+        [Fact]
+        public void AUserWithoutPermissionsGetsTheNoAccessPage()
+        {
+            var screen = Phone.Run(SignIn("noaccess"));
+
+            Assert.Contains("== NoAccessView", screen);
+            Assert.Contains("[TAP Sign Out]", screen);
+        }
+
+        [Fact]
+        public void AnExpiringPasswordOffersTheChangePasswordPage()
+        {
+            using var phone = new Phone();
+            foreach (var command in Then(SignIn("expiring"), "tap Yes"))
+                phone.Send(command);
+            var screens = phone.Screens();
+
+            Assert.Contains(screens, s => s.Contains("[ALERT Alert: Your password expires in 3 days. Would you like to change it now?]"));
+            Assert.Contains("== WebViewPage", screens.Last());
+        }
+
+        // Job 8, and the refresh window: a token with less than four minutes left is refreshed
+        // before a call, one with more is not.
+        [Theory]
+        [InlineData(200, true)]
+        [InlineData(1200, false)]
+        public void ATokenIsRefreshedOnlyCloseToItsExpiry(int lifetimeSeconds, bool refreshed)
+        {
+            var before = Store.Refreshes;
+            var screen = RunWith(() => Store.Seed.TokenLifetimeSeconds = lifetimeSeconds, () => Store.Seed.TokenLifetimeSeconds = 1200, SignIn("employee"));
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Equal(refreshed, Store.Refreshes > before);
+        }
+
+        // Session expiry: a call after the token has expired (here the client switch's
+        // ExchangeAccessToken) asks to sign in again.
+        [Fact]
+        public void AnExpiredSessionAsksToSignInAgain()
+        {
+            using var phone = new Phone();
+            Store.Seed.TokenLifetimeSeconds = 4;
+            try
+            {
+                foreach (var command in Then(SignIn("twoclients"), "tap Menu", "tap ClientSelector"))
+                    phone.Send(command);
+                Thread.Sleep(20000);
+            }
+            finally
+            {
+                Store.Seed.TokenLifetimeSeconds = 1200;
+            }
+            phone.Send("tap Lakeside Clinic");
+            phone.Send("tap OK");
+            var screens = phone.Screens();
+
+            Assert.Contains(screens, s => s.Contains("[ALERT Alert: Your saved sign in has expired. Please sign in with your password.]"));
+            Assert.Contains("== LoginView", screens.Last());
+        }
+
+        // Job 9
+        [Fact]
+        public void HomeShowsTheGreetingTilesAndTheDrawer()
+        {
+            using var phone = new Phone();
+            foreach (var command in Then(SignIn("employee"), "tap Menu"))
+                phone.Send(command);
+            var screens = phone.Screens();
+            var home = screens[screens.Count - 2];
+
+            Assert.Matches("Good (morning|afternoon|evening)", home);
+            Assert.Contains("[TAP Time Card]", home);
+            Assert.Contains("[TAP Time Off]", home);
+            Assert.Contains("== NavigationListView: Menu", screens.Last());
+            Assert.Contains("[TAP Sign Out]", screens.Last());
+        }
+
+        [Fact]
+        public void APayDocumentsOnlyUserGetsTheLimitedHome()
+        {
+            var screen = Phone.Run(SignIn("paydocs"));
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Contains("Paula Diaz", screen);
+            Assert.DoesNotContain("[TAP Time Card]", screen);
+        }
+
+        // Job 10
+        [Theory]
+        [InlineData("tap Menu", "tap Sign Out")]
+        [InlineData("back", null)]
+        public void SigningOutReturnsToTheSignInPage(string first, string second)
+        {
+            var commands = Then(SignIn("employee"), first);
+            if (second != null)
+                commands = Then(commands, second);
+            var screen = Phone.Run(Then(commands, "tap Yes"));
+
+            Assert.Contains("== LoginView", screen);
+            Assert.Contains("[FIELD Username: employee]", screen);
+        }
+
+        static string WaitFor(Func<string> read)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                var value = read();
+                if (value != null)
+                    return value;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("The MFA code was not sent.");
+        }
+    }
+}
