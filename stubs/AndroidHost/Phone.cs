@@ -290,19 +290,30 @@ namespace AndroidHost
         case DatePicker datePicker:
           if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) && !DateTime.TryParse(text, out date))
             return $"! \"{text}\" is not a date";
-          datePicker.Date = date.Date;
+          // The picker's dialog: it opens focused and closes (unfocused) once a date is chosen.
+          PickInDialog(datePicker, () => datePicker.Date = date.Date);
           return null;
         case TimePicker timePicker:
-          if (TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var time))
-            timePicker.Time = time;
-          else if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var clock))
-            timePicker.Time = clock.TimeOfDay;
-          else
-            return $"! \"{text}\" is not a time";
+          if (!TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var time))
+          {
+            if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var clock))
+              return $"! \"{text}\" is not a time";
+            time = clock.TimeOfDay;
+          }
+          PickInDialog(timePicker, () => timePicker.Time = time);
           return null;
         default:
           return $"! \"{rest}\" cannot be typed into";
       }
+    }
+
+    static readonly BindablePropertyKey isFocusedKey = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+
+    static void PickInDialog(VisualElement picker, Action choose)
+    {
+      ((IVisualElementController)picker).SetValueFromRenderer(isFocusedKey, true);
+      choose();
+      ((IVisualElementController)picker).SetValueFromRenderer(isFocusedKey, false);
     }
 
     string Back()

@@ -1,7 +1,5 @@
 // Stand-in for Xamarin.Forms.Platform.Android.FormsAppCompatActivity: hosts the Forms application and passes the activity lifecycle and the back key on to it.
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Reflection;
 using FormsApplication = Xamarin.Forms.Application;
 
 namespace Xamarin.Forms.Platform.Android
@@ -9,6 +7,7 @@ namespace Xamarin.Forms.Platform.Android
   public class FormsAppCompatActivity : global::Android.App.Activity
   {
     FormsApplication application;
+    readonly ModalNavigation modalNavigation = new ModalNavigation();
     bool started;
     bool paused;
 
@@ -22,6 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         this.application.PropertyChanged -= ApplicationPropertyChanged;
       this.application = application;
       FormsApplication.Current = application;
+      application.NavigationProxy.Inner = modalNavigation;
       application.PropertyChanged += ApplicationPropertyChanged;
     }
 
@@ -86,8 +86,7 @@ namespace Xamarin.Forms.Platform.Android
         return;
 
       // A new main page gets a fresh platform, so the modal pages over the old one are gone.
-      var modals = typeof(Internals.NavigationProxy).GetField("_modalStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(application.NavigationProxy);
-      ((System.Lazy<List<Page>>)modals).Value.Clear();
+      modalNavigation.Clear();
     }
   }
 }
