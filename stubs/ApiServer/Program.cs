@@ -31,6 +31,7 @@ namespace ApiServer
             app.MapDevices(store);
             app.MapPeople(store);
             app.MapSettings(store);
+            app.MapTimeCards(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
