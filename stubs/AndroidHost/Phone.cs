@@ -17,6 +17,7 @@ namespace AndroidHost
   {
     readonly List<object> dialogs = new List<object>();
     int shownUris;
+    int shownActivities;
     DateTime lastTap;
 
     public MainApplication Application { get; private set; }
@@ -39,6 +40,7 @@ namespace AndroidHost
       MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", (page, sheet) => Open(sheet));
       lock (AndroidPlatformServices.OpenedUris)
         shownUris = AndroidPlatformServices.OpenedUris.Count;
+      shownActivities = Android.Content.Context.StartedActivities.Count;
 
       MainThread.Invoke(() => {
         Application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -51,7 +53,7 @@ namespace AndroidHost
       WaitIdle();
     }
 
-    /// <summary>Runs one command (tap TEXT, type FIELD TEXT, back), waits until the app is idle and returns the new screen.</summary>
+    /// <summary>Runs one command (tap TEXT, type FIELD TEXT, back, scroll, push TYPE: MESSAGE), waits until the app is idle and returns the new screen.</summary>
     public string Run(string command)
     {
       string error = null;
@@ -89,6 +91,10 @@ namespace AndroidHost
       lock (AndroidPlatformServices.OpenedUris)
         for (; shownUris < AndroidPlatformServices.OpenedUris.Count; shownUris++)
           text.AppendLine($"[OPENED {AndroidPlatformServices.OpenedUris[shownUris]}]");
+      // Links the head hands to another app (an ACTION_VIEW intent) open the same way.
+      for (; shownActivities < Android.Content.Context.StartedActivities.Count; shownActivities++)
+        if (Android.Content.Context.StartedActivities[shownActivities] is { Action: Android.Content.Intent.ActionView, Data: { } uri })
+          text.AppendLine($"[OPENED {uri}]");
       foreach (var error in MainThread.TakeErrors())
       {
         text.AppendLine($"! crash: {Describe(error)}");
@@ -128,8 +134,12 @@ namespace AndroidHost
           return TypeInto(rest);
         case "back":
           return Back();
+        case "scroll":
+          return Scroll();
+        case "push":
+          return Push(rest);
         default:
-          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back)";
+          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back, scroll, push TYPE: MESSAGE)";
       }
     }
 
@@ -154,9 +164,14 @@ namespace AndroidHost
           return null;
         }
 
-      var item = Find(ScreenReader.Read(), target, i => i.Kind != ItemKind.Text || i.Row != null || Tappable(i.Element as Element) != null);
+      var items = ScreenReader.Read();
+      var item = Find(items, target, i => i.Kind != ItemKind.Text || i.Row != null || Tappable(i.Element as Element) != null);
       if (item == null)
         return $"! no element \"{target}\"";
+
+      // A row part that takes taps itself (a tap gesture on it or its layout in the cell) gets the tap, as on the phone.
+      if (item.Kind == ItemKind.Row)
+        item = items.FirstOrDefault(i => i.Row == item && i.Keys.Any(k => Same(k, target)) && Tappable(i.Element as Element) != null) ?? item;
 
       switch (item.Element)
       {
@@ -195,6 +210,28 @@ namespace AndroidHost
       if (row != null)
         return TapRow(row);
       return $"! \"{target}\" is not tappable";
+    }
+
+    /// <summary>Scrolls every shown list to its end: each of its rows appears (ListView.ItemAppearing).</summary>
+    static string Scroll()
+    {
+      foreach (var list in ScreenReader.Read().Where(i => i.Kind == ItemKind.Row).Select(i => i.List).OfType<ListView>().Distinct().ToList())
+        foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems.ToList())
+          list.SendCellAppearing(cell);
+      return null;
+    }
+
+    /// <summary>A push message of the type arrives (the head's Firebase service shows it) and the user opens it: the app pauses and resumes.</summary>
+    string Push(string rest)
+    {
+      var colon = rest.IndexOf(':');
+      var type = (colon < 0 ? rest : rest.Substring(0, colon)).Trim();
+      var message = colon < 0 ? type : rest.Substring(colon + 1).Trim();
+      var remote = new Firebase.Messaging.RemoteMessage.Builder("app").AddData("message", message).AddData("messagetype", type).Build();
+      new FirebaseNotificationService().OnMessageReceived(remote);
+      Lifecycle("OnPause", Type.EmptyTypes);
+      Lifecycle("OnResume", Type.EmptyTypes);
+      return null;
     }
 
     /// <summary>The element or its nearest parent (up to the page or list row) that has a tap gesture.</summary>

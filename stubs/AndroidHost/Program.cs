@@ -1,4 +1,4 @@
-// The start program: plays the phone for the Android head; reads commands (tap TEXT, type FIELD TEXT, back) one a line from standard input.
+// The start program: plays the phone for the Android head; reads commands (tap TEXT, type FIELD TEXT, back, scroll, push TYPE: MESSAGE) one a line from standard input.
 using System;
 using System.IO;
 
