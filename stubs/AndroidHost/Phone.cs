@@ -43,6 +43,7 @@ namespace AndroidHost
       MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", (page, sheet) => Open(sheet));
       lock (AndroidPlatformServices.OpenedUris)
         shownUris = AndroidPlatformServices.OpenedUris.Count;
+      shownIntents = Android.Content.Context.StartedActivities.Count;
 
       MainThread.Invoke(() => {
         Application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -55,7 +56,7 @@ namespace AndroidHost
       WaitIdle();
     }
 
-    /// <summary>Runs one command (tap TEXT, type FIELD TEXT, back), waits until the app is idle and returns the new screen.</summary>
+    /// <summary>Runs one command (tap TEXT, type FIELD TEXT, back, scroll, push TYPE: MESSAGE), waits until the app is idle and returns the new screen.</summary>
     public string Run(string command)
     {
       string error = null;
@@ -95,8 +96,12 @@ namespace AndroidHost
           text.AppendLine($"[OPENED {AndroidPlatformServices.OpenedUris[shownUris]}]");
       for (; shownIntents < Android.Content.Context.StartedActivities.Count; shownIntents++)
       {
+        // A link the head hands to another app (an ACTION_VIEW intent) opens like Device.OpenUri.
         var intent = Android.Content.Context.StartedActivities[shownIntents];
-        text.AppendLine($"[STARTED {intent.Action ?? intent.Component?.Name} {intent.Data}]".Replace(" ]", "]"));
+        if (intent.Action == Android.Content.Intent.ActionView && intent.Data != null)
+          text.AppendLine($"[OPENED {intent.Data}]");
+        else
+          text.AppendLine($"[STARTED {intent.Action ?? intent.Component?.Name} {intent.Data}]".Replace(" ]", "]"));
       }
       foreach (var error in MainThread.TakeErrors())
       {
@@ -137,10 +142,12 @@ namespace AndroidHost
           return TypeInto(rest);
         case "back":
           return Back();
+        case "scroll":
+          return Scroll();
         case "push":
           return Push(rest);
         default:
-          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back, push KEY=VALUE ...)";
+          return $"! unknown command \"{verb}\" (tap TEXT, type FIELD TEXT, back, scroll, push KEY=VALUE ...)";
       }
     }
 
@@ -165,9 +172,14 @@ namespace AndroidHost
           return null;
         }
 
-      var item = Find(ScreenReader.Read(), target, i => i.Kind != ItemKind.Text || i.Row != null || Tappable(i.Element as Element) != null);
+      var items = ScreenReader.Read();
+      var item = Find(items, target, i => i.Kind != ItemKind.Text || i.Row != null || Tappable(i.Element as Element) != null);
       if (item == null)
         return $"! no element \"{target}\"";
+
+      // A row part that takes taps itself (a tap gesture on it or its layout in the cell) gets the tap, as on the phone.
+      if (item.Kind == ItemKind.Row)
+        item = items.FirstOrDefault(i => i.Row == item && i.Keys.Any(k => Same(k, target)) && Tappable(i.Element as Element) != null) ?? item;
 
       switch (item.Element)
       {
@@ -206,6 +218,38 @@ namespace AndroidHost
       if (row != null)
         return TapRow(row);
       return $"! \"{target}\" is not tappable";
+    }
+
+    /// <summary>Scrolls every shown list to its end: each of its rows appears (ListView.ItemAppearing).</summary>
+    static string Scroll()
+    {
+      foreach (var list in ScreenReader.Read().Where(i => i.Kind == ItemKind.Row).Select(i => i.List).OfType<ListView>().Distinct().ToList())
+        foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems.ToList())
+          list.SendCellAppearing(cell);
+      return null;
+    }
+
+    /// <summary>
+    /// Hands a push message with the given data to the head's messaging service, as Firebase does (off the main
+    /// thread), then taps the notification it shows: the single-top activity is paused and resumed with its intent.
+    /// </summary>
+    string Push(string rest)
+    {
+      var builder = new RemoteMessage.Builder("host");
+      foreach (Match pair in Regex.Matches(rest, "([^\\s=]+)=(\"[^\"]*\"|\\S*)"))
+        builder.AddData(pair.Groups[1].Value, Unquote(pair.Groups[2].Value));
+      var manager = Android.App.NotificationManager.FromContext(Application);
+      var shown = manager.ActiveNotifications.Values.ToList();
+      Task.Run(() => new FirebaseNotificationService().OnMessageReceived(builder.Build())).Wait();
+
+      var posted = manager.ActiveNotifications.FirstOrDefault(n => !shown.Contains(n.Value));
+      if (posted.Value == null)
+        return "! no notification was shown";
+      if (posted.Value.AutoCancel)
+        manager.Cancel(posted.Key);
+      Lifecycle("OnPause", Type.EmptyTypes);
+      Lifecycle("OnResume", Type.EmptyTypes);
+      return $"[NOTIFICATION {posted.Value.ContentTitle}: {posted.Value.ContentText}]";
     }
 
     /// <summary>The element or its nearest parent (up to the page or list row) that has a tap gesture.</summary>
@@ -344,29 +388,6 @@ namespace AndroidHost
 
       Activity.OnBackPressed();
       return null;
-    }
-
-    /// <summary>
-    /// Hands a push message with the given data to the head's messaging service, as Firebase does (off the main
-    /// thread), then taps the notification it shows: the single-top activity is paused and resumed with its intent.
-    /// </summary>
-    string Push(string rest)
-    {
-      var builder = new RemoteMessage.Builder("host");
-      foreach (Match pair in Regex.Matches(rest, "([^\\s=]+)=(\"[^\"]*\"|\\S*)"))
-        builder.AddData(pair.Groups[1].Value, Unquote(pair.Groups[2].Value));
-      var manager = Android.App.NotificationManager.FromContext(Application);
-      var shown = manager.ActiveNotifications.Values.ToList();
-      Task.Run(() => new FirebaseNotificationService().OnMessageReceived(builder.Build())).Wait();
-
-      var posted = manager.ActiveNotifications.FirstOrDefault(n => !shown.Contains(n.Value));
-      if (posted.Value == null)
-        return "! no notification was shown";
-      if (posted.Value.AutoCancel)
-        manager.Cancel(posted.Key);
-      Lifecycle("OnPause", Type.EmptyTypes);
-      Lifecycle("OnResume", Type.EmptyTypes);
-      return $"[NOTIFICATION {posted.Value.ContentTitle}: {posted.Value.ContentText}]";
     }
 
     void Open(object dialog)

@@ -32,6 +32,7 @@ namespace ApiServer
             app.MapPeople(store);
             app.MapSettings(store);
             app.MapTimeCards(store);
+            app.MapTasks(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;

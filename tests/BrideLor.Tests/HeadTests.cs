@@ -61,7 +61,7 @@ namespace BrideLor.Tests
             Assert.Equal("7001", registration.Fields["tags.userId"]);
             Assert.Equal("1001", registration.Fields["tags.clientId"]);
             // About's "Rate this app" opens the store page.
-            Assert.Contains("[STARTED android.intent.action.VIEW https://play.google.com/store/apps/details?id=com.zallaria.perform]", screen);
+            Assert.Contains("[OPENED https://play.google.com/store/apps/details?id=com.zallaria.perform]", screen);
         }
     }
 }

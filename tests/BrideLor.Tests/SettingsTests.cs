@@ -147,7 +147,7 @@ namespace BrideLor.Tests
                 phone.Send(command);
             var screens = phone.Screens();
 
-            Assert.Contains("[STARTED android.intent.action.VIEW https://play.google.com/store/apps/details?id=", After(screens, "tap RateThisApp"));
+            Assert.Contains("[OPENED https://play.google.com/store/apps/details?id=", After(screens, "tap RateThisApp"));
             var faq = After(screens, "tap FAQ");
             Assert.Contains("== FaqView", faq);
             Assert.Contains("How do I change the language?", faq);
