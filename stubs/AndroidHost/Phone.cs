@@ -17,6 +17,7 @@ namespace AndroidHost
   {
     readonly List<object> dialogs = new List<object>();
     int shownUris;
+    int shownShares;
     DateTime lastTap;
 
     public MainApplication Application { get; private set; }
@@ -39,6 +40,8 @@ namespace AndroidHost
       MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", (page, sheet) => Open(sheet));
       lock (AndroidPlatformServices.OpenedUris)
         shownUris = AndroidPlatformServices.OpenedUris.Count;
+      lock (Xamarin.Essentials.Share.Requests)
+        shownShares = Xamarin.Essentials.Share.Requests.Count;
 
       MainThread.Invoke(() => {
         Application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -70,7 +73,7 @@ namespace AndroidHost
       return error == null ? screen : error + Environment.NewLine + screen;
     }
 
-    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, crashes).</summary>
+    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, shared files, crashes).</summary>
     public string Screen()
     {
       var text = new StringBuilder();
@@ -89,6 +92,9 @@ namespace AndroidHost
       lock (AndroidPlatformServices.OpenedUris)
         for (; shownUris < AndroidPlatformServices.OpenedUris.Count; shownUris++)
           text.AppendLine($"[OPENED {AndroidPlatformServices.OpenedUris[shownUris]}]");
+      lock (Xamarin.Essentials.Share.Requests)
+        for (; shownShares < Xamarin.Essentials.Share.Requests.Count; shownShares++)
+          text.AppendLine($"[SHARED {Xamarin.Essentials.Share.Requests[shownShares].Title}: {Xamarin.Essentials.Share.Requests[shownShares].File?.FullPath}]");
       foreach (var error in MainThread.TakeErrors())
       {
         text.AppendLine($"! crash: {Describe(error)}");

@@ -12,6 +12,9 @@ namespace AndroidHost
       var screen = new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true };
       Console.SetOut(Console.Error);
 
+      // The phone's storage has a Documents folder, where the app saves the documents it downloads.
+      Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
+
       var phone = new Phone();
       phone.Start();
       screen.WriteLine(phone.Screen());

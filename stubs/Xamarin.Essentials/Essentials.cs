@@ -1,5 +1,6 @@
-// Stand-in for Xamarin.Essentials (the served package is a reference assembly only on net10.0): the device is an Android phone; Platform.Init and Share.RequestAsync complete and record nothing.
+// Stand-in for Xamarin.Essentials (the served package is a reference assembly only on net10.0): the device is an Android phone; Platform.Init completes, Share.RequestAsync keeps the request for the phone to show.
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -60,8 +61,13 @@ namespace Xamarin.Essentials
 
     public static class Share
     {
+        /// <summary>The files the app asked to share, oldest first.</summary>
+        public static List<ShareFileRequest> Requests { get; } = new List<ShareFileRequest>();
+
         public static Task RequestAsync(ShareFileRequest request)
         {
+            lock (Requests)
+                Requests.Add(request);
             return Task.CompletedTask;
         }
     }
