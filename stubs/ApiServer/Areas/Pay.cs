@@ -446,25 +446,26 @@ namespace ApiServer
 
         /// <summary>
         /// 1 when the digits end in the employee's last four (the failures are forgotten), 2 when
-        /// not, 3 once the user has failed Pay.MaxSsnAttempts times (and from then on).
+        /// not, 3 once the sign-in has failed Pay.MaxSsnAttempts times (and from then on; the app
+        /// then signs out).
         /// </summary>
         public int VerifyStepUp(Session session, SeedPayEmployee employee, string digits)
         {
             lock (Sync)
             {
-                var user = session.User.Username;
-                _ssnFailures.TryGetValue(user, out var failures);
+                var signIn = session.Grant.RefreshToken;
+                _ssnFailures.TryGetValue(signIn, out var failures);
                 if (failures >= Pay.MaxSsnAttempts)
                 {
                     return 3;
                 }
                 if (employee != null && digits.Length >= 4 && digits.EndsWith(employee.SsnLastFour))
                 {
-                    _ssnFailures.Remove(user);
-                    _steppedUp.Add(session.Grant.RefreshToken);
+                    _ssnFailures.Remove(signIn);
+                    _steppedUp.Add(signIn);
                     return 1;
                 }
-                _ssnFailures[user] = ++failures;
+                _ssnFailures[signIn] = ++failures;
                 return failures >= Pay.MaxSsnAttempts ? 3 : 2;
             }
         }
