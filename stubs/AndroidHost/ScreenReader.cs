@@ -98,6 +98,11 @@ namespace AndroidHost
         case WebView web:
           Add(ItemKind.Text, $"[WEB {(web.Source as UrlWebViewSource)?.Url ?? "html"}]", web);
           return;
+        case OxyPlot.Xamarin.Forms.PlotView plot:
+          // A pie chart shows its slices: label and value each.
+          foreach (var pie in plot.Model?.Series.OfType<OxyPlot.Series.PieSeries>() ?? Enumerable.Empty<OxyPlot.Series.PieSeries>())
+            Add(ItemKind.Text, "[CHART " + string.Join(", ", pie.Slices.Select(slice => $"{slice.Label} {slice.Value.ToString("0.##", CultureInfo.InvariantCulture)}")) + "]", plot);
+          return;
         case ListView list:
           WalkList(list);
           return;

@@ -58,7 +58,7 @@ namespace BrideLor.Tests
             Assert.Contains(Row(CheckDate(20001, 0)), pay);
         }
 
-        // Job 2: history, one stub's details (earnings, deductions, taxes), next and previous.
+        // Job 2: history, one stub's details (earnings, deductions, taxes, the pie chart), next and previous.
         [Fact]
         public void AStubFromTheHistoryOpensWithItsDetailsAndPagesToTheNextAndPrevious()
         {
@@ -75,6 +75,7 @@ namespace BrideLor.Tests
             Assert.Contains("- Regular 80 hours @ $24.50 | 1,960.00", details);
             Assert.Contains("- Medical | 85.00", details);
             Assert.Contains("- Federal Income Tax | 196.00", details);
+            Assert.Contains("[CHART Deductions 183, Taxes 424.34, Net Wages 1352.66]", details);
             Assert.Contains(CheckDate(20001, 2).ToString("D", EnUs), screens[9]);
             Assert.Contains(CheckDate(20001, 1).ToString("D", EnUs), screens[10]);
             Assert.Contains(CheckDate(20001, 0).ToString("D", EnUs), screens[11]);
