@@ -21,6 +21,7 @@ namespace AndroidHost
     readonly List<object> dialogs = new List<object>();
     int shownUris;
     int shownIntents;
+    int shownShares;
     DateTime lastTap;
 
     public MainApplication Application { get; private set; }
@@ -44,6 +45,8 @@ namespace AndroidHost
       lock (AndroidPlatformServices.OpenedUris)
         shownUris = AndroidPlatformServices.OpenedUris.Count;
       shownIntents = Android.Content.Context.StartedActivities.Count;
+      lock (Xamarin.Essentials.Share.Requests)
+        shownShares = Xamarin.Essentials.Share.Requests.Count;
 
       MainThread.Invoke(() => {
         Application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -75,7 +78,7 @@ namespace AndroidHost
       return error == null ? screen : error + Environment.NewLine + screen;
     }
 
-    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, started activities, crashes).</summary>
+    /// <summary>The open dialogs, then the shown pages as text, then what happened since the last look (opened links, started activities, shared files, crashes).</summary>
     public string Screen()
     {
       var text = new StringBuilder();
@@ -103,6 +106,9 @@ namespace AndroidHost
         else
           text.AppendLine($"[STARTED {intent.Action ?? intent.Component?.Name} {intent.Data}]".Replace(" ]", "]"));
       }
+      lock (Xamarin.Essentials.Share.Requests)
+        for (; shownShares < Xamarin.Essentials.Share.Requests.Count; shownShares++)
+          text.AppendLine($"[SHARED {Xamarin.Essentials.Share.Requests[shownShares].Title}: {Xamarin.Essentials.Share.Requests[shownShares].File?.FullPath}]");
       foreach (var error in MainThread.TakeErrors())
       {
         text.AppendLine($"! crash: {Describe(error)}");

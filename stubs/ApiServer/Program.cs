@@ -33,6 +33,7 @@ namespace ApiServer
             app.MapSettings(store);
             app.MapTimeCards(store);
             app.MapTasks(store);
+            app.MapPay(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
