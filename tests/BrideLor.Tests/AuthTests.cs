@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading;
 using ApiServer;
 using Xunit;
@@ -153,6 +155,75 @@ namespace BrideLor.Tests
             Assert.DoesNotContain(screens, s => s.Contains("TouchIdView") || s.Contains("Sign in with fingerprint"));
             Assert.Contains("== HomePage", screens.Last());
         }
+
+        // Job 6 with a fingerprint reader: sign-in offers TouchIdView; enabling signs in with the
+        // stored refresh token. Restarted and signed out, the page's fingerprint link signs in with it again.
+        [Fact]
+        public void TheAcceptedFingerprintOfferSignsInWithTheStoredRefreshToken()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "bridelor-test-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var screens = RunWithReader(folder, Then(SignIn("employee"), "tap Enable Fingerprint"));
+                Assert.Contains("== TouchIdView", After(screens, "tap LoginButton"));
+                Assert.Contains("[BUTTON Enable Fingerprint]", After(screens, "tap LoginButton"));
+                Assert.Contains("== HomePage", screens.Last());
+                var token = StoredRefreshToken(folder);
+                Assert.Equal("employee", Store.FindGrant(token).User.Username);
+
+                screens = RunWithReader(folder, "tap Menu", "tap Sign Out", "tap Yes", "tap Sign in with fingerprint");
+                Assert.Contains("[TAP Sign in with fingerprint]", After(screens, "tap Yes"));
+                Assert.Contains("== HomePage", screens.Last());
+                Assert.Contains("Emma Reyes", screens.Last());
+                Assert.NotEqual(token, StoredRefreshToken(folder));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // A stored refresh token the server no longer takes (here it expired): Authenticate answers
+        // LoginInfoInvalid, the app says the saved sign-in expired and drops the token, so the
+        // fingerprint link keeps asking for the password, which signs in.
+        [Fact]
+        public void AnExpiredStoredRefreshTokenAsksForThePassword()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "bridelor-test-" + Guid.NewGuid().ToString("N"));
+            const string expired = "[ALERT Fingerprint Sign In: Your saved sign in has expired. Please sign in with your password.]";
+            try
+            {
+                RunWithReader(folder, Then(SignIn("employee"), "tap Enable Fingerprint"));
+                Store.FindGrant(StoredRefreshToken(folder)).Expires = DateTimeOffset.UtcNow.AddMinutes(-1);
+
+                var screens = RunWithReader(folder, "tap OK", "tap Sign in with fingerprint", "tap OK", "type Password Passw0rd!", "tap LoginButton");
+                Assert.Contains(expired, screens[0]);
+                Assert.Contains("== LoginView", screens[0]);
+                Assert.Contains(expired, After(screens, "tap Sign in with fingerprint"));
+                Assert.Contains("== HomePage", screens.Last());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>Runs the phone kept in folder, with an enrolled fingerprint reader whose scans match.</summary>
+        static List<string> RunWithReader(string folder, params string[] commands)
+        {
+            using var phone = new Phone(folder, new Dictionary<string, string> { ["BRIDELOR_FINGERPRINT"] = "match" });
+            foreach (var command in commands)
+                phone.Send(command);
+            return phone.Screens();
+        }
+
+        static string StoredRefreshToken(string folder)
+        {
+            using var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "settings.json")));
+            return settings.RootElement.GetProperty("refreshTokenForFP").GetString();
+        }
+
+        static string After(List<string> screens, string command) => screens.Last(s => s.StartsWith("> " + command + Environment.NewLine));
 
         // Job 7
         [Fact]
