@@ -305,6 +305,7 @@ namespace BrideLor
             OnMainThread(() =>
             {
                 Util.Instance.AppContext.CalendarContext?.InitializeCalendarContent(events);
+                Util.Instance.MySchedule = events?.Where(e => e.EventType == "Shift").ToList();
                 var culture = new CultureInfo(BrideLorMainApp.Language);
                 var nextShift = events?.Where(e => e.EventType == "Shift" && e.EndTime > DateTime.Now)
                                        .OrderBy(e => e.StartTime)

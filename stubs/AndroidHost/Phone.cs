@@ -267,7 +267,10 @@ namespace AndroidHost
       switch (field.Element)
       {
         case InputView input:
+          // A person's typing focuses the field and leaves it, as the app's Unfocused handlers expect.
+          input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
           input.Text = text;
+          input.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
           return null;
         case EntryCell entryCell:
           entryCell.Text = text;

@@ -29,6 +29,7 @@ namespace ApiServer
             app.MapAuth(store);
             app.MapMetadata(store);
             app.MapDevices(store);
+            app.MapTimeOff(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
