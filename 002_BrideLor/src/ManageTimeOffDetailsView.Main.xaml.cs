@@ -31,5 +31,13 @@ namespace BrideLor
             BindingContext = _vm;
             _vm.LoadData();
         }
+
+        /// <summary>
+        /// The overlap line opens the list of days on which colleagues are off.
+        /// </summary>
+        async void ShowOverlappingTimeOff(object sender, EventArgs e)
+        {
+            await Navigation.PushModalAsync(new OverlappingTimeOffView(_vm.ManageTimeOffRequestDetails, _vm.OverlapText));
+        }
     }
 }

@@ -17,6 +17,8 @@ namespace BrideLor
             {
                 try
                 {
+                    // The list (and, after a withdrawal, the balances) reload when it shows again.
+                    Util.Instance.RefreshNewTimeOffView = true;
                     await Navigation.PopAsync(false);
                 }
                 catch (Exception ex)

@@ -91,6 +91,8 @@ namespace BrideLor
             {
                 if (_isTOD || details.TimeOffStatus == "REQUEST PENDING" || details.TimeOffStatus == "REMOVAL PENDING")
                     await Navigation.PushModalAsync(new TimeOffDetailsTOD(details));
+                else if (details.TimeOffStatus == "PENDING" || details.TimeOffStatus == "APPROVED")
+                    await Navigation.PushAsync(new TimeOffDetails(details.TimeOffRequestId, await BrideLor.Services.Factory.ServiceFactory.CreateTimeOffService().GetNewTimeOffRequestDetails(details.TimeOffRequestId, Util.Instance.SelectedClient.ClientId, Util.Instance.SelectedClient.EmployeeUid.Value, false), true));
             }
         }
 
