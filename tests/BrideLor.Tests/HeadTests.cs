@@ -37,9 +37,11 @@ namespace BrideLor.Tests
             // Before sign-in the notification shows, but its tap leaves the sign-in page.
             Assert.Contains("[NOTIFICATION Zallaria: Your pay is ready]", screens[1]);
             Assert.Contains("== LoginView", screens[1]);
+            // The pay push waited for the session: once signed in, the loaded Pay tile opens its page.
+            Assert.Contains("== PayView", screens[5]);
             // A type the app does not know shows its notification and keeps the page.
             Assert.Contains("[NOTIFICATION Zallaria: Hello]", screens[6]);
-            Assert.Contains("== HomePage", screens[6]);
+            Assert.Contains("== PayView", screens[6]);
             // A message with neither a type nor a chat payload shows no notification.
             Assert.Contains("! no notification was shown", screens[7]);
         }

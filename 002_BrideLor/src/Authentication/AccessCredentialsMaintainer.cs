@@ -63,7 +63,7 @@ namespace BrideLor.Authentication
 
             if (timeToExpiration < ExpirationRefreshBuffer)
             {
-                return await RequestAccessTokenAsync(credentials);
+                return await RequestAccessTokenAsync(credentials).ConfigureAwait(false);
             }
 
             return credentials.AccessToken;
@@ -76,7 +76,7 @@ namespace BrideLor.Authentication
         {
             try
             {
-                var token = await GetAccessTokenAsync();
+                var token = await GetAccessTokenAsync().ConfigureAwait(false);
                 
                 if (token != null)
                     return new AuthenticationHeaderValue("Bearer", token);
@@ -108,7 +108,7 @@ namespace BrideLor.Authentication
                 if (!_isRefreshingToken)
                 {
                     _isRefreshingToken = true;
-                    var authResponse = await service.RefreshAuthToken(model1);
+                    var authResponse = await service.RefreshAuthToken(model1).ConfigureAwait(false);
                     _isRefreshingToken = false;
                     // Expires is parsed with Convert.ToDateTime under the current culture. A
                     // DateTime of unspecified kind takes the device's local offset.
@@ -123,7 +123,7 @@ namespace BrideLor.Authentication
                     Util.Instance.AuthResult.Access_Token = authResponse;
                     Util.Instance.ValidSession = true;
                     if (Util.Instance.AppContext.RecognitionVisible)
-                        await RefreshRecognitionTokenAsync();
+                        await RefreshRecognitionTokenAsync().ConfigureAwait(false);
                     ResourceHandler.StoreKeyValuePair("RefreshTokenForFP",
                         Util.Instance?.AuthResult?.Access_Token?.RefreshToken);
                     return authResponse.AccessToken;

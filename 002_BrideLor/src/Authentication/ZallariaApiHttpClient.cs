@@ -291,7 +291,7 @@ namespace BrideLor.Authentication
             {
                 // The request is sent whatever this returns, including null after an expired
                 // session.
-                var token = await _tokenMaintainer.GetAccessTokenAsync();
+                var token = await _tokenMaintainer.GetAccessTokenAsync().ConfigureAwait(false);
                 request.Headers.Add("Authorization", "Bearer " + Util.Instance.DecryptToken(token));
                 // The header value is null when no recognition token is held.
                 request.Headers.Add("sgToken", Util.Instance.RecognitionAuthTokenResponse?.token);
@@ -333,7 +333,7 @@ namespace BrideLor.Authentication
             )
             {
                 // The token is held encrypted and is decrypted only when the header is added.
-                var token = await _tokenMaintainer.GetAccessTokenAsync();
+                var token = await _tokenMaintainer.GetAccessTokenAsync().ConfigureAwait(false);
                 HttpResponseMessage response = new HttpResponseMessage();
 
                 if (!string.IsNullOrWhiteSpace(token))
