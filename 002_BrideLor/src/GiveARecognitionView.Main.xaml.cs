@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace BrideLor
 {
@@ -13,6 +14,9 @@ namespace BrideLor
         /// </summary>
         public GiveARecognitionView(int employeeId) : this()
         {
+            // The badge rows bind their tap to the page found by this name (XamlC registers x:Name).
+            NameScope.SetNameScope(this, new NameScope());
+            ((INameScope)NameScope.GetNameScope(this)).RegisterName("vwGiveRecognition", this);
             var vm = new GiveARecognitionViewModel(employeeId);
             vm.RecognitionCreated += (sender, e) =>
             {
