@@ -177,14 +177,15 @@ namespace BrideLor.Tests
         }
 
         // Job 8, and the refresh window: a token with less than four minutes left is refreshed
-        // before a call, one with more is not.
+        // before a call, one with more is not. (A user without recognition: after each refresh the
+        // app fetches a recognition token, whose call would refresh a token this short again.)
         [Theory]
         [InlineData(200, true)]
         [InlineData(1200, false)]
         public void ATokenIsRefreshedOnlyCloseToItsExpiry(int lifetimeSeconds, bool refreshed)
         {
             var before = Store.Refreshes;
-            var screen = RunWith(() => Store.Seed.TokenLifetimeSeconds = lifetimeSeconds, () => Store.Seed.TokenLifetimeSeconds = 1200, SignIn("employee"));
+            var screen = RunWith(() => Store.Seed.TokenLifetimeSeconds = lifetimeSeconds, () => Store.Seed.TokenLifetimeSeconds = 1200, SignIn("paydocs"));
 
             Assert.Contains("== HomePage", screen);
             Assert.Equal(refreshed, Store.Refreshes > before);
