@@ -34,7 +34,7 @@ namespace BrideLor
                 // page view's BindingContext. If that view is not found, the source is null and
                 // the tap does nothing.
                 dayTap.SetBinding(TapGestureRecognizer.CommandProperty,
-                    new Binding("BindingContext.DaySelectionCommand", source: FindReference("vwEmployeePayPeriodTimeCard")));
+                    new Binding("BindingContext.DaySelectionCommand", source: root));
                 // The "." path passes the whole bound day item, not one of its properties.
                 dayTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
                 dayRow.GestureRecognizers.Add(dayTap);

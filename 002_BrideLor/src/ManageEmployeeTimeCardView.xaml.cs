@@ -26,6 +26,7 @@ namespace BrideLor
         public ManageEmployeeTimeCardView(TimeCardInfo timeCardInfo)
         {
             InitializeComponent();
+            UseCodeTemplates();
 
             _timeCardInfo = timeCardInfo;
             // The view model raises the events below to ask this view to navigate or update. The
@@ -141,6 +142,7 @@ namespace BrideLor
 
             this._vm.TimeCardPayPeriodDetails.PreviousPayPeriod.TimeCardNeedsApporval = false; //hide button
             this._vm.TimeCardPayPeriodDetails.PreviousPayPeriod.TimeCardPostApprovalResponse = _vm.TimeCardApprovalPostDetailsData; //set text
+            _vm.TimeCardPayPeriodDetails = _vm.TimeCardPayPeriodDetails; // the page reads the changed period again
         }
 
         async private void ShowPreviousTimeCard(object sender, EventArgs e)

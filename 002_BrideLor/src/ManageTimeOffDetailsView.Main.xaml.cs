@@ -21,6 +21,8 @@ namespace BrideLor
             {
                 try
                 {
+                    // The requests list reloads, folding its groups after the new status.
+                    MessagingCenter.Send("ManageTimeOffDetailsView", "ExecutePullToRefresh", (string)sender);
                     await Navigation.PopAsync(false);
                 }
                 catch (Exception ex)

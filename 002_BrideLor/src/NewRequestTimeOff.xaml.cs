@@ -110,7 +110,7 @@ namespace BrideLor
                 {
                     int index = 0;
                     // Index 0 matches the picker's SelectedIndex set above.
-                    _vm.BenefitId = Util.Instance.TimeOffAccruals.Balances[index].BenefitId;
+                    _vm.BenefitId = (_vm.TimeOffAccrualsData ?? Util.Instance.TimeOffAccruals).Balances[index].BenefitId;
                 }
 
                 toDatePicker.SetValue(DatePicker.MinimumDateProperty, _newRequestTimeOffParams.FromDate);

@@ -35,6 +35,7 @@ namespace ApiServer
             app.MapTasks(store);
             app.MapPay(store);
             app.MapTimeOff(store);
+            app.MapManager(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;

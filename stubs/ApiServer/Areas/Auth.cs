@@ -235,6 +235,10 @@ namespace ApiServer
                 {
                     return Requests.Message(404, "The employee was not found.");
                 }
+                if (!store.Manages(session, employeeUid))
+                {
+                    return Requests.Message(403, "The employee is not in your team.");
+                }
                 var asked = await Requests.ReadFieldsAsync(request);
                 bool Grants(string askedFlag, string heldFlag) => asked.Field(askedFlag) == "true" && access.GetValueOrDefault(heldFlag);
                 return Results.Json(new Dictionary<string, bool>

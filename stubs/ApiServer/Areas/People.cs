@@ -360,7 +360,7 @@ namespace ApiServer
         /// <summary>
         /// The rows the details page lists, the carrier's number as its ProviderPhoneNumber row.
         /// </summary>
-        public DetailsReply Details()
+        public BenefitDetailsReply Details()
         {
             var rows = new List<DetailRowReply>
             {
@@ -370,7 +370,7 @@ namespace ApiServer
                 new DetailRowReply { PropertyName = "Effective Date", PropertyValue = EffectiveDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), PropertyNote = "" },
                 new DetailRowReply { PropertyName = "ProviderPhoneNumber", PropertyValue = CarrierPhone, PropertyNote = "" },
             };
-            return new DetailsReply { BenefitDetailsListItem = rows, Dependents = Dependents, Beneficiaries = new List<object>(), Resources = Resources };
+            return new BenefitDetailsReply { BenefitDetailsListItem = rows, Dependents = Dependents, Beneficiaries = new List<object>(), Resources = Resources };
         }
     }
 
@@ -400,7 +400,7 @@ namespace ApiServer
         [JsonPropertyName("employeePercent")] public double? EmployeePercent { get; set; }
     }
 
-    public class DetailsReply
+    public class BenefitDetailsReply
     {
         [JsonPropertyName("benefitDetailsListItem")] public List<DetailRowReply> BenefitDetailsListItem { get; set; }
         [JsonPropertyName("dependents")] public List<DependentReply> Dependents { get; set; }

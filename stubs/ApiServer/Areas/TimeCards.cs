@@ -319,6 +319,10 @@ namespace ApiServer
                     return Requests.Unauthorized();
                 }
                 var fields = await Requests.ReadFieldsAsync(request);
+                if (fields.Field("EmployeeUid") != session.EmployeeUid.ToString(CultureInfo.InvariantCulture))
+                {
+                    return ManagerArea.ApproveTimeCard(store, session, fields);
+                }
                 if (fields.IntField("ClientId") != session.ClientId || fields.Field("EmployeeUid") != session.EmployeeUid.ToString(CultureInfo.InvariantCulture)
                     || !DateTime.TryParse(fields.Field("StartDate"), CultureInfo.GetCultureInfo("en-US"), DateTimeStyles.None, out var start))
                 {
@@ -352,7 +356,7 @@ namespace ApiServer
         static bool Allowed(Store store, HttpRequest request, int clientId, long employeeId)
         {
             var session = store.FindSession(request);
-            return session != null && session.ClientId == clientId && session.EmployeeUid == employeeId;
+            return session != null && session.ClientId == clientId && (session.EmployeeUid == employeeId || store.Manages(session, employeeId));
         }
 
         static IResult ErrorReply(string message)

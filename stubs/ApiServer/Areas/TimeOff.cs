@@ -302,13 +302,13 @@ namespace ApiServer
         /// The request with its days, comments, the balance before it, and how many colleagues at
         /// the client are off on each of its days.
         /// </summary>
-        public DetailsReply Details(Store store, TimeOffEmployee employee, TimeOffRecord record, bool hasSchedule)
+        public TimeOffDetailsReply Details(Store store, TimeOffEmployee employee, TimeOffRecord record, bool hasSchedule)
         {
             var benefit = employee.Benefits.FirstOrDefault(b => b.BenefitId == record.BenefitId);
             var user = store.FindUserByEmployee(employee.ClientId, employee.EmployeeUid);
             var available = benefit == null ? 0 : Balance(employee, benefit).AvailableBalance + (record.Active ? record.TotalHours : 0);
             var whole = (int)Math.Floor(record.TotalHours);
-            return new DetailsReply
+            return new TimeOffDetailsReply
             {
                 TimeOffRequestId = record.Id,
                 EmployeeName = user == null ? null : user.FirstName + " " + user.LastName,
@@ -319,7 +319,7 @@ namespace ApiServer
                 TotalHours = whole,
                 TotalMinutes = (int)Math.Round((record.TotalHours - whole) * 60),
                 AvailableHours = available,
-                Days = record.Days.Select(d => new DayReply { Date = d.Date.Date, StartTime = d.StartTime, EndTime = d.EndTime, Hours = d.Hours, Minutes = d.Minutes, IsPartial = d.IsPartial }).ToList(),
+                Days = record.Days.Select(d => new DayReply { Date = d.Date.Date, StartTime = d.StartTime, EndTime = d.EndTime, Hours = d.Hours, Minutes = d.Minutes, IsPartial = d.IsPartial ?? false }).ToList(),
                 Comments = record.Comments.ToList(),
                 CommentChain = record.Comments.ToList(),
                 Overlaps = record.Days.Select(d => new OverlapReply
@@ -571,7 +571,7 @@ namespace ApiServer
         public string DateRangeFormatted { get; set; }
     }
 
-    public class DetailsReply
+    public class TimeOffDetailsReply
     {
         [JsonPropertyName("timeOffRequestId")]
         public string TimeOffRequestId { get; set; }

@@ -18,6 +18,7 @@ namespace BrideLor.Views.ManagerDashboard
         public ManageTimeOffDashboardView(ManageTimeOffViewModel manageTimeOffViewModel)
         {
             InitializeComponent();
+            UseCodeTemplates();
             _activityIndicator = DependencyService.Get<IActivityIndicator>(DependencyFetchTarget.GlobalInstance);
             _manageTimeOffViewModel = manageTimeOffViewModel;
             BindingContext = _manageTimeOffViewModel;
