@@ -634,6 +634,7 @@ namespace BrideLor.ViewModels.NewTimeOff
                 try
                 {
                     NewTORRefreshObj.IsNoRecordsTextVisible = false;
+
                     // Missing or empty balances show the no-data state and keep any earlier
                     // TimeOffAccrualsData.
                     if (accruals == null || accruals.Balances == null)
