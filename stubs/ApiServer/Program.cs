@@ -36,6 +36,7 @@ namespace ApiServer
             app.MapPay(store);
             app.MapTimeOff(store);
             app.MapRecognition(store);
+            app.MapManager(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;

@@ -319,7 +319,7 @@ namespace ApiServer
                 TotalHours = whole,
                 TotalMinutes = (int)Math.Round((record.TotalHours - whole) * 60),
                 AvailableHours = available,
-                Days = record.Days.Select(d => new DayReply { Date = d.Date.Date, StartTime = d.StartTime, EndTime = d.EndTime, Hours = d.Hours, Minutes = d.Minutes, IsPartial = d.IsPartial }).ToList(),
+                Days = record.Days.Select(d => new DayReply { Date = d.Date.Date, StartTime = d.StartTime, EndTime = d.EndTime, Hours = d.Hours, Minutes = d.Minutes, IsPartial = d.IsPartial ?? false }).ToList(),
                 Comments = record.Comments.ToList(),
                 CommentChain = record.Comments.ToList(),
                 Overlaps = record.Days.Select(d => new OverlapReply
