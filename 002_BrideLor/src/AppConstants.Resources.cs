@@ -47,6 +47,8 @@ namespace BrideLor
             Controls_Eng = GetTable(tables, ResourceHandler._controlsEng);
             Controls_Sp = GetTable(tables, ResourceHandler._controlsEsp);
             DeviceSettings = GetTable(tables, ResourceHandler._deviceSettings);
+
+            ChatColors = ChatInitialsColors();
         }
 
         static Dictionary<string, Dictionary<string, object>> LoadDeviceDb()

@@ -75,14 +75,15 @@ namespace BrideLor
         }
 
         /// <summary>
-        /// True while the filtered list holds only the "no results" placeholder row.
+        /// True when a search found nobody.
         /// </summary>
-        public bool NoSearchResultsTextVisible => DirectoryListItems != null && DirectoryListItems.Count == 1 && DirectoryListItems[0].Id == Guid.Empty;
+        public bool NoSearchResultsTextVisible => !string.IsNullOrEmpty(SearchText) && DirectoryListItems != null && DirectoryListItems.Count == 0;
 
         public ICommand ClearSearchCommand { get; }
 
         /// <summary>
-        /// The page filters on the entry's TextChanged itself; this only tracks that a search is on.
+        /// Each change of the search text asks the directory for the matching contacts; an empty text
+        /// shows the whole directory again.
         /// </summary>
         public ICommand SearchTextChangedCommand { get; }
 
@@ -95,7 +96,7 @@ namespace BrideLor
                 SearchText = string.Empty;
                 DirectoryListItems = FullDirectoryList;
             });
-            SearchTextChangedCommand = new Command<TextChangedEventArgs>(args => IsSearching = !string.IsNullOrEmpty(args?.NewTextValue));
+            SearchTextChangedCommand = new Command<TextChangedEventArgs>(args => Search(args?.NewTextValue));
             RetryCommand = new Command(LoadData);
             LoadData();
         }
@@ -123,6 +124,44 @@ namespace BrideLor
             {
                 Logger.ReportException(exc);
                 HandleError(exc);
+            }
+        }
+
+        /// <summary>
+        /// A reply to an older text than the one in the box is dropped.
+        /// </summary>
+        public async void Search(string term)
+        {
+            if (string.IsNullOrWhiteSpace(term))
+            {
+                IsSearching = false;
+                DirectoryListItems = FullDirectoryList;
+                return;
+            }
+
+            IsSearching = true;
+            try
+            {
+                var found = await ServiceFactory.CreateMobileChatService().SearchChatCompanyDirectoryObservable(Util.Instance.SelectedClient.ClientId, term.Trim());
+                if (term == SearchText)
+                {
+                    DirectoryListItems = new ObservableCollection<ContactModel>(found
+                        .Where(c => !string.Equals(c.Id.ToString(), Util.Instance.CurrentChatUserId, StringComparison.OrdinalIgnoreCase))
+                        .OrderBy(c => c.Name));
+                }
+            }
+            catch (AppNetworkError exc)
+            {
+                Logger.ReportException(exc);
+                BrideLorMainApp.DisplayNetworkError();
+            }
+            catch (Exception exc)
+            {
+                Logger.ReportException(exc);
+            }
+            finally
+            {
+                IsSearching = false;
             }
         }
 

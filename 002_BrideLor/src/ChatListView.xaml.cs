@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrideLor.Helpers;
 using BrideLor.Models.Chat;
 using Xamarin.Forms;
 using Zallaria.Mobile.Chat.Models.v1;
@@ -29,6 +30,7 @@ namespace BrideLor
             base.OnAppearing();
             this.ReleaseTapLock();
             lvChannels.SelectedItem = null;
+            ResetUnreadCount();
 
             MessagingCenter.Unsubscribe<string>("ChatListView", "SyncCompleted");
             MessagingCenter.Subscribe<string>("ChatListView", "SyncCompleted", sender =>
@@ -42,6 +44,9 @@ namespace BrideLor
                         _vm.BuildDisplay(0);
                     }
                 }));
+            MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateChatListCounts");
+            MessagingCenter.Subscribe<string, string>("ChatListView", "UpdateChatListCounts", (sender, sid) =>
+                Device.BeginInvokeOnMainThread(ResetUnreadCount));
         }
 
         protected override void OnDisappearing()
@@ -49,6 +54,24 @@ namespace BrideLor
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<string>("ChatListView", "SyncCompleted");
             MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateList");
+            MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateChatListCounts");
+        }
+
+        /// <summary>
+        /// A conversation marked read (ChatDataHelper.ResetUnreadMessageDisplay) loses its unread
+        /// count here and in the footer.
+        /// </summary>
+        private void ResetUnreadCount()
+        {
+            if (Util.Instance.ResetUnreadMessagesOnChannel)
+            {
+                Util.Instance.ResetUnreadMessagesOnChannel = false;
+                ChatDataHelper.UpdateChannelUnreadMessagesCount(Util.Instance.ResetUnreadMessageCountOnChannelId, 0);
+                if (Util.Instance.ChatData?.Channels != null)
+                {
+                    _vm.BuildDisplay(0);
+                }
+            }
         }
 
         private async void NewChat_Tapped(object sender, EventArgs e)
@@ -79,6 +102,8 @@ namespace BrideLor
                 PhotoUrl = other?.PhotoUrl
             };
 
+            // The conversation shows the last messages once they arrive.
+            DependencyService.Get<ITwilioChatHelper>().GetLastMessages(channel.Sid, 15);
             await Navigation.PushAsync(new ChatConversationView(contact, false, channel), false);
         }
     }

@@ -183,9 +183,9 @@ namespace AndroidHost
       if (item == null)
         return $"! no element \"{target}\"";
 
-      // A row part that takes taps itself (a tap gesture on it or its layout in the cell) gets the tap, as on the phone.
+      // A row part that takes taps itself (a button, a tap gesture on it or its layout in the cell) gets the tap, as on the phone.
       if (item.Kind == ItemKind.Row)
-        item = items.FirstOrDefault(i => i.Row == item && i.Keys.Any(k => Same(k, target)) && Tappable(i.Element as Element) != null) ?? item;
+        item = items.FirstOrDefault(i => i.Row == item && i.Keys.Any(k => Same(k, target)) && (i.Element is Button || Tappable(i.Element as Element) != null)) ?? item;
 
       switch (item.Element)
       {

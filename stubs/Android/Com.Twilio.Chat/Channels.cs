@@ -1,5 +1,5 @@
-// Stand-in for Twilio Programmable Chat for Android's Channels, Channel, ChannelDescriptor and Paginator: channels the
-// client creates are kept in its list for the process.
+// Stand-in for Twilio Programmable Chat for Android's Channels, Channel, ChannelDescriptor and Paginator: views of the
+// chat service's channels (Service.cs) for the client's user; listeners are called back on the main thread.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,21 +9,17 @@ namespace Com.Twilio.Chat
   public class Channels : Java.Lang.Object
   {
     readonly ChatClient client;
-    readonly List<Channel> channels = new List<Channel>();
+    readonly Dictionary<string, Channel> views = new Dictionary<string, Channel>();
 
     internal Channels(ChatClient client)
     {
       this.client = client;
     }
 
-    public IList<Channel> SubscribedChannels
-    {
-      get
-      {
-        lock (channels)
-          return channels.ToList();
-      }
-    }
+    // The channels of the service this user is a member of.
+    public IList<Channel> SubscribedChannels =>
+      ChatService.Use(client.ServiceSid, list => list.Where(c => c.Members.Any(m => m.Identity == client.MyIdentity)).Select(c => c.Sid).ToList(), false)
+        .Select(sid => View(sid, out _)).ToList();
 
     public IList<Channel> GetSubscribedChannelsSortedBy(SortCriterion criterion, SortOrder order)
     {
@@ -36,28 +32,57 @@ namespace Com.Twilio.Chat
 
     public void GetPublicChannelsList(CallbackListener<Paginator<ChannelDescriptor>> listener)
     {
-      var items = SubscribedChannels.Where(c => c.Type == Channel.ChannelType.Public).Select(c => new ChannelDescriptor(c)).ToList();
-      listener?.OnSuccess(new Paginator<ChannelDescriptor>(items));
+      var sids = ChatService.Use(client.ServiceSid, list => list.Where(c => c.Type == Channel.ChannelType.Public.Name).Select(c => c.Sid).ToList(), false);
+      var items = sids.Select(sid => new ChannelDescriptor(View(sid, out _))).ToList();
+      ChatService.Post(() => listener?.OnSuccess(new Paginator<ChannelDescriptor>(items)));
     }
 
     public void CreateChannel(string friendlyName, Channel.ChannelType type, CallbackListener<Channel> listener)
     {
-      var channel = new Channel(client.MyIdentity, friendlyName, type);
-      lock (channels)
-        channels.Add(channel);
-      client.OnChannelAdded(channel);
-      listener?.OnSuccess(channel);
+      var sid = "CH" + Guid.NewGuid().ToString("N");
+      ChatService.Use(client.ServiceSid, list =>
+      {
+        var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        list.Add(new ChannelData { Sid = sid, FriendlyName = friendlyName, Type = type.Name, DateCreated = now, Members = { new MemberData { Sid = "MB" + Guid.NewGuid().ToString("N"), Identity = client.MyIdentity } } });
+        return sid;
+      });
+      var channel = View(sid, out _);
+      ChatService.Post(() =>
+      {
+        client.OnChannelAdded(channel);
+        listener?.OnSuccess(channel);
+      });
     }
 
+    // A channel this client has not seen yet (one the server added the user to) is announced as joined first.
     public void GetChannel(string channelSidOrUniqueName, CallbackListener<Channel> listener)
     {
-      Channel channel;
-      lock (channels)
-        channel = channels.FirstOrDefault(c => c.Sid == channelSidOrUniqueName);
-      if (channel != null)
+      var found = ChatService.Use(client.ServiceSid, list => list.Any(c => c.Sid == channelSidOrUniqueName
+        && (c.Type == Channel.ChannelType.Public.Name || c.Members.Any(m => m.Identity == client.MyIdentity))), false);
+      if (!found)
+      {
+        ChatService.Post(() => listener?.OnError(new ErrorInfo(404, 50300, "Channel not found")));
+        return;
+      }
+      var channel = View(channelSidOrUniqueName, out var isNew);
+      ChatService.Post(() =>
+      {
+        if (isNew)
+          client.OnChannelJoined(channel);
         listener?.OnSuccess(channel);
-      else
-        listener?.OnError(new ErrorInfo(404, 50300, "Channel not found"));
+      });
+    }
+
+    // One object per channel and client, so event handlers stay with it.
+    Channel View(string sid, out bool isNew)
+    {
+      lock (views)
+      {
+        isNew = !views.TryGetValue(sid, out var channel);
+        if (isNew)
+          views[sid] = channel = new Channel(client, sid);
+        return channel;
+      }
     }
 
     public sealed class SortCriterion : JavaEnum
@@ -84,37 +109,44 @@ namespace Com.Twilio.Chat
 
   public class Channel : Java.Lang.Object
   {
-    internal Channel(string creator, string friendlyName, ChannelType type)
+    internal Channel(ChatClient client, string sid)
     {
-      Sid = "CH" + Guid.NewGuid().ToString("N");
-      FriendlyName = friendlyName;
-      Type = type;
-      DateCreatedAsDate = new Java.Util.Date();
-      DateCreated = DateTimeOffset.FromUnixTimeMilliseconds(DateCreatedAsDate.Time).UtcDateTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
+      Client = client;
+      Sid = sid;
       Messages = new Messages(this);
-      Members = new Members();
-      Members.Add(new Member(creator));
+      Members = new Members(this);
     }
+
+    internal ChatClient Client { get; }
+
+    internal ChannelData Data => ChatService.Use(Client.ServiceSid, list => list.First(c => c.Sid == Sid), false);
 
     public string Sid { get; }
 
-    public string FriendlyName { get; }
+    public string FriendlyName => Data.FriendlyName;
 
-    public ChannelType Type { get; }
+    public ChannelType Type => Data.Type == ChannelType.Public.Name ? ChannelType.Public : ChannelType.Private;
 
-    public string DateCreated { get; }
+    public string DateCreated => ChatService.Iso(Data.DateCreated);
 
-    public Java.Util.Date DateCreatedAsDate { get; }
+    public Java.Util.Date DateCreatedAsDate => ChatService.Date(Data.DateCreated);
 
-    public long? LastMessageIndex => Messages.LastIndex;
+    public long? LastMessageIndex => Data.Messages.LastOrDefault()?.Index;
 
-    public Java.Util.Date LastMessageDate => Messages.LastDate;
+    public Java.Util.Date LastMessageDate
+    {
+      get
+      {
+        var last = Data.Messages.LastOrDefault();
+        return last == null ? null : ChatService.Date(last.DateCreated);
+      }
+    }
 
     public ChannelSynchronizationStatus SynchronizationStatus => ChannelSynchronizationStatus.All;
 
     public ChannelStatus Status => ChannelStatus.Joined;
 
-    public Attributes Attributes { get; } = new Attributes();
+    public Attributes Attributes => new Attributes(Data.Attributes);
 
     public Messages Messages { get; }
 
@@ -130,13 +162,21 @@ namespace Com.Twilio.Chat
 
     public event EventHandler<MessageEventArgs> MessageAdded;
 
-    public void GetMessagesCount(CallbackListener<long> listener) => listener?.OnSuccess(Messages.Count);
+    public void GetMessagesCount(CallbackListener<long> listener)
+    {
+      long count = Data.Messages.Count;
+      ChatService.Post(() => listener?.OnSuccess(count));
+    }
 
     // Messages after the last one this user has read; all of them before anything is read.
-    public void GetUnconsumedMessagesCount(CallbackListener<long> listener) =>
-      listener?.OnSuccess(Messages.Count - (Messages.LastConsumedMessageIndex + 1 ?? 0));
+    public void GetUnconsumedMessagesCount(CallbackListener<long> listener)
+    {
+      var data = Data;
+      long count = data.Consumed.TryGetValue(Client.MyIdentity, out var read) ? data.Messages.Count(m => m.Index > read) : data.Messages.Count;
+      ChatService.Post(() => listener?.OnSuccess(count));
+    }
 
-    // Typing is shown to the other members; nobody else is connected here.
+    // Typing reaches only members connected at that moment; other apps are not connected here.
     public void Typing()
     {
     }
@@ -181,6 +221,12 @@ namespace Com.Twilio.Chat
   // A channel's custom attributes (a JSON object, empty unless set).
   public class Attributes : Java.Lang.Object
   {
+    internal Attributes(Dictionary<string, string> values)
+    {
+      foreach (var value in values)
+        JSONObject.Put(value.Key, value.Value);
+    }
+
     public Org.Json.JSONObject JSONObject { get; } = new Org.Json.JSONObject();
   }
 
@@ -197,7 +243,7 @@ namespace Com.Twilio.Chat
 
     public string FriendlyName => channel.FriendlyName;
 
-    public void GetChannel(CallbackListener<Channel> listener) => listener?.OnSuccess(channel);
+    public void GetChannel(CallbackListener<Channel> listener) => ChatService.Post(() => listener?.OnSuccess(channel));
   }
 
   // One page holds everything here, so there is never a next page.
@@ -212,7 +258,7 @@ namespace Com.Twilio.Chat
 
     public bool HasNextPage => false;
 
-    public void RequestNextPage(CallbackListener<Paginator<T>> listener) => listener?.OnSuccess(new Paginator<T>(new List<T>()));
+    public void RequestNextPage(CallbackListener<Paginator<T>> listener) => ChatService.Post(() => listener?.OnSuccess(new Paginator<T>(new List<T>())));
   }
 
   public class SynchronizationChangedEventArgs : EventArgs

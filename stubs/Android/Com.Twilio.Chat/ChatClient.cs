@@ -1,5 +1,5 @@
-// Stand-in for Twilio Programmable Chat for Android's ChatClient: a client for the identity in the access token. No Twilio
-// service runs here: the client is created at once and starts with no channels.
+// Stand-in for Twilio Programmable Chat for Android's ChatClient: a client for the identity of the access token, on the
+// chat service instance the token names (Service.cs).
 using System;
 using System.Text;
 using System.Text.Json;
@@ -9,14 +9,17 @@ namespace Com.Twilio.Chat
 {
   public class ChatClient : Java.Lang.Object
   {
-    ChatClient(string token)
+    ChatClient(string token, string identity, string serviceSid)
     {
       Token = token;
-      Users = new Users(new User(IdentityFromToken(token)));
+      ServiceSid = serviceSid;
+      Users = new Users(new User(identity));
       Channels = new Channels(this);
     }
 
     internal string Token { get; private set; }
+
+    internal string ServiceSid { get; }
 
     public static int LogLevel { get; private set; }
 
@@ -54,22 +57,28 @@ namespace Com.Twilio.Chat
     {
       if (string.IsNullOrEmpty(token))
       {
-        listener?.OnError(new ErrorInfo(400, 50100, "Access token is empty"));
+        ChatService.Post(() => listener?.OnError(new ErrorInfo(400, 50100, "Access token is empty")));
         return;
       }
-      listener?.OnSuccess(new ChatClient(token));
+      if (!ReadToken(token, out var identity, out var serviceSid))
+      {
+        ChatService.Post(() => listener?.OnError(new ErrorInfo(401, 20101, "Invalid Access Token")));
+        return;
+      }
+      var client = new ChatClient(token, identity, serviceSid);
+      ChatService.Post(() => listener?.OnSuccess(client));
     }
 
     public void RegisterFCMToken(FCMToken token, StatusListener listener)
     {
       RegisteredFCMToken = token;
-      listener?.OnSuccess();
+      ChatService.Post(() => listener?.OnSuccess());
     }
 
     public void UpdateToken(string token, StatusListener listener)
     {
       Token = token;
-      listener?.OnSuccess();
+      ChatService.Post(() => listener?.OnSuccess());
     }
 
     // No Twilio service runs here, so a pushed payload has nothing to fetch.
@@ -79,28 +88,33 @@ namespace Com.Twilio.Chat
 
     internal void OnChannelAdded(Channel channel) => ChannelAdded?.Invoke(this, new ChannelEventArgs(channel));
 
-    // An access token is a JWT whose payload holds grants.identity.
-    static string IdentityFromToken(string token)
+    internal void OnChannelJoined(Channel channel) => ChannelJoined?.Invoke(this, new ChannelEventArgs(channel));
+
+    // An access token is a JWT whose payload holds grants.identity and grants.chat.service_sid.
+    static bool ReadToken(string token, out string identity, out string serviceSid)
     {
+      identity = serviceSid = null;
       try
       {
         var parts = token.Split('.');
         if (parts.Length < 2)
-          return token;
+          return false;
         var payload = parts[1].Replace('-', '+').Replace('_', '/');
         payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
         using (var json = JsonDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(payload))))
         {
-          if (json.RootElement.TryGetProperty("grants", out var grants) && grants.TryGetProperty("identity", out var identity))
-            return identity.GetString();
-          if (json.RootElement.TryGetProperty("sub", out var sub))
-            return sub.GetString();
+          if (json.RootElement.TryGetProperty("grants", out var grants) && grants.TryGetProperty("identity", out var id)
+              && grants.TryGetProperty("chat", out var chat) && chat.TryGetProperty("service_sid", out var sid))
+          {
+            identity = id.GetString();
+            serviceSid = sid.GetString();
+          }
         }
       }
       catch (Exception)
       {
       }
-      return token;
+      return !string.IsNullOrEmpty(identity) && !string.IsNullOrEmpty(serviceSid);
     }
 
     public sealed class FCMToken : Java.Lang.Object

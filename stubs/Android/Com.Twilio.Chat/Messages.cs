@@ -1,5 +1,5 @@
 // Stand-in for Twilio Programmable Chat for Android's Messages, Message, Members, Member and NotificationPayload: a
-// channel's messages are kept in order with their index.
+// channel's messages in the chat service (Service.cs), in order with their index, and each member's read horizon.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,93 +9,81 @@ namespace Com.Twilio.Chat
   public class Messages : Java.Lang.Object
   {
     readonly Channel channel;
-    readonly List<Message> messages = new List<Message>();
 
     internal Messages(Channel channel)
     {
       this.channel = channel;
     }
 
-    public long? LastConsumedMessageIndex { get; private set; }
+    string Me => channel.Client.MyIdentity;
 
-    internal long Count
-    {
-      get
-      {
-        lock (messages)
-          return messages.Count;
-      }
-    }
+    public long? LastConsumedMessageIndex => channel.Data.Consumed.TryGetValue(Me, out var read) ? read : (long?)null;
 
-    internal long? LastIndex
-    {
-      get
-      {
-        lock (messages)
-          return messages.Count == 0 ? (long?)null : messages[messages.Count - 1].MessageIndex;
-      }
-    }
-
-    internal Java.Util.Date LastDate
-    {
-      get
-      {
-        lock (messages)
-          return messages.Count == 0 ? null : messages[messages.Count - 1].DateCreatedAsDate;
-      }
-    }
-
+    // The author has read what they send.
     public void SendMessage(Message.Options options, CallbackListener<Message> listener)
     {
-      Message message;
-      lock (messages)
+      var (data, members) = ChatService.Use(channel.Client.ServiceSid, list =>
       {
-        var author = channel.Members.MembersList.FirstOrDefault();
-        message = new Message(messages.Count, options.Body, author);
-        messages.Add(message);
-      }
-      channel.OnMessageAdded(message);
-      listener?.OnSuccess(message);
+        var c = list.First(x => x.Sid == channel.Sid);
+        var m = new MessageData { Sid = "IM" + Guid.NewGuid().ToString("N"), Index = c.Messages.Count == 0 ? 0 : c.Messages[c.Messages.Count - 1].Index + 1, Body = options.Body, Author = Me, DateCreated = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+        c.Messages.Add(m);
+        c.Consumed[Me] = m.Index;
+        return (m, c.Members);
+      });
+      var message = new Message(data, members);
+      ChatService.Post(() =>
+      {
+        channel.OnMessageAdded(message);
+        listener?.OnSuccess(message);
+      });
     }
 
     public void GetLastMessages(int count, CallbackListener<IList<Message>> listener)
     {
-      List<Message> result;
-      lock (messages)
-        result = messages.Skip(Math.Max(0, messages.Count - count)).ToList();
-      listener?.OnSuccess(result);
+      var data = channel.Data;
+      Reply(data.Messages.Skip(Math.Max(0, data.Messages.Count - count)), data.Members, listener);
     }
 
     // Up to count messages with an index at or before startIndex, oldest first.
     public void GetMessagesBefore(long startIndex, int count, CallbackListener<IList<Message>> listener)
     {
-      List<Message> result;
-      lock (messages)
-      {
-        var before = messages.Where(m => m.MessageIndex <= startIndex).ToList();
-        result = before.Skip(Math.Max(0, before.Count - count)).ToList();
-      }
-      listener?.OnSuccess(result);
+      var data = channel.Data;
+      var before = data.Messages.Where(m => m.Index <= startIndex).ToList();
+      Reply(before.Skip(Math.Max(0, before.Count - count)), data.Members, listener);
     }
 
+    // Gives the number of messages left unread, none.
     public void SetAllMessagesConsumedWithResult(CallbackListener<long> listener)
     {
-      LastConsumedMessageIndex = LastIndex;
-      listener?.OnSuccess(LastConsumedMessageIndex ?? 0);
+      ChatService.Use(channel.Client.ServiceSid, list =>
+      {
+        var c = list.First(x => x.Sid == channel.Sid);
+        if (c.Messages.Count > 0)
+          c.Consumed[Me] = c.Messages[c.Messages.Count - 1].Index;
+        return c;
+      });
+      ChatService.Post(() => listener?.OnSuccess(0L));
+    }
+
+    static void Reply(IEnumerable<MessageData> messages, List<MemberData> members, CallbackListener<IList<Message>> listener)
+    {
+      IList<Message> result = messages.Select(m => new Message(m, members)).ToList();
+      ChatService.Post(() => listener?.OnSuccess(result));
     }
   }
 
   public class Message : Java.Lang.Object
   {
-    internal Message(long index, string body, Member member)
+    internal Message(MessageData data, List<MemberData> members)
     {
-      Sid = "IM" + Guid.NewGuid().ToString("N");
-      MessageIndex = index;
-      MessageBody = body;
-      Member = member;
-      Author = member?.Identity;
-      DateCreatedAsDate = new Java.Util.Date();
-      DateCreated = DateTimeOffset.FromUnixTimeMilliseconds(DateCreatedAsDate.Time).UtcDateTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
+      Sid = data.Sid;
+      MessageIndex = data.Index;
+      MessageBody = data.Body;
+      Author = data.Author;
+      var member = members.FirstOrDefault(m => m.Identity == data.Author);
+      Member = member == null ? null : new Member(member);
+      DateCreatedAsDate = ChatService.Date(data.DateCreated);
+      DateCreated = ChatService.Iso(data.DateCreated);
     }
 
     public string Sid { get; }
@@ -132,34 +120,22 @@ namespace Com.Twilio.Chat
 
   public class Members : Java.Lang.Object
   {
-    readonly List<Member> members = new List<Member>();
+    readonly Channel channel;
 
-    internal Members()
+    internal Members(Channel channel)
     {
+      this.channel = channel;
     }
 
-    public IList<Member> MembersList
-    {
-      get
-      {
-        lock (members)
-          return members.ToList();
-      }
-    }
-
-    internal void Add(Member member)
-    {
-      lock (members)
-        members.Add(member);
-    }
+    public IList<Member> MembersList => channel.Data.Members.Select(m => new Member(m)).ToList();
   }
 
   public class Member : Java.Lang.Object
   {
-    internal Member(string identity)
+    internal Member(MemberData data)
     {
-      Sid = "MB" + Guid.NewGuid().ToString("N");
-      Identity = identity;
+      Sid = data.Sid;
+      Identity = data.Identity;
     }
 
     public string Sid { get; }
