@@ -47,6 +47,10 @@ namespace BrideLor
             MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateChatListCounts");
             MessagingCenter.Subscribe<string, string>("ChatListView", "UpdateChatListCounts", (sender, sid) =>
                 Device.BeginInvokeOnMainThread(ResetUnreadCount));
+            // No chat client could be made (no chat token for this user): the list offers a retry.
+            MessagingCenter.Unsubscribe<string>("ChatListView", "ClientNotCreated");
+            MessagingCenter.Subscribe<string>("ChatListView", "ClientNotCreated", sender =>
+                Device.BeginInvokeOnMainThread(() => _vm.ShowRetry(0)));
         }
 
         protected override void OnDisappearing()
@@ -55,6 +59,7 @@ namespace BrideLor
             MessagingCenter.Unsubscribe<string>("ChatListView", "SyncCompleted");
             MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateList");
             MessagingCenter.Unsubscribe<string, string>("ChatListView", "UpdateChatListCounts");
+            MessagingCenter.Unsubscribe<string>("ChatListView", "ClientNotCreated");
         }
 
         /// <summary>
