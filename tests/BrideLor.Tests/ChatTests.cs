@@ -61,7 +61,7 @@ namespace BrideLor.Tests
             var directory = screens[6];
             Assert.Contains("== ChatDirectorySearchView", directory);
             Assert.True(HasRow(directory, "- Marcus Bell") && HasRow(directory, "- Sam Ito") && HasRow(directory, "- Tara Quinn"), directory);
-            Assert.Contains("No results match your search.", screens[7]);
+            Assert.Contains("No results found", screens[7]);
             Assert.DoesNotMatch("(?m)^- ", screens[7]);
             Assert.True(HasRow(screens[8], "- Sam Ito") && !HasRow(screens[8], "- Marcus Bell"), screens[8]);
             Assert.Contains("Send a message\nto start a chat with\nSam Ito", screens[9].Replace("\r", ""));
@@ -105,7 +105,7 @@ namespace BrideLor.Tests
             var screens = Run(As("employee", "tap Chat", "tap New Chat", "type SearchBar Emma", "type SearchBar Marcus", "tap Marcus Bell"));
 
             Assert.False(HasRow(screens[6], "- Emma Reyes"), screens[6]);
-            Assert.Contains("No results match your search.", screens[7]);
+            Assert.Contains("No results found", screens[7]);
             Assert.DoesNotContain("Send a message", screens[9]);
             Assert.True(HasRow(screens[9], "- See you tomorrow.") || screens[9].Contains("[BUTTON Load older messages]"), screens[9]);
             Assert.Single(Between("employee", "manager"));
