@@ -37,6 +37,7 @@ namespace ApiServer
             app.MapTimeOff(store);
             app.MapRecognition(store);
             app.MapManager(store);
+            app.MapChat(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
