@@ -26,5 +26,12 @@ namespace BrideLor
 
         [JsonProperty("email")]
         public string Email { get; set; }
+
+        /// <summary>
+        /// The list shows first and last name on one line when they are short together, else on
+        /// two.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSingleLine => (FirstName?.Length ?? 0) + (LastName?.Length ?? 0) <= 24;
     }
 }

@@ -328,7 +328,8 @@ namespace AndroidHost
       switch (field.Element)
       {
         case InputView input:
-          input.Text = text;
+          // The finger goes into the field, types and leaves it (Focused, Unfocused).
+          PickInDialog(input, () => input.Text = text);
           return null;
         case EntryCell entryCell:
           entryCell.Text = text;

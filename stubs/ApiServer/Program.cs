@@ -34,6 +34,7 @@ namespace ApiServer
             app.MapTimeCards(store);
             app.MapTasks(store);
             app.MapPay(store);
+            app.MapProfile(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
