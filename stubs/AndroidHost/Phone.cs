@@ -327,9 +327,12 @@ namespace AndroidHost
 
       switch (field.Element)
       {
-        case InputView input:
+        case Entry entry:
           // The finger goes into the field, types and leaves it (Focused, Unfocused).
-          PickInDialog(input, () => input.Text = text);
+          PickInDialog(entry, () => entry.Text = text);
+          return null;
+        case InputView input:
+          input.Text = text;
           return null;
         case EntryCell entryCell:
           entryCell.Text = text;
