@@ -38,6 +38,7 @@ namespace ApiServer
             app.MapRecognition(store);
             app.MapManager(store);
             app.MapChat(store);
+            app.MapProfile(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
