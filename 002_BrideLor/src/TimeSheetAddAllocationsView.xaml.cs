@@ -29,6 +29,8 @@ namespace BrideLor
             // when they are created.
             BindingContext = _vm = new TimeSheetAddAllocationsViewModel(isAddAllocation, selectedGroupId, selectedGroupIdHours, timeSheetDailyDetail.PayPeriodStartDate, timeSheetDailyAllocations);
             InitializeComponent();
+            slRecentAllocations.ItemTemplate = slNewAllocations.ItemTemplate = new DataTemplate(new AllocationItemTemplate(this).LoadDataTemplate);
+            lvLaborCodes.ItemTemplate = CreateLaborCodesTemplate();
 
             _activityIndicator = DependencyService.Get<IActivityIndicator>();
 

@@ -27,7 +27,7 @@ namespace BrideLor
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(70) });
 
-                var deleteLayout = new StackLayout { Padding = new Thickness(5, 5, 10, 5) };
+                var deleteLayout = new StackLayout { AutomationId = "slDeleteAllocation", Padding = new Thickness(5, 5, 10, 5) };
                 var deleteTap = new TapGestureRecognizer();
                 deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeleteAllocationCommand", source: root));
                 deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");

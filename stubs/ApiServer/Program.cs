@@ -34,6 +34,7 @@ namespace ApiServer
             app.MapTimeCards(store);
             app.MapTasks(store);
             app.MapPay(store);
+            app.MapTimeSheets(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
