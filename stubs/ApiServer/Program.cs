@@ -34,6 +34,8 @@ namespace ApiServer
             app.MapTimeCards(store);
             app.MapTasks(store);
             app.MapPay(store);
+            app.MapTimeOff(store);
+            app.MapRecognition(store);
             app.MapTimeSheets(store);
 
             app.StartAsync().GetAwaiter().GetResult();
