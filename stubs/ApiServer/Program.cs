@@ -39,6 +39,7 @@ namespace ApiServer
             app.MapManager(store);
             app.MapChat(store);
             app.MapProfile(store);
+            app.MapTimeSheets(store);
 
             app.StartAsync().GetAwaiter().GetResult();
             return app;
