@@ -108,8 +108,9 @@ namespace BrideLor.Authentication
                 if (!_isRefreshingToken)
                 {
                     _isRefreshingToken = true;
+                    try
+                    {
                     var authResponse = await service.RefreshAuthToken(model1).ConfigureAwait(false);
-                    _isRefreshingToken = false;
                     // Expires is parsed with Convert.ToDateTime under the current culture. A
                     // DateTime of unspecified kind takes the device's local offset.
                     var expiresDate = new DateTimeOffset(Convert.ToDateTime(authResponse.Expires));
@@ -127,6 +128,13 @@ namespace BrideLor.Authentication
                     ResourceHandler.StoreKeyValuePair("RefreshTokenForFP",
                         Util.Instance?.AuthResult?.Access_Token?.RefreshToken);
                     return authResponse.AccessToken;
+                    }
+                    finally
+                    {
+                        // Held until the recognition token is refreshed too: its request would
+                        // otherwise start another refresh of a token that is still short.
+                        _isRefreshingToken = false;
+                    }
                 }
 
                 // Another refresh is in flight, so the current AuthResult token is returned
