@@ -110,24 +110,24 @@ namespace BrideLor.Authentication
                     _isRefreshingToken = true;
                     try
                     {
-                    var authResponse = await service.RefreshAuthToken(model1).ConfigureAwait(false);
-                    // Expires is parsed with Convert.ToDateTime under the current culture. A
-                    // DateTime of unspecified kind takes the device's local offset.
-                    var expiresDate = new DateTimeOffset(Convert.ToDateTime(authResponse.Expires));
-                    var credentials = new AccessCredentials(authResponse.AccessToken, authResponse.RefreshToken, expiresDate);
-                    lock (_tokenRequestLock)
-                    {
-                        _tokenRepository.SetAccessCredentials(credentials);
-                    }
+                        var authResponse = await service.RefreshAuthToken(model1).ConfigureAwait(false);
+                        // Expires is parsed with Convert.ToDateTime under the current culture. A
+                        // DateTime of unspecified kind takes the device's local offset.
+                        var expiresDate = new DateTimeOffset(Convert.ToDateTime(authResponse.Expires));
+                        var credentials = new AccessCredentials(authResponse.AccessToken, authResponse.RefreshToken, expiresDate);
+                        lock (_tokenRequestLock)
+                        {
+                            _tokenRepository.SetAccessCredentials(credentials);
+                        }
                     
-                    // AuthResult is updated so the next refresh sends this token as old_AuthToken.
-                    Util.Instance.AuthResult.Access_Token = authResponse;
-                    Util.Instance.ValidSession = true;
-                    if (Util.Instance.AppContext.RecognitionVisible)
-                        await RefreshRecognitionTokenAsync().ConfigureAwait(false);
-                    ResourceHandler.StoreKeyValuePair("RefreshTokenForFP",
-                        Util.Instance?.AuthResult?.Access_Token?.RefreshToken);
-                    return authResponse.AccessToken;
+                        // AuthResult is updated so the next refresh sends this token as old_AuthToken.
+                        Util.Instance.AuthResult.Access_Token = authResponse;
+                        Util.Instance.ValidSession = true;
+                        if (Util.Instance.AppContext.RecognitionVisible)
+                            await RefreshRecognitionTokenAsync().ConfigureAwait(false);
+                        ResourceHandler.StoreKeyValuePair("RefreshTokenForFP",
+                            Util.Instance?.AuthResult?.Access_Token?.RefreshToken);
+                        return authResponse.AccessToken;
                     }
                     finally
                     {
