@@ -28,6 +28,7 @@ namespace BrideLor
             BindingContext = _svm;
 
             LoadUIControls();
+            lvDayDetails.ItemTemplate = new DataTemplate(LoadDataTemplate);
             lvDayDetails.SelectedItem = null;
         }
 
@@ -264,10 +265,10 @@ namespace BrideLor
         private void SelectEventListItem(BrideLor.Models.Calendar.UserCalendarEventModel item)
         {
             string selectedMonth = item.CalendarDate.ToString("MMMM",
-                new System.Globalization.CultureInfo(BrideLorMainApp.Language));
+                new System.Globalization.CultureInfo(BrideLorMainApp.Language)).ToUpper();
             string selectedYear = item.CalendarDate.Year.ToString();
-            // Throws if no group has this month and year; the month name must be formatted in the
-            // same culture as the group's Month text.
+            // Throws if no group has this month and year; the month name is formatted in the same
+            // culture and upper case as the group's Month text.
             var selectedGroup = _svm.GroupedEmpEventDetails.Where(n => n.Month == selectedMonth && n.Year == selectedYear).ToList()[0];
             // Picks the first day in the month whose number is on or after the event's day, so the
             // ListView has a real item to scroll to.

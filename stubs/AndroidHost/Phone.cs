@@ -357,6 +357,12 @@ namespace AndroidHost
           // The picker's dialog: it opens focused and closes (unfocused) once a date is chosen.
           PickInDialog(datePicker, () => datePicker.Date = date.Date);
           return null;
+        case Telerik.XamarinForms.Input.RadCalendar calendar:
+          if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) && !DateTime.TryParse(text, out day))
+            return $"! \"{text}\" is not a date";
+          // A tap on a day cell.
+          calendar.SelectedDate = day.Date;
+          return null;
         case TimePicker timePicker:
           if (!TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var time))
           {

@@ -78,6 +78,10 @@ namespace AndroidHost
         case DatePicker datePicker:
           AddInput(ItemKind.Date, "DATE", datePicker, null, datePicker.Date.ToString(datePicker.Format ?? "d", CultureInfo.CurrentCulture));
           return;
+        case Telerik.XamarinForms.Input.RadCalendar calendar:
+          // The calendar stand-in draws no days; its selected day is read and typed like a date.
+          AddInput(ItemKind.Date, "DATE", calendar, null, calendar.SelectedDate?.ToString("d", CultureInfo.CurrentCulture));
+          return;
         case TimePicker timePicker:
           AddInput(ItemKind.Time, "TIME", timePicker, null, DateTime.Today.Add(timePicker.Time).ToString(timePicker.Format ?? "t", CultureInfo.CurrentCulture));
           return;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using ApiServer;
 using BrideLor.Validations;
@@ -102,20 +103,37 @@ namespace BrideLor.Tests
         }
 
         [Fact]
-        public void TheCalendarShowsShiftsPaydaysAndTimeOffAndOpensThem()
+        public void TheCalendarMovesBetweenMonthsShowsShiftsPaydaysAndTimeOffAndOpensThem()
         {
+            var next = DateTime.Today.AddMonths(1);
+            var first = new DateTime(next.Year, next.Month, 1);
             using var phone = new Phone();
-            foreach (var command in As("employee", "tap Calendar", "tap Paid Time Off", "back", "tap RequestTimeOff"))
+            foreach (var command in As("employee", "tap Calendar", "tap Month", "tap NextMonthChevron", "tap Request Time Off", "back", "tap List", "tap Month", "type EventCalendar " + Day(21, "yyyy-MM-dd"), "tap Approved"))
                 phone.Send(command);
             var screens = phone.Screens();
-            var calendar = screens.First(s => s.StartsWith("> tap Calendar"));
+            var month = screens.First(s => s.StartsWith("> tap NextMonthChevron"));
+            var list = screens.First(s => s.StartsWith("> tap List"));
+            var day = screens.First(s => s.StartsWith("> type EventCalendar"));
 
-            Assert.Contains("- Shift | 8 hrs", calendar);
-            Assert.Contains("- Payday | Payday", calendar);
-            Assert.Contains("- Time Off | Paid Time Off | 8 hrs", calendar);
-            Assert.Contains("== NewTimeOffDetailsView", screens.First(s => s.StartsWith("> tap Paid Time Off")));
-            Assert.Contains("== NewRequestTimeOff", screens.Last());
-            Assert.Contains("[DATE fromDatePicker: " + DateTime.Today.ToString("MM/dd/yyyy") + "]", screens.Last());
+            Assert.Contains(first.ToString("MMMM").ToUpper() + "\n" + first.Year, month);
+            Assert.Contains(first.ToString("dddd") + "\n" + first.ToString("MMM dd"), month);
+            Assert.Contains("[DATE fromDatePicker: " + first.ToString("d", CultureInfo.GetCultureInfo("en-US")) + "]", screens.First(s => s.StartsWith("> tap Request Time Off")));
+            Assert.Contains("- Shift | ", list);
+            Assert.Contains("- Payday | ", list);
+            Assert.Contains("- Time Off | " + Day(21, "ddd, MMM d") + " · Paid Time Off · 8 hrs", list);
+            Assert.Contains("- Approved | Time Off | ", day);
+            Assert.Contains("== NewTimeOffDetailsView", screens.Last());
+        }
+
+        [Fact]
+        public void TheCalendarMovesNoFurtherThanAYearAhead()
+        {
+            var screen = Phone.Run(As("employee", new[] { "tap Calendar", "tap Month" }.Concat(Enumerable.Repeat("tap NextMonthChevron", 12)).ToArray()));
+            var last = DateTime.Today.AddYears(1);
+
+            Assert.Contains(last.ToString("MMMM").ToUpper() + "\n" + last.Year, screen);
+            Assert.Contains("[IMAGE PrevMonthChevron]", screen);
+            Assert.DoesNotContain("[IMAGE NextMonthChevron]", screen);
         }
 
         [Fact]

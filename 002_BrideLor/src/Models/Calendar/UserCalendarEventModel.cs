@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
@@ -60,7 +61,10 @@ namespace BrideLor.Models.Calendar
             }
         }
 
-        public Color EventColor
+        /// <summary>
+        /// The calendar list row's background, by event type.
+        /// </summary>
+        public Color ColorText
         {
             get
             {
@@ -80,9 +84,14 @@ namespace BrideLor.Models.Calendar
             }
         }
 
-        public Color TextColor => AppConstants.ColorGray2;
+        /// <summary>
+        /// The calendar list row's title and data line, as in "Time Off" and
+        /// "Mon, Dec 21 · Paid Time Off · 8 hrs".
+        /// </summary>
+        public string Title => EventTitle;
 
-        public bool TextVisible => !string.IsNullOrEmpty(EventDescription) || EventHours != null;
+        public string DataText => string.Join(" · ", new[] { CalendarDate.ToString("ddd, MMM d", Culture), EventDescription, EventHours }
+            .Where(text => !string.IsNullOrEmpty(text)));
 
         public string EventHours
         {
@@ -110,11 +119,5 @@ namespace BrideLor.Models.Calendar
         public string StatusFormatted => TimeOffStatusCode;
 
         public int ListDateDayNumber => CalendarDate.Day;
-
-        public string ListDateDayOfWeek => CalendarDate.ToString("ddd", Culture);
-
-        public string ListDateDayName => CalendarDate.ToString("dddd", Culture);
-
-        public bool IsCurrentDate => CalendarDate.Date == DateTime.Today;
     }
 }
