@@ -369,8 +369,9 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Shifts, paydays and each day of the pending and approved requests, from the first of
-        /// last month to the end of next month.
+        /// Shifts and paydays from the first of last month to the end of next month, and each day
+        /// of the pending and approved requests within a year either side of today (as far as the
+        /// app's calendar moves).
         /// </summary>
         public List<CalendarReply> Calendar(TimeOffEmployee employee, DateTime today)
         {
@@ -403,7 +404,7 @@ namespace ApiServer
             foreach (var record in employee.Requests.Where(r => r.Active))
             {
                 var benefit = employee.Benefits.FirstOrDefault(b => b.BenefitId == record.BenefitId);
-                events.AddRange(record.Days.Where(d => d.Date.Date >= from && d.Date.Date <= to).Select(d => new CalendarReply
+                events.AddRange(record.Days.Where(d => d.Date.Date >= today.AddYears(-1) && d.Date.Date <= today.AddYears(1)).Select(d => new CalendarReply
                 {
                     EventId = Guid.Parse(record.Id),
                     EventType = "TimeOffRequest",
