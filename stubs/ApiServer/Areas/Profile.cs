@@ -359,22 +359,8 @@ namespace ApiServer
 
             app.MapPost(Hr + "/v1/immunization/clients/{clientId:int}/employees/{employeeUid:long}/add", async (HttpRequest request, int clientId, long employeeUid) =>
             {
-                if (!store.IsEmployee(request, clientId, employeeUid))
-                {
-                    return Requests.Unauthorized();
-                }
                 var posted = await JsonSerializer.DeserializeAsync<ImmunizationBody>(request.Body, Json);
-                var record = new ImmunizationRecord { Id = Guid.NewGuid() };
-                var error = record.Apply(posted, store.ProfileSeed);
-                if (error != null)
-                {
-                    return Requests.BadRequest("invalid_request", error);
-                }
-                lock (store.Sync)
-                {
-                    store.ProfileOf(clientId, employeeUid).Immunizations.Add(record);
-                }
-                return Results.Json(new { record.Id }, Json);
+                return Add(store, request, clientId, employeeUid, new ImmunizationRecord { Id = Guid.NewGuid() }, record => record.Apply(posted, store.ProfileSeed));
             });
 
             app.MapPut(Hr + "/v1/immunization/update", async (HttpRequest request) =>
@@ -390,22 +376,8 @@ namespace ApiServer
 
             app.MapPost(Hr + "/v1/antigentest/clients/{clientId:int}/employees/{employeeUid:long}", async (HttpRequest request, int clientId, long employeeUid) =>
             {
-                if (!store.IsEmployee(request, clientId, employeeUid))
-                {
-                    return Requests.Unauthorized();
-                }
                 var posted = await JsonSerializer.DeserializeAsync<TestBody>(request.Body, Json);
-                var record = new ImmunizationRecord { Id = Guid.NewGuid(), IsTestResult = true };
-                var error = record.Apply(posted, store.ProfileSeed);
-                if (error != null)
-                {
-                    return Requests.BadRequest("invalid_request", error);
-                }
-                lock (store.Sync)
-                {
-                    store.ProfileOf(clientId, employeeUid).Immunizations.Add(record);
-                }
-                return Results.Json(new { record.Id }, Json);
+                return Add(store, request, clientId, employeeUid, new ImmunizationRecord { Id = Guid.NewGuid(), IsTestResult = true }, record => record.Apply(posted, store.ProfileSeed));
             });
 
             app.MapPut(Hr + "/v1/antigentest/update", async (HttpRequest request) =>
@@ -437,6 +409,24 @@ namespace ApiServer
         /// <summary>
         /// Updates the signed-in employee's record (an immunization, or a test when isTest).
         /// </summary>
+        static IResult Add(Store store, HttpRequest request, int clientId, long employeeUid, ImmunizationRecord record, Func<ImmunizationRecord, string> apply)
+        {
+            if (!store.IsEmployee(request, clientId, employeeUid))
+            {
+                return Requests.Unauthorized();
+            }
+            var error = apply(record);
+            if (error != null)
+            {
+                return Requests.BadRequest("invalid_request", error);
+            }
+            lock (store.Sync)
+            {
+                store.ProfileOf(clientId, employeeUid).Immunizations.Add(record);
+            }
+            return Results.Json(new { record.Id }, Json);
+        }
+
         static IResult Change(Store store, HttpRequest request, Guid id, bool isTest, Func<ImmunizationRecord, string> apply)
         {
             var session = store.FindSession(request);
