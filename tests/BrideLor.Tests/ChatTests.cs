@@ -5,15 +5,13 @@ using System.Text.RegularExpressions;
 using ApiServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
     [Collection("app")]
     public class ChatTests
     {
-        static string[] As(string user, params string[] commands) =>
-            new[] { "type Username " + user, "tap Next", "type Password Passw0rd!", "tap LoginButton" }.Concat(commands).ToArray();
-
         /// <summary>
         /// The chat identity of a seeded user (seed.chat.json).
         /// </summary>

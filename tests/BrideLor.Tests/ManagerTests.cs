@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using ApiServer;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
@@ -14,13 +15,6 @@ namespace BrideLor.Tests
     public class ManagerTests
     {
         static readonly CultureInfo EnUs = CultureInfo.GetCultureInfo("en-US");
-        static readonly string[] SignIn = { "type Username {0}", "tap Next", "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands)
-        {
-            return SignIn.Select(c => string.Format(c, user)).Concat(commands).ToArray();
-        }
-
         static DateTime DaysAgo(int days) => DateTime.Now.Date.AddDays(-days);
 
         static Store Server => Store.ManagerStore;

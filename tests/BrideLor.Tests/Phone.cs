@@ -72,6 +72,10 @@ namespace BrideLor.Tests
             return screens;
         }
 
+        /// <summary>The commands that sign the seeded user in (password Passw0rd!), then the given ones.</summary>
+        public static string[] As(string user, params string[] commands) =>
+            new[] { "type Username " + user, "tap Next", "type Password Passw0rd!", "tap LoginButton" }.Concat(commands).ToArray();
+
         /// <summary>Runs the commands and returns the last screen.</summary>
         public static string Run(params string[] commands)
         {

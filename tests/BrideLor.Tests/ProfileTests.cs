@@ -6,6 +6,7 @@ using ApiServer;
 using BrideLor.Validations;
 using BrideLor.ViewModels;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
@@ -17,13 +18,6 @@ namespace BrideLor.Tests
     [Collection("app")]
     public class ProfileTests
     {
-        static readonly string[] SignIn = { "type Username {0}", "tap Next", "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands)
-        {
-            return SignIn.Select(c => string.Format(c, user)).Concat(commands).ToArray();
-        }
-
         static List<string> Run(string user, Dictionary<string, string> environment, params string[] commands)
         {
             using var phone = new Phone(null, environment);
@@ -177,11 +171,11 @@ namespace BrideLor.Tests
                 "tap Add immunization or test", "type pkrFilter COVID-19 Test", "tap btnTestNegative", "tap Attach documentation", "tap Choose photo", "tap btnSaveTest",
                 "back", "tap Immunization records");
 
-            // Command n after the sign-in printed screens[SignIn.Length + n].
-            Assert.Contains("== MyImageView", screens[SignIn.Length + 3]);
+            // Command n after the sign-in printed screens[As("").Length + n].
+            Assert.Contains("== MyImageView", screens[As("").Length + 3]);
             // Fully immunized, and a negative test, need a proof image before they can be saved.
-            Assert.Contains("[BUTTON Save] (disabled)", screens[SignIn.Length + 6]);
-            Assert.Contains("[BUTTON Save] (disabled)", screens[SignIn.Length + 13]);
+            Assert.Contains("[BUTTON Save] (disabled)", screens[As("").Length + 6]);
+            Assert.Contains("[BUTTON Save] (disabled)", screens[As("").Length + 13]);
             var list = screens.Last();
             Assert.Contains("- COVID-19 | [TAP Edit]", list);
             Assert.Contains("| Test result | Negative |", list);

@@ -7,6 +7,7 @@ using System.Text;
 using ApiServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
@@ -24,9 +25,6 @@ namespace BrideLor.Tests
         {
             baseUrl = fixture.Server.Urls.First();
         }
-
-        static string[] As(string user, params string[] commands) =>
-            new[] { "type Username " + user, "tap Next", "type Password Passw0rd!", "tap LoginButton" }.Concat(commands).ToArray();
 
         static Store Store => Store.Current;
 

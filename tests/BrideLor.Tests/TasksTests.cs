@@ -4,16 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
     [Collection("app")]
     public class TasksTests
     {
-        static string[] SignIn(string user) => new[] { "type Username " + user, "tap Next", "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands) => SignIn(user).Concat(commands).ToArray();
-
         static int Rows(string screen, string text) => Regex.Matches(screen, "^- .*" + Regex.Escape(text), RegexOptions.Multiline).Count;
 
         [Fact]

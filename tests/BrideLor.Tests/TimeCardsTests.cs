@@ -4,19 +4,13 @@ using System.Globalization;
 using System.Linq;
 using ApiServer;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
     [Collection("app")]
     public class TimeCardsTests
     {
-        static readonly string[] SignIn = { "type Username {0}", "tap Next", "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands)
-        {
-            return SignIn.Select(c => string.Format(c, user)).Concat(commands).ToArray();
-        }
-
         static List<PunchRecord> PunchesOf(long employeeUid)
         {
             var store = Store.TimeCardsStore;

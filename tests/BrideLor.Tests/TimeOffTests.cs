@@ -5,19 +5,13 @@ using System.Linq;
 using ApiServer;
 using BrideLor.Validations;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
     [Collection("app")]
     public class TimeOffTests
     {
-        static readonly string[] SignIn = { "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands)
-        {
-            return new[] { "type Username " + user, "tap Next" }.Concat(SignIn).Concat(commands).ToArray();
-        }
-
         static string Day(int inDays, string format) => DateTime.Today.AddDays(inDays).ToString(format);
 
         /// <summary>The first Monday at least the given number of days away.</summary>

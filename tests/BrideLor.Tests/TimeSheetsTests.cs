@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using ApiServer;
 using Xunit;
+using static BrideLor.Tests.Phone;
 
 namespace BrideLor.Tests
 {
@@ -15,13 +16,6 @@ namespace BrideLor.Tests
         const string Counter = "7c1e5a00-0000-4000-8000-000000000004";
         const string Cashier = "6b1f6d1e-0001-4c1a-9a51-000000000012";
         const string FoodPrep = "6b1f6d1e-0001-4c1a-9a51-000000000011";
-
-        static readonly string[] SignIn = { "type Username {0}", "tap Next", "type Password Passw0rd!", "tap LoginButton" };
-
-        static string[] As(string user, params string[] commands)
-        {
-            return SignIn.Select(c => string.Format(c, user)).Concat(commands).ToArray();
-        }
 
         static List<string> Screens(params string[] commands)
         {
