@@ -265,7 +265,7 @@ namespace ApiServer
         /// The newest check is newestCheckDaysAgo before today, but not before January 1, so the
         /// year always has a stub.
         /// </summary>
-        static DateTime NewestCheckDate(SeedPayEmployee employee, DateTime? today = null)
+        internal static DateTime NewestCheckDate(SeedPayEmployee employee, DateTime? today = null)
         {
             var day = today ?? DateTime.Today;
             return day.AddDays(-Math.Min(employee.NewestCheckDaysAgo, day.DayOfYear - 1));

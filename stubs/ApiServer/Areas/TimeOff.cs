@@ -102,7 +102,7 @@ namespace ApiServer
                 }));
 
             app.MapGet(Time + "/v2/calendar/clients/{clientId}/employees/{employeeId}", (HttpRequest request, int clientId, long employeeId) =>
-                Employee(store, request, clientId, employeeId, employee => Results.Json(store.TimeOff.Calendar(employee, DateTime.Today), Store.Json)));
+                Employee(store, request, clientId, employeeId, employee => Results.Json(store.TimeOff.Calendar(employee, DateTime.Today, store.Pay?.Employees.FirstOrDefault(e => e.EmployeeUid == employeeId)), Store.Json)));
         }
 
         /// <summary>
@@ -369,11 +369,11 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Shifts and paydays from the first of last month to the end of next month, and each day
-        /// of the pending and approved requests within a year either side of today (as far as the
-        /// app's calendar moves).
+        /// Shifts and paydays (the check dates, for an employee with pay stubs) from the first of
+        /// last month to the end of next month, and each day of the pending and approved requests
+        /// within a year either side of today (as far as the app's calendar moves).
         /// </summary>
-        public List<CalendarReply> Calendar(TimeOffEmployee employee, DateTime today)
+        public List<CalendarReply> Calendar(TimeOffEmployee employee, DateTime today, SeedPayEmployee pay = null)
         {
             var from = new DateTime(today.Year, today.Month, 1).AddMonths(-1);
             var to = from.AddMonths(3).AddDays(-1);
@@ -391,12 +391,18 @@ namespace ApiServer
             }
             if (employee.Shifts.Count > 0)
             {
-                var payday = _seed.FirstPayday;
+                // An employee with pay stubs is paid on their check dates.
+                var every = pay?.PeriodDays ?? _seed.PaydayEveryDays;
+                var payday = pay != null ? PayArea.NewestCheckDate(pay, today) : _seed.FirstPayday;
+                while (payday > from)
+                {
+                    payday = payday.AddDays(-every);
+                }
                 while (payday < from)
                 {
-                    payday = payday.AddDays(_seed.PaydayEveryDays);
+                    payday = payday.AddDays(every);
                 }
-                for (; payday <= to; payday = payday.AddDays(_seed.PaydayEveryDays))
+                for (; payday <= to; payday = payday.AddDays(every))
                 {
                     events.Add(new CalendarReply { EventType = "Payday", CalendarDate = payday, StartTime = payday, EndTime = payday, EventDescription = "Payday" });
                 }
