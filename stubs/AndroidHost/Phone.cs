@@ -351,17 +351,16 @@ namespace AndroidHost
         case CheckBox check:
           check.IsChecked = IsOn(text);
           return null;
-        case DatePicker datePicker:
+        case DatePicker _:
+        case Telerik.XamarinForms.Input.RadCalendar _:
           if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) && !DateTime.TryParse(text, out date))
             return $"! \"{text}\" is not a date";
           // The picker's dialog: it opens focused and closes (unfocused) once a date is chosen.
-          PickInDialog(datePicker, () => datePicker.Date = date.Date);
-          return null;
-        case Telerik.XamarinForms.Input.RadCalendar calendar:
-          if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) && !DateTime.TryParse(text, out day))
-            return $"! \"{text}\" is not a date";
-          // A tap on a day cell.
-          calendar.SelectedDate = day.Date;
+          if (field.Element is DatePicker datePicker)
+            PickInDialog(datePicker, () => datePicker.Date = date.Date);
+          else
+            // A tap on a day cell of the calendar.
+            ((Telerik.XamarinForms.Input.RadCalendar)field.Element).SelectedDate = date.Date;
           return null;
         case TimePicker timePicker:
           if (!TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var time))

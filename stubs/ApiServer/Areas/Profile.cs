@@ -407,7 +407,7 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Updates the signed-in employee's record (an immunization, or a test when isTest).
+        /// Adds a record to the employee of the route once apply accepts it.
         /// </summary>
         static IResult Add(Store store, HttpRequest request, int clientId, long employeeUid, ImmunizationRecord record, Func<ImmunizationRecord, string> apply)
         {
@@ -427,6 +427,9 @@ namespace ApiServer
             return Results.Json(new { record.Id }, Json);
         }
 
+        /// <summary>
+        /// Updates the signed-in employee's record (an immunization, or a test when isTest).
+        /// </summary>
         static IResult Change(Store store, HttpRequest request, Guid id, bool isTest, Func<ImmunizationRecord, string> apply)
         {
             var session = store.FindSession(request);
