@@ -147,10 +147,7 @@ namespace BrideLor.Tests
         [Fact]
         public void WithoutFingerprintHardwareNoFingerprintIsOffered()
         {
-            using var phone = new Phone();
-            foreach (var command in SignIn("employee"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(SignIn("employee"));
 
             Assert.DoesNotContain(screens, s => s.Contains("TouchIdView") || s.Contains("Sign in with fingerprint"));
             Assert.Contains("== HomePage", screens.Last());
@@ -238,10 +235,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AnExpiringPasswordOffersTheChangePasswordPage()
         {
-            using var phone = new Phone();
-            foreach (var command in Then(SignIn("expiring"), "tap Yes"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Then(SignIn("expiring"), "tap Yes"));
 
             Assert.Contains(screens, s => s.Contains("[ALERT Alert: Your password expires in 3 days. Would you like to change it now?]"));
             Assert.Contains("== WebViewPage", screens.Last());
@@ -291,10 +285,7 @@ namespace BrideLor.Tests
         [Fact]
         public void HomeShowsTheGreetingTilesAndTheDrawer()
         {
-            using var phone = new Phone();
-            foreach (var command in Then(SignIn("employee"), "tap Menu"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Then(SignIn("employee"), "tap Menu"));
             var home = screens[screens.Count - 2];
 
             Assert.Matches("Good (morning|afternoon|evening)", home);

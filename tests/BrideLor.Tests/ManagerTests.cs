@@ -22,11 +22,8 @@ namespace BrideLor.Tests
         [Fact]
         public void TimeOffRequestsAreApprovedOrDeniedAndTheEmployeeSeesTheDecision()
         {
-            using var phone = new Phone();
-            foreach (var command in As("manager", "tap Manage Time Off", "tap Omar Young", "tap Approve", "tap Wendy Walker",
-                         "type Add a note (optional) for Wendy Overlaps inventory", "tap Deny"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("manager", "tap Manage Time Off", "tap Omar Young", "tap Approve", "tap Wendy Walker",
+                         "type Add a note (optional) for Wendy Overlaps inventory", "tap Deny"));
 
             var queue = screens[screens.Count - 6];
             Assert.Contains("- Omar Young | 3 days ago | 8 hours,  | VAC |", queue);
@@ -51,10 +48,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AnEmployeesPreviousTimeCardIsReviewedAndApprovedAndTheEmployeeSeesIt()
         {
-            using var phone = new Phone();
-            foreach (var command in As("manager", "tap Time Card Approvals", "tap Omar Young", "tap Previous Time Card", "back", "tap Approve Time Card", "tap Approve", "back"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("manager", "tap Time Card Approvals", "tap Omar Young", "tap Previous Time Card", "back", "tap Approve Time Card", "tap Approve", "back"));
 
             Assert.Contains("- Omar Young | Needs approval", screens[screens.Count - 7]);
             var period = screens[screens.Count - 5];
@@ -73,11 +67,8 @@ namespace BrideLor.Tests
         public void AnEmployeesRecordIsCalledAndTimeOffIsRequestedOnTheirBehalf()
         {
             var day = DateTime.Today.AddDays(7);
-            using var phone = new Phone();
-            foreach (var command in As("manager", "tap My Team", "scroll", "tap Wendy Walker", "tap (512) 555-0121", "tap Time Card", "tap Time Off",
-                         "tap Record Absence", "type fromDatePicker " + day.ToString("MM/dd/yyyy", EnUs), "tap Submit"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("manager", "tap My Team", "scroll", "tap Wendy Walker", "tap (512) 555-0121", "tap Time Card", "tap Time Off",
+                         "tap Record Absence", "type fromDatePicker " + day.ToString("MM/dd/yyyy", EnUs), "tap Submit"));
 
             var summary = screens[screens.Count - 7];
             Assert.Contains("== ManageEmployeeView", summary);
@@ -108,14 +99,11 @@ namespace BrideLor.Tests
         public void ADaysPunchesAndHoursAreAddedEditedAndDeleted()
         {
             var day = DaysAgo(9);
-            using var phone = new Phone();
-            foreach (var command in As("manager", "tap My Team", "scroll", "tap Zoe Zimmer", "tap Time Card", "tap Previous Time Card", "tap " + day.ToString("MMM dd, yyyy", EnUs),
+            var screens = Phone.RunScreens(As("manager", "tap My Team", "scroll", "tap Zoe Zimmer", "tap Time Card", "tap Previous Time Card", "tap " + day.ToString("MMM dd, yyyy", EnUs),
                          "tap Add Punch or Hours", "type punchTimePicker 3:00 PM", "tap Submit",
                          "tap OUT", "type punchTimePicker 2:30 PM", "tap Submit",
                          "tap Add Punch or Hours", "type punchOptionsPicker hours", "tap Earning Code", "tap HOL", "type 0.00 2", "tap Submit",
-                         "tap IN", "tap Delete"))
-                phone.Send(command);
-            var screens = phone.Screens();
+                         "tap IN", "tap Delete"));
 
             Assert.Contains("Missing out punch", screens[screens.Count - 15]);
             Assert.Contains("== ManagerPunchView: Add Punch or Hours", screens[screens.Count - 14]);
@@ -140,13 +128,10 @@ namespace BrideLor.Tests
             var approved = DaysAgo(9).AddHours(9);
             var denied = DaysAgo(9).AddHours(13);
             var exception = DaysAgo(7).ToString("ddd, MMM dd", EnUs);
-            using var phone = new Phone();
-            foreach (var command in As("manager", "tap Time Card Approvals", "tap Wendy Walker",
+            var screens = Phone.RunScreens(As("manager", "tap Time Card Approvals", "tap Wendy Walker",
                          "tap " + approved.ToString("ddd, MMM dd h:mm tt", EnUs), "tap Approve",
                          "tap " + denied.ToString("ddd, MMM dd h:mm tt", EnUs), "tap Deny",
-                         "tap " + exception, "tap Acknowledge", "tap OK", "type ReasonCodePicker Forgot to punch", "type Add a note (optional) Left early", "tap Acknowledge"))
-                phone.Send(command);
-            var screens = phone.Screens();
+                         "tap " + exception, "tap Acknowledge", "tap OK", "type ReasonCodePicker Forgot to punch", "type Add a note (optional) Left early", "tap Acknowledge"));
 
             Assert.Contains("== ManagerHandleMissedPunchRequestView", screens[screens.Count - 10]);
             Assert.Contains("No punches", screens[screens.Count - 10]);

@@ -44,10 +44,7 @@ namespace BrideLor.Tests
         [Fact]
         public void PayOverviewShowsNextPayDateAndThisYearsStubs()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands(SignInEmployee, "tap Menu", "tap Pay"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands(SignInEmployee, "tap Menu", "tap Pay"));
             var nextCheck = CheckDate(20001, 0).AddDays(14).ToString("dddd, MMM d", EnUs);
 
             Assert.Contains("Next Paycheck\n" + nextCheck, screens[4].Replace("\r", ""));
@@ -62,10 +59,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AStubFromTheHistoryOpensWithItsDetailsAndPagesToTheNextAndPrevious()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands(SignInEmployee, "tap Pay", "tap View All Pay Stubs", Row(CheckDate(20001, 1)).Replace("- ", "tap "), "tap Expand All", "tap prevPayCheck", "tap nextPayCheck", "tap nextPayCheck"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands(SignInEmployee, "tap Pay", "tap View All Pay Stubs", Row(CheckDate(20001, 1)).Replace("- ", "tap "), "tap Expand All", "tap prevPayCheck", "tap nextPayCheck", "tap nextPayCheck"));
 
             var history = screens[6];
             Assert.Contains("== PayDetailsHistoryView", history);
@@ -120,10 +114,7 @@ namespace BrideLor.Tests
         public void APayDocumentsUserSearchesTheDocumentHistoryAndOpensAStub()
         {
             var stub = CheckDate(20007, 2);
-            using var phone = new Phone();
-            foreach (var command in Commands(SignInPayDocs, "tap View All Pay Stubs", "type searchPaystubs " + stub.ToString("MMMM d", EnUs), Row(stub).Replace("- ", "tap ")))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands(SignInPayDocs, "tap View All Pay Stubs", "type searchPaystubs " + stub.ToString("MMMM d", EnUs), Row(stub).Replace("- ", "tap ")));
 
             Assert.Contains("Recent Pay Stubs", screens[4]);
             Assert.Contains(Row(CheckDate(20007, 0)), screens[4]);
@@ -149,10 +140,7 @@ namespace BrideLor.Tests
             var stub = CheckDate(20001, 1);
             var periodEnd = stub.AddDays(-5);
 
-            using var phone = new Phone();
-            foreach (var command in Commands(SignInEmployee, "tap Pay", Row(stub).Replace("- ", "tap "), "tap Expand All", "tap Show Year to Date"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands(SignInEmployee, "tap Pay", Row(stub).Replace("- ", "tap "), "tap Expand All", "tap Show Year to Date"));
 
             var details = screens[7];
             Assert.Contains($"{periodEnd.AddDays(-13).ToString("MMM dd, yyyy", EnUs)} - {periodEnd.ToString("MMM dd, yyyy", EnUs)}", details);
@@ -168,10 +156,7 @@ namespace BrideLor.Tests
         [Fact]
         public void TheOldestStubHasNoPreviousAndTheNextOneHasBoth()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands(SignInEmployee, "tap Pay", "tap View All Pay Stubs", Row(CheckDate(20001, 7)).Replace("- ", "tap "), "tap nextPayCheck"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands(SignInEmployee, "tap Pay", "tap View All Pay Stubs", Row(CheckDate(20001, 7)).Replace("- ", "tap "), "tap nextPayCheck"));
 
             Assert.DoesNotContain("[IMAGE prevPayCheck]", screens[7]);
             Assert.Contains("[IMAGE nextPayCheck]", screens[7]);

@@ -17,10 +17,7 @@ namespace BrideLor.Tests
         [Fact]
         public void BenefitDetailsShowDependentsAndReachTheCarrier()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInEmployee, "tap My Benefits", "tap Harbor Health PPO", "tap 1 (800) 555-0140", "tap https://harborhealth.example.com"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInEmployee, "tap My Benefits", "tap Harbor Health PPO", "tap 1 (800) 555-0140", "tap https://harborhealth.example.com"));
 
             var details = screens[screens.Count - 3];
             Assert.Contains("== BenefitDetailsView", details);
@@ -39,10 +36,7 @@ namespace BrideLor.Tests
         [Fact]
         public void BenefitsGroupCurrentAndUpcomingElectionsWithWaivedLast()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInEmployee, "tap My Benefits", "tap Vision", "tap UpcomingBenefitsImage"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInEmployee, "tap My Benefits", "tap Vision", "tap UpcomingBenefitsImage"));
 
             var current = screens[screens.Count - 3];
             // The total counts the current elections that are not waived: 85.50 + 12.25.
@@ -72,10 +66,7 @@ namespace BrideLor.Tests
         [Fact]
         public void ADirectoryColleagueIsFoundOpenedCalledAndEmailed()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInEmployee, "tap Company Directory", "type SearchBar rey", "tap Emma Reyes", "tap 512-555-0101", "tap emma.reyes@example.com"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInEmployee, "tap Company Directory", "type SearchBar rey", "tap Emma Reyes", "tap 512-555-0101", "tap emma.reyes@example.com"));
 
             Assert.Contains("- Emma Reyes | Payroll Specialist", screens[screens.Count - 4]);
             var profile = screens[screens.Count - 3];
@@ -103,10 +94,7 @@ namespace BrideLor.Tests
         [Fact]
         public void DirectorySearchNeedsTwoLettersAndShowsTheEmptyStateWhenNothingMatches()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInEmployee, "tap Company Directory", "type SearchBar r", "type SearchBar zz", "tap No results found"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInEmployee, "tap Company Directory", "type SearchBar r", "type SearchBar zz", "tap No results found"));
 
             // One letter leaves the directory as it was.
             Assert.Contains("- Marcus Bell | Operations Manager", screens[screens.Count - 3]);
@@ -119,10 +107,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AManagerSeesTheTeamSearchesAndSwitchesToAllPeople()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInManager, "tap My Team", "type SearchBar fr", "type SearchBar", "tap SwitcherTouchArea", "tap All People"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInManager, "tap My Team", "type SearchBar fr", "type SearchBar", "tap SwitcherTouchArea", "tap All People"));
 
             var team = screens[screens.Count - 5];
             var rows = team.Split('\n').Where(l => l.StartsWith("- ")).Select(l => l.Trim()).ToList();
@@ -142,10 +127,7 @@ namespace BrideLor.Tests
         [Fact]
         public void TeamSearchFindsByEmployeeNumberAndReportsNoMatch()
         {
-            using var phone = new Phone();
-            foreach (var command in As(SignInManager, "tap My Team", "type SearchBar 103", "type SearchBar qq"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As(SignInManager, "tap My Team", "type SearchBar 103", "type SearchBar qq"));
 
             Assert.Contains("- Nadia Okafor", screens[screens.Count - 2]);
             Assert.Contains("- No results found", screens.Last());

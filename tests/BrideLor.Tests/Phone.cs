@@ -76,14 +76,17 @@ namespace BrideLor.Tests
         public static string[] As(string user, params string[] commands) =>
             new[] { "type Username " + user, "tap Next", "type Password Passw0rd!", "tap LoginButton" }.Concat(commands).ToArray();
 
-        /// <summary>Runs the commands and returns the last screen.</summary>
-        public static string Run(params string[] commands)
+        /// <summary>Runs the commands on a new phone and returns every screen it printed.</summary>
+        public static List<string> RunScreens(params string[] commands)
         {
             using var phone = new Phone();
             foreach (var command in commands)
                 phone.Send(command);
-            return phone.Screens().Last();
+            return phone.Screens();
         }
+
+        /// <summary>Runs the commands and returns the last screen.</summary>
+        public static string Run(params string[] commands) => RunScreens(commands).Last();
 
         public void Dispose()
         {

@@ -32,10 +32,7 @@ namespace BrideLor.Tests
         [Fact]
         public void CompanyNewsListsPublishedArticlesAndOpensOne()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Company News", "tap Harbor Foods opens its new Austin kitchen"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Company News", "tap Harbor Foods opens its new Austin kitchen"));
             var home = screens[screens.Count - 3];
             var list = screens[screens.Count - 2];
             var article = screens.Last();
@@ -66,10 +63,7 @@ namespace BrideLor.Tests
         [Fact]
         public void TheFeedShowsBadgesAndMyRecognitionCanBeDeleted()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Recognition", "type pkrFilter Me", "tap lblRemove", "tap Cancel Request"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Recognition", "type pkrFilter Me", "tap lblRemove", "tap Cancel Request"));
             var feed = screens[screens.Count - 4];
             var mine = screens[screens.Count - 3];
             var asked = screens[screens.Count - 2];
@@ -90,12 +84,9 @@ namespace BrideLor.Tests
         [Fact]
         public void AColleagueGetsMyRecognitionOnceItHasAMessage()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Recognition", "tap GiveRecognition", "type SearchBar ma", "tap Marcus Bell",
+            var screens = Phone.RunScreens(As("employee", "tap Recognition", "tap GiveRecognition", "type SearchBar ma", "tap Marcus Bell",
                          "tap Customer Hero", "type recognitionComment \"   \"", "tap btnGiveRecognition",
-                         "type recognitionComment Thanks for the quick schedule swap.", "tap btnGiveRecognition"))
-                phone.Send(command);
-            var screens = phone.Screens();
+                         "type recognitionComment Thanks for the quick schedule swap.", "tap btnGiveRecognition"));
             var found = screens[screens.Count - 7];
             var refused = screens[screens.Count - 3];
             var feed = screens.Last();

@@ -99,11 +99,8 @@ namespace BrideLor.Tests
         [Fact]
         public void TurningAllNotificationsOffAsksFirstAndCancelKeepsThem()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands("twoclients", "tap Menu", "tap Settings", "tap NotificationPreferences", "type MasterSwitch off",
-                "tap Cancel", "tap Menu", "tap Settings", "tap NotificationPreferences"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands("twoclients", "tap Menu", "tap Settings", "tap NotificationPreferences", "type MasterSwitch off",
+                "tap Cancel", "tap Menu", "tap Settings", "tap NotificationPreferences"));
 
             Assert.Contains("[ALERT Turn Off Notifications?: You will not receive any notifications from this app.] [OK] [Cancel]", After(screens, "type MasterSwitch off"));
             Assert.Contains("[SWITCH MasterSwitch: on]", screens.Last());
@@ -141,11 +138,8 @@ namespace BrideLor.Tests
         [Fact]
         public void AboutRatesTheAppAndOpensTheFaq()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands("employee", "tap Menu", "tap About", "tap RateThisApp", "tap FAQ",
-                "tap How do I suggest a new feature?", "tap SubmitAppFeedback"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands("employee", "tap Menu", "tap About", "tap RateThisApp", "tap FAQ",
+                "tap How do I suggest a new feature?", "tap SubmitAppFeedback"));
 
             Assert.Contains("[OPENED https://play.google.com/store/apps/details?id=", After(screens, "tap RateThisApp"));
             var faq = After(screens, "tap FAQ");
@@ -157,11 +151,8 @@ namespace BrideLor.Tests
         [Fact]
         public void TermsOfUseLeadToThePrivacyPolicy()
         {
-            using var phone = new Phone();
-            foreach (var command in Commands("employee", "tap Menu", "tap About", "tap ViewTermsOfUse",
-                "tap Consent to use of your information", "tap View privacy policy"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(Commands("employee", "tap Menu", "tap About", "tap ViewTermsOfUse",
+                "tap Consent to use of your information", "tap View privacy policy"));
 
             Assert.Contains("Your account", After(screens, "tap ViewTermsOfUse"));
             Assert.Contains("== PrivacyPolicyView", screens.Last());

@@ -16,10 +16,7 @@ namespace BrideLor.Tests
         [Fact]
         public void TheInboxShowsTasksAndNotificationsFromTheMenu()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Menu", "tap Alerts", "tap NotificationsLabel"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Menu", "tap Alerts", "tap NotificationsLabel"));
             var tasks = screens[screens.Count - 2];
             var notifications = screens.Last();
 
@@ -35,10 +32,7 @@ namespace BrideLor.Tests
         [Fact]
         public void TaskAndNotificationPushesOpenTheirTab()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "push messagetype=\"Request for Feedback\" message=\"Marcus asks for your feedback\"", "tap Home", "push messagetype=\"Employee Birthday\" message=\"It is Nadia's birthday\""))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "push messagetype=\"Request for Feedback\" message=\"Marcus asks for your feedback\"", "tap Home", "push messagetype=\"Employee Birthday\" message=\"It is Nadia's birthday\""));
 
             Assert.Contains("== TasksAndNotificationsView", screens[screens.Count - 3]);
             Assert.Contains("Choose your benefits for next year", screens[screens.Count - 3]);
@@ -49,10 +43,7 @@ namespace BrideLor.Tests
         [Fact]
         public void ListsComeInPagesOfAHundredAndTheNextPageShowsOnScrolling()
         {
-            using var phone = new Phone();
-            foreach (var command in As("inbox", "tap Alerts", "scroll", "scroll", "tap NotificationsLabel", "scroll"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("inbox", "tap Alerts", "scroll", "scroll", "tap NotificationsLabel", "scroll"));
             var n = screens.Count;
 
             Assert.Equal(100, Rows(screens[n - 5], "Checklist item"));
@@ -81,11 +72,8 @@ namespace BrideLor.Tests
         [Fact]
         public void AcknowledgingADocumentAfterReadingItClosesTheTask()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Alerts", "tap Read the employee handbook", "tap lblViewDocument", "back",
-                "tap btnAcknowledgeOrSign", "tap lblAcknowledgeStatement", "tap btnAcknowledgeOrSign"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Alerts", "tap Read the employee handbook", "tap lblViewDocument", "back",
+                "tap btnAcknowledgeOrSign", "tap lblAcknowledgeStatement", "tap btnAcknowledgeOrSign"));
             var n = screens.Count;
 
             Assert.Contains("== DocumentView", screens[n - 5]);
@@ -102,11 +90,8 @@ namespace BrideLor.Tests
         [Fact]
         public void SigningNeedsASignature()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Alerts", "tap Sign the direct deposit form", "tap lblAcknowledgeStatement", "tap btnAcknowledgeOrSign", "tap OK",
-                "type SignatureText Emma Reyes", "tap btnAcknowledgeOrSign"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Alerts", "tap Sign the direct deposit form", "tap lblAcknowledgeStatement", "tap btnAcknowledgeOrSign", "tap OK",
+                "type SignatureText Emma Reyes", "tap btnAcknowledgeOrSign"));
             var n = screens.Count;
 
             Assert.Contains("[ALERT Error: The task could not be completed. Please try again.]", screens[n - 4]);
@@ -126,10 +111,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AnEmptyFeedbackIsRefused()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Alerts", "tap Feedback for Leo Grant", "tap Submit", "tap OK", "back"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Alerts", "tap Feedback for Leo Grant", "tap Submit", "tap OK", "back"));
 
             Assert.Contains("How does Leo treat guests?", screens[screens.Count - 4]);
             Assert.Contains("[ALERT Error: Please enter your feedback for Leo.]", screens[screens.Count - 3]);
@@ -139,10 +121,7 @@ namespace BrideLor.Tests
         [Fact]
         public void ApprovingAWorkflowClosesIt()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Alerts", "tap Approve the address change of Tara Quinn", "tap Approve"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Alerts", "tap Approve the address change of Tara Quinn", "tap Approve"));
 
             Assert.Contains("Street\n12 Bay Rd\n48 Hill St", screens[screens.Count - 2].Replace("\r", ""));
             Assert.Contains("Waiting on Supervisor", screens[screens.Count - 2]);
@@ -189,10 +168,7 @@ namespace BrideLor.Tests
         [Fact]
         public void MyDocumentsOpenPdfsAndRefuseOtherFiles()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Menu", "tap My Documents", "tap shift-schedule.xlsx", "tap OK", "tap offer-letter.pdf", "tap btnShare"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Menu", "tap My Documents", "tap shift-schedule.xlsx", "tap OK", "tap offer-letter.pdf", "tap btnShare"));
             var n = screens.Count;
 
             Assert.Contains("[TAP uniform-policy.pdf] | uniform-policy.pdf", screens[n - 5]);
@@ -206,10 +182,7 @@ namespace BrideLor.Tests
         [Fact]
         public void PartnerTilesOpenTheirSignOnLinks()
         {
-            using var phone = new Phone();
-            foreach (var command in As("partners", "tap Company Learning", "tap Recruiting", "tap My Benefits", "tap Scheduling", "tap Open"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("partners", "tap Company Learning", "tap Recruiting", "tap My Benefits", "tap Scheduling", "tap Open"));
             var n = screens.Count;
 
             Assert.Contains("[OPENED http://127.0.0.1/partners/litmos/sso?user=partners]", screens[n - 5]);

@@ -47,10 +47,7 @@ namespace BrideLor.Tests
             Assert.Equal(("In", 302L, "Covering the counter", true), (transfer.Status, transfer.DepartmentId.Value, transfer.Note, transfer.IsTransfer));
             Assert.Equal(new[] { "6b1f6d1e-0001-4c1a-9a51-000000000012" }, transfer.LaborItemIds);
 
-            using var phone = new Phone();
-            foreach (var command in As("detailpuncher", "tap imgBtnPunch", "tap Submit", "tap btnSubmit", "tap Yes", "tap btnSubmit"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("detailpuncher", "tap imgBtnPunch", "tap Submit", "tap btnSubmit", "tap Yes", "tap btnSubmit"));
 
             Assert.Contains("Did you take all your meal and rest breaks today?", screens[screens.Count - 3]);
             Assert.Contains("== PunchSurveyView", screens[screens.Count - 2]);
@@ -116,12 +113,9 @@ namespace BrideLor.Tests
         [Fact]
         public void MissingValuesAndAFutureMissedPunchAreRefused()
         {
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Time Card", "tap slGuide", "tap btnSubmitPunch", "tap OK",
+            var screens = Phone.RunScreens(As("employee", "tap Time Card", "tap slGuide", "tap btnSubmitPunch", "tap OK",
                 "type DatePicker " + DateTime.Now.Date.AddDays(1).ToString("yyyy-MM-dd"), "type ctrlMissedPunchTimePicker 09:00",
-                "type NoteEditor Early start", "tap btnSubmitPunch"))
-                phone.Send(command);
-            var screens = phone.Screens();
+                "type NoteEditor Early start", "tap btnSubmitPunch"));
 
             Assert.Contains("[ALERT Error: Please choose a day and a time and add a note.]", screens[screens.Count - 6]);
             Assert.Contains("[ALERT Time Punch: A missed punch can't be in the future.]", screens.Last());

@@ -101,10 +101,7 @@ namespace BrideLor.Tests
         {
             var next = DateTime.Today.AddMonths(1);
             var first = new DateTime(next.Year, next.Month, 1);
-            using var phone = new Phone();
-            foreach (var command in As("employee", "tap Calendar", "tap Month", "tap NextMonthChevron", "tap Request Time Off", "back", "tap List", "tap Month", "type EventCalendar " + Day(21, "yyyy-MM-dd"), "tap Approved"))
-                phone.Send(command);
-            var screens = phone.Screens();
+            var screens = Phone.RunScreens(As("employee", "tap Calendar", "tap Month", "tap NextMonthChevron", "tap Request Time Off", "back", "tap List", "tap Month", "type EventCalendar " + Day(21, "yyyy-MM-dd"), "tap Approved"));
             var month = screens.First(s => s.StartsWith("> tap NextMonthChevron"));
             var list = screens.First(s => s.StartsWith("> tap List"));
             var day = screens.First(s => s.StartsWith("> type EventCalendar"));

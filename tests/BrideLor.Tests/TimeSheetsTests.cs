@@ -17,14 +17,6 @@ namespace BrideLor.Tests
         const string Cashier = "6b1f6d1e-0001-4c1a-9a51-000000000012";
         const string FoodPrep = "6b1f6d1e-0001-4c1a-9a51-000000000011";
 
-        static List<string> Screens(params string[] commands)
-        {
-            using var phone = new Phone();
-            foreach (var command in commands)
-                phone.Send(command);
-            return phone.Screens();
-        }
-
         /// <summary>The screen after the given command (its nth time, from 0).</summary>
         static string After(List<string> screens, string command, int time = 0)
         {
@@ -87,7 +79,7 @@ namespace BrideLor.Tests
         public void ApprovingThePreviousPeriodLocksItsDays()
         {
             var day = DateTime.Now.Date.AddDays(-8);
-            var screens = Screens(As("timesheeter", "tap Menu", "tap TimeSheetMenu", "tap slViewPreviousTimeSheet", "tap btnTimeSheetApproval", "tap btnConfirmApproval",
+            var screens = Phone.RunScreens(As("timesheeter", "tap Menu", "tap TimeSheetMenu", "tap slViewPreviousTimeSheet", "tap btnTimeSheetApproval", "tap btnConfirmApproval",
                 "back", "tap Timesheet", "tap slViewPreviousTimeSheet", "tap " + Day(day)));
 
             Assert.Contains("[BUTTON Approve]", After(screens, "tap btnTimeSheetApproval"));
@@ -106,7 +98,7 @@ namespace BrideLor.Tests
         [Fact]
         public void LogTodaysHoursFromTheTileThenClearThem()
         {
-            var screens = Screens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep 5", "tap Save Hours", "type PREP - Food Prep 0", "tap Save Hours"));
+            var screens = Phone.RunScreens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep 5", "tap Save Hours", "type PREP - Food Prep 0", "tap Save Hours"));
 
             var opened = Lines(After(screens, "tap Log Today's Hours"));
             Assert.Contains("== TimeSheetDetailsView:  ==", opened);
@@ -122,7 +114,7 @@ namespace BrideLor.Tests
         [Fact]
         public void AddAnAllocationWithDepartmentAndLaborCodeThenEditIt()
         {
-            var screens = Screens(As("allocator", "tap Log Today's Hours", "tap + Add Allocation", "tap + Create allocation", "tap Department", "tap 100 - Kitchen",
+            var screens = Phone.RunScreens(As("allocator", "tap Log Today's Hours", "tap + Add Allocation", "tap + Create allocation", "tap Department", "tap 100 - Kitchen",
                 "tap Job", "tap Cashier", "tap Done", "tap CASH - Cashier", "tap Department", "tap 200 - Front Counter", "tap btnDone"));
 
             Assert.Equal(new[] { "Recently used", "[TAP Kitchen]", "Kitchen", "PREP - Food Prep" }, Lines(After(screens, "tap + Add Allocation")).SkipWhile(l => l != "Recently used").Take(4));
@@ -140,7 +132,7 @@ namespace BrideLor.Tests
         public void HoursTheAppOrTheServerRefuseAreNotStored()
         {
             var before = HoursOf(20801).Select(h => (h.GroupId, h.Date, h.Hours)).ToList();
-            var screens = Screens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep -2", "tap Save Hours", "type PREP - Food Prep abc", "tap Save Hours",
+            var screens = Phone.RunScreens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep -2", "tap Save Hours", "type PREP - Food Prep abc", "tap Save Hours",
                 "type PREP - Food Prep 30", "tap Save Hours", "tap OK", "tap leftArrow", "type PREP - Food Prep 22", "tap Save Hours"));
 
             // A negative or unreadable number on a new row is not sent; over a day's length, alone or
@@ -155,7 +147,7 @@ namespace BrideLor.Tests
         [Fact]
         public void DeletingAnAllocationClearsTheOwnHoursAndKeepsTheManagersThenIsRefused()
         {
-            var screens = Screens(As("allocator", "tap Log Today's Hours", "tap slDeleteAllocation", "tap Yes", "tap slDeleteAllocation", "tap OK"));
+            var screens = Phone.RunScreens(As("allocator", "tap Log Today's Hours", "tap slDeleteAllocation", "tap Yes", "tap slDeleteAllocation", "tap OK"));
 
             var asked = After(screens, "tap slDeleteAllocation");
             Assert.Contains("[ALERT Delete Allocation: Your 5.00 hours on this allocation will be cleared.", asked);
