@@ -175,9 +175,11 @@ namespace BrideLor
             }
         }
 
-        public PunchViewModelBase PunchViewModel { get; }
+        public PunchViewModelBase PunchViewModel { get; private set; }
 
         public System.Windows.Input.ICommand RefreshRecentPunchesCommand { get; private set; }
+
+        public System.Windows.Input.ICommand CreatePunchCommand { get; private set; }
 
         #endregion Public Properties
 
@@ -240,6 +242,7 @@ namespace BrideLor
                 }
 
                 RefreshRecentPunchesCommand = new Command(LoadRecentPunches);
+                CreatePunchCommand = new Command(CreatePunch);
 
                 // Timers must exist before any punch arrives, because TryAddPunch arms
                 // _enablePunchTimer.
@@ -283,6 +286,7 @@ namespace BrideLor
                 }
 
                 RecentPunches.Insert(0, new PunchViewModel(punch));
+                HasPunchesData = true;
 
                 // Saved right after the insert, so a rebuilt view model can restore the lockout
                 // from RecentPunchDateTime.
@@ -294,6 +298,39 @@ namespace BrideLor
                 // One-shot: fires once after PunchButtonTimerInterval and never repeats.
                 _enablePunchTimer.Change(PunchButtonTimerInterval, Timeout.Infinite);
                 Util.Instance.LastPunch = punch;
+            }
+        }
+
+        /// <summary>
+        /// Punches as the home tile does: detail-punch users fill in the modal form, which adds its
+        /// punch here through TryAddPunch; the others punch at once. Ignored during the lockout.
+        /// </summary>
+        private async void CreatePunch()
+        {
+            if (!CanPunch || !Util.Instance.HasValidSession()) return;
+            if (!BrideLorMainApp.IsNetworkReachable)
+            {
+                BrideLorMainApp.DisplayNetworkError();
+                return;
+            }
+            var punchService = ServiceFactory.CreateTimePunchService();
+            var toast = DependencyService.Get<IToast>();
+            if (_hasDetailPunch)
+            {
+                var pvm = new DetailTimePunchViewModel(this, punchService, toast, null);
+                PunchViewModel = pvm;
+                await View.Navigation.PushModalAsync(new DetailPunchView(pvm));
+                return;
+            }
+            PunchViewModel = new QuickTimePunchViewModel(punchService, toast, null);
+            var punch = await PunchViewModel.PerformPunch();
+            TryAddPunch(punch);
+            var attestation = Util.Instance.LastPunchResponse?.AttestationResponse;
+            if (punch != null && !Util.Instance.PunchWasRestricted && attestation?.HasShown == true
+                && attestation.AttestationSurvey != null && attestation.AttestationSurvey.Responses.Any())
+            {
+                await View.Navigation.PushModalAsync(new PunchSurveyView(), false);
+                toast.ShowToast(ResourceHandler.GetPropertyValue("PunchCaptured"), true);
             }
         }
 

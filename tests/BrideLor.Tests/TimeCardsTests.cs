@@ -21,10 +21,13 @@ namespace BrideLor.Tests
         }
 
         [Fact]
-        public void PunchInFromTheTileAndOutThenSeeThemOnThePunchClock()
+        public void PunchInOnThePunchClockAndOutFromTheTileThenSeeThemOnThePunchClock()
         {
-            Phone.Run(As("puncher", "tap imgBtnPunch"));
-            var screen = Phone.Run(As("puncher", "tap imgBtnPunch", "tap Menu", "tap TimeCard"));
+            var screen = Phone.Run(As("puncher", "tap Menu", "tap TimeCard", "tap btnCreatePunch"));
+
+            Assert.Contains("[BUTTON Punch captured] (disabled)", screen);
+            Assert.Contains("- Pending | - | Work", screen);
+            screen = Phone.Run(As("puncher", "tap imgBtnPunch", "tap Menu", "tap TimeCard"));
 
             Assert.Contains("== PunchclockView", screen);
             var rows = screen.Split('\n').Where(l => l.StartsWith("- ")).ToList();
