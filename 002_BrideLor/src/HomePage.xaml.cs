@@ -483,7 +483,11 @@ namespace BrideLor
             if (Util.Instance.TimeSheetUpdated || (Util.Instance.AppContext.TimeCardTileVisible && Util.Instance.AppContext.HasPunch && Util.Instance.LastPunch != null && Util.Instance.LastPunchOnHome != null &&
             (Util.Instance.LastPunch.Status == "Auto" || Util.Instance.LastPunchOnHome.Status == "Auto" ||
                 Util.Instance.LastPunch.DateTime != Util.Instance.LastPunchOnHome.DateTime)))
+            {
                 RefreshTile(AppConstants.AppFeature.TimeSheet);
+                // Reset after refreshing: the time sheet pages set it when hours change.
+                Util.Instance.TimeSheetUpdated = false;
+            }
         }
 
         void CheckAndRefreshComapnyNewsTile()

@@ -98,7 +98,8 @@ namespace BrideLor.Tests
         [Fact]
         public void LogTodaysHoursFromTheTileThenClearThem()
         {
-            var screens = Phone.RunScreens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep 5", "tap Save Hours", "type PREP - Food Prep 0", "tap Save Hours"));
+            var screens = Phone.RunScreens(As("timesheeter", "tap Log Today's Hours", "type PREP - Food Prep 5", "tap Save Hours", "back",
+                "tap Log Today's Hours", "type PREP - Food Prep 0", "tap Save Hours", "back"));
 
             var opened = Lines(After(screens, "tap Log Today's Hours"));
             Assert.Contains("== TimeSheetDetailsView:  ==", opened);
@@ -107,7 +108,9 @@ namespace BrideLor.Tests
             var saved = Lines(After(screens, "tap Save Hours"));
             Assert.Contains("[FIELD PREP - Food Prep: 5.00]", saved);
             Assert.Equal(new[] { "Today", "5.00", "Pay period", "18.00" }, saved.SkipWhile(l => l != "Today").Take(4));
-            Assert.Equal(new[] { "Today", "0.00", "Pay period", "13.00" }, Lines(screens.Last()).SkipWhile(l => l != "Today").Take(4));
+            Assert.Equal(new[] { "Current Pay Period", "18.00", "Hours Logged" }, Lines(After(screens, "back")).SkipWhile(l => l != "Current Pay Period").Take(3));
+            Assert.Equal(new[] { "Today", "0.00", "Pay period", "13.00" }, Lines(After(screens, "tap Save Hours", 1)).SkipWhile(l => l != "Today").Take(4));
+            Assert.Equal(new[] { "Current Pay Period", "13.00", "Hours Logged" }, Lines(screens.Last()).SkipWhile(l => l != "Current Pay Period").Take(3));
             Assert.DoesNotContain(HoursOf(20801), h => h.Date == DateTime.Now.Date);
         }
 

@@ -339,9 +339,6 @@ namespace BrideLor.ViewModels.TimeSheet
             finally
             {
                 _activityIndicator?.HideActivityIndicator();
-                // Cleared after every load. PostChanges and DeleteAllocation set it just before
-                // calling ReloadPage, which calls this method.
-                Util.Instance.TimeSheetUpdated = false;
                 Logger.TrackEvent("User Accessed Time Sheet");
             }
         }
