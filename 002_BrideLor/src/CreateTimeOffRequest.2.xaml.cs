@@ -45,8 +45,10 @@ namespace BrideLor
             fromDatePicker.Date = _defaultDate.Date;
             toDatePicker.Date = _defaultDate.Date;
             AddNewDate(_defaultDate.Date);
-            fromDatePicker.DateSelected += FromDateChanged;
-            toDatePicker.DateSelected += ToDateChanged;
+            // The handlers set the other picker's date themselves, so they run when the user closes
+            // a picker's dialog, not on every date change.
+            fromDatePicker.Unfocused += FromDateChanged;
+            toDatePicker.Unfocused += ToDateChanged;
         }
     }
 }

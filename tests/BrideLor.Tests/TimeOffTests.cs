@@ -69,6 +69,16 @@ namespace BrideLor.Tests
         }
 
         [Fact]
+        public void AOneDayRequestPickedByItsStartAloneIsStored()
+        {
+            var day = Monday(49);
+            var screen = Phone.Run(As("toduser", "tap Time Off", "tap RequestTimeOff",
+                "type fromDatePicker " + day.ToString("yyyy-MM-dd"), "type ptoPolicies SICK", "type entryTotalHours 8", "tap Submit"));
+
+            Assert.Contains("- Request pending | " + day.ToString("dddd, MMMM d, yyyy") + " | 8 hrs :00 mins", screen);
+        }
+
+        [Fact]
         public void APendingRequestIsEdited()
         {
             var screen = Phone.Run(As("accrualsuser", "tap Time Off", "tap PTO  |  20 Total Hours", "tap deleteDay", "tap Submit"));
