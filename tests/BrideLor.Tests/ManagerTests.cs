@@ -135,6 +135,7 @@ namespace BrideLor.Tests
 
             Assert.Contains("== ManagerHandleMissedPunchRequestView", screens[screens.Count - 10]);
             Assert.Contains("No punches", screens[screens.Count - 10]);
+            Assert.Contains("Notes from Wendy\nForgot to punch in", screens[screens.Count - 10].Replace("\r", ""));
             Assert.Contains("IN\n09:00 AM", screens[screens.Count - 8].Replace("\r", ""));
             Assert.Contains("[ALERT Error: Choose a reason code.]", screens[screens.Count - 5]);
             var card = screens.Last();

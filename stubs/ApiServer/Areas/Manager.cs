@@ -599,7 +599,7 @@ namespace ApiServer
                 ["punchId"] = punch.PunchId, ["clientId"] = clientId, ["employeeUid"] = employeeUid, ["departmentUid"] = punch.DepartmentId ?? 0,
                 ["punchDateTime"] = punch.Time.ToString("yyyy-MM-ddTHH:mm:ss"), ["punchActivityTypeId"] = ActivityId(punch.Activity),
                 ["punchSourceTypeId"] = 10, ["punchStatusTypeId"] = (store.MissedPunchStatus.TryGetValue(punch.PunchId, out var status) ? status : null) == "Out" ? 3 : 2,
-                ["isTransfer"] = punch.IsTransfer, ["note"] = punch.Note,
+                ["isTransfer"] = punch.IsTransfer, ["note"] = punch.Note == null ? null : new Dictionary<string, string> { ["noteText"] = punch.Note },
             };
         }
 

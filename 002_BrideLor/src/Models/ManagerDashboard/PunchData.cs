@@ -39,7 +39,7 @@ namespace BrideLor.Models.ManagerDashboard
         public bool IsTransfer { get; set; }
 
         [JsonProperty("note")]
-        public string Note { get; set; }
+        public PunchNote Note { get; set; }
 
         [JsonProperty("laborAssociations")]
         public List<LaborAssociation> LaborAssociations { get; set; }
