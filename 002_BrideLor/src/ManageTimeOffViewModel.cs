@@ -450,11 +450,12 @@ namespace BrideLor
 				// set source
 				GroupedTimeOffRequests = refreshedGroups;
 
+				// clear all toggled requests, before the sort, which copies the headers of the
+				// collapsed copies
+				ToggledRequests.Clear();
+
 				// sort new data
 				SortData(_sortOrder);
-
-				// clear all toggled requests
-				ToggledRequests.Clear();
 
 				// By this point the groups are rebuilt and sorted and all stored collapsed copies
 				// are cleared, so every group comes back with its items.

@@ -33,6 +33,8 @@ namespace BrideLor.Tests
             Assert.Contains("- Wendy Walker | 3 days ago | 16 hours,  | PTO |", screens.Last());
             Assert.DoesNotContain("- Omar Young", screens.Last());
             Assert.DoesNotContain("8 hours,  | PTO | " + DateTime.Today.AddDays(14).ToString("MMM dd", EnUs), screens.Last());
+            // The headers count the decided requests too.
+            Assert.Contains("# [TAP Denied (1)] | Denied (1)", screens.Last());
             lock (Server.Sync)
             {
                 Assert.Equal("Approved", Server.TimeOff.Find(1001, 20022).Requests.Single().Status);
