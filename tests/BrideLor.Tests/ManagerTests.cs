@@ -105,16 +105,17 @@ namespace BrideLor.Tests
                          "tap Add Punch or Hours", "type punchTimePicker 3:00 PM", "tap Submit",
                          "tap OUT", "type punchTimePicker 2:30 PM", "tap Submit",
                          "tap Add Punch or Hours", "type punchOptionsPicker hours", "tap Earning Code", "tap HOL", "type 0.00 2", "tap Submit",
-                         "tap IN", "tap Delete"));
+                         "tap IN", "tap Delete", "tap Holiday"));
 
-            Assert.Contains("Missing out punch", screens[screens.Count - 15]);
-            Assert.Contains("== ManagerPunchView: Add Punch or Hours", screens[screens.Count - 14]);
-            Assert.Contains("OUT\n3:00 PM", screens[screens.Count - 12].Replace("\r", ""));
-            Assert.Contains("== ManagerPunchView: Edit Punch", screens[screens.Count - 11]);
-            Assert.Contains("OUT\n2:30 PM", screens[screens.Count - 9].Replace("\r", ""));
-            Assert.Contains("Actual\n7.50", screens[screens.Count - 9].Replace("\r", ""));
-            Assert.Contains("Holiday\n2.00", screens[screens.Count - 3].Replace("\r", ""));
-            Assert.Contains("Missing in punch", screens.Last());
+            Assert.Contains("Missing out punch", screens[screens.Count - 16]);
+            Assert.Contains("== ManagerPunchView: Add Punch or Hours", screens[screens.Count - 15]);
+            Assert.Contains("OUT\n3:00 PM", screens[screens.Count - 13].Replace("\r", ""));
+            Assert.Contains("== ManagerPunchView: Edit Punch", screens[screens.Count - 12]);
+            Assert.Contains("OUT\n2:30 PM", screens[screens.Count - 10].Replace("\r", ""));
+            Assert.Contains("Actual\n7.50", screens[screens.Count - 10].Replace("\r", ""));
+            Assert.Contains("Holiday\n2.00", screens[screens.Count - 4].Replace("\r", ""));
+            Assert.Contains("Missing in punch", screens[screens.Count - 2]);
+            Assert.Contains("== ManagerPunchView: Edit Hours", screens.Last());
             lock (Server.Sync)
             {
                 var punches = Server.PunchesOf(1001, 20023).Where(p => p.Time.Date == day).ToList();
