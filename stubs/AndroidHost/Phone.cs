@@ -179,7 +179,9 @@ namespace AndroidHost
         }
 
       var items = ScreenReader.Read();
-      var item = Find(items, target, i => i.Kind != ItemKind.Text || i.Row != null || Tappable(i.Element as Element) != null);
+      // Texts and fields typed into (named also by the label before them) yield to a button, row or tappable of the same text.
+      var passive = new[] { ItemKind.Text, ItemKind.Field, ItemKind.Picker, ItemKind.Date, ItemKind.Time };
+      var item = Find(items, target, i => !passive.Contains(i.Kind) || i.Row != null || Tappable(i.Element as Element) != null);
       if (item == null)
         return $"! no element \"{target}\"";
 

@@ -38,11 +38,11 @@ namespace BrideLor.Tests
 
         static Store Store => Store.Current;
 
-        // Job 1
+        // Job 1, typed as the README has it (the sign-in button by its text, which also heads the page)
         [Fact]
         public void TheRightPasswordOpensHome()
         {
-            var screen = Phone.Run(SignIn("employee"));
+            var screen = Phone.Run("type Username employee", "tap Next", "type Password Passw0rd!", "tap Sign In");
 
             Assert.Contains("== HomePage", screen);
             Assert.Contains("Emma Reyes", screen);
