@@ -264,7 +264,7 @@ namespace BrideLor
                         // A new AppContext is created and home is reloaded so the content is
                         // loaded in the new language.
                         Util.Instance.AppContext = new AppContext();
-                        Util.Instance.AppContext.InitializeContent();
+                        await Util.Instance.AppContext.InitializeContent();
                         Util.Instance.LoadHome(null, false, true);
                     }
                 }

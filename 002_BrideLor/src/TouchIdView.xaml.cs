@@ -88,7 +88,7 @@ namespace BrideLor
                 Settings.DisplayedTouchIDView = true;
             });
 
-            TurnOffIdClicked = new Command((param) =>
+            TurnOffIdClicked = new Command(async (param) =>
             {
                 Settings.BiometricAuthenticationEnabled = false;
                 bool displayPushNotificationPopup = false;
@@ -100,7 +100,7 @@ namespace BrideLor
                 }
                 // A fresh context is built and initialized before home is loaded.
                 Util.Instance.AppContext = new AppContext();
-                Util.Instance.AppContext.InitializeContent();
+                await Util.Instance.AppContext.InitializeContent();
                 Util.Instance.LoadHome(passwordExpiring, false, false);
                 Settings.DisplayedTouchIDView = true;
             });

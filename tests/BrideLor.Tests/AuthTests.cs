@@ -180,6 +180,16 @@ namespace BrideLor.Tests
             }
         }
 
+        // Job 6, declined: "No, thanks" goes home once its content is loaded (the recognition token among it).
+        [Fact]
+        public void TheDeclinedFingerprintOfferGoesHomeWithItsTiles()
+        {
+            var screen = RunWithReader(null, Then(SignIn("employee"), "tap No, thanks")).Last();
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Matches("Recognition\r?\n\\d+ new recognitions", screen);
+        }
+
         // A stored refresh token the server no longer takes (here it expired): Authenticate answers
         // LoginInfoInvalid, the app says the saved sign-in expired and drops the token, so the
         // fingerprint link keeps asking for the password, which signs in.
