@@ -130,8 +130,8 @@ namespace BrideLor
         private void SelectPageToShow(bool isCalledFromOnResume = false)
         {
             // Only the first matching case is shown, in this order: blocking update, blocking
-            // announcement, non-blocking update, non-blocking announcement. With none of them,
-            // MainPage is left unchanged.
+            // announcement, non-blocking update, non-blocking announcement (not on resume, where it
+            // would replace the signed-in pages). With none of them, MainPage is left unchanged.
             if (!OnMetadata)
             {
                 // if an App Update is available, we need to show the Update View
@@ -178,7 +178,7 @@ namespace BrideLor
                     }
                 }
                 // if a Non-Blocking Announcement is available, we need to add that to the existing view
-                else if (MetadataHelper.Instance.HasNonBlockingAnnouncement)
+                else if (MetadataHelper.Instance.HasNonBlockingAnnouncement && !isCalledFromOnResume)
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {

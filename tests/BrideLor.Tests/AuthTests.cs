@@ -98,6 +98,35 @@ namespace BrideLor.Tests
             Assert.Contains("Scheduled maintenance", screen);
         }
 
+        // A non-blocking announcement shows at start only: signed in past it, a resume (a
+        // notification's tap) keeps the app's pages.
+        [Fact]
+        public void ANonBlockingAnnouncementDoesNotReturnOnResume()
+        {
+            var announcement = new SeedAnnouncement
+            {
+                AnnouncementId = "a2",
+                AnnouncementTitle = "Office move",
+                AnnouncementText = "We move next week.",
+                DateStart = DateTimeOffset.UtcNow.AddHours(-1),
+                DateEnd = DateTimeOffset.UtcNow.AddHours(1),
+            };
+            List<string> screens;
+            Store.Seed.Metadata.Announcements.Add(announcement);
+            try
+            {
+                screens = Phone.RunScreens(Then(Then(new[] { "tap Go to Sign In" }, SignIn("employee")),
+                    "push message=\"Your pay is ready\" messagetype=\"Notification of Pay\""));
+            }
+            finally
+            {
+                Store.Seed.Metadata.Announcements.Remove(announcement);
+            }
+
+            Assert.Contains("== AnnouncementView", screens[0]);
+            Assert.Contains("== PayView", screens.Last());
+        }
+
         // Job 3, and the refused wrong code
         [Fact]
         public void TheSentMfaCodeSignsInAndAWrongOneIsRefused()
