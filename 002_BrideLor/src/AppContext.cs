@@ -230,8 +230,9 @@ namespace BrideLor
                 }
             }
 
-            // Register for Notifications
-            if (RecognitionContext != null) {
+            // Register for Notifications; not once the session has ended meanwhile (a refused
+            // token refresh signs out and clears the selected client).
+            if (RecognitionContext != null && Util.Instance.ValidSession) {
                 await RecognitionContext.InitializeRecognitionsTokenContext();
             }
         }

@@ -25,10 +25,11 @@ namespace BrideLor
             }
             else
             {
-                // A non-200 reply or an HttpRequestException yields an empty model, so no client
-                // is started. Other exceptions propagate to the caller.
+                // A non-200 reply or an HttpRequestException yields an empty model, and an unsent
+                // request (the session ended) an empty body, hence null: no client is started.
+                // Other exceptions propagate to the caller.
                 userDetail = await GetUserDetails();
-                if (userDetail.IsRegisteredInChatService)
+                if (userDetail?.IsRegisteredInChatService == true)
                 {
                     await this.CreateClient();
                 }

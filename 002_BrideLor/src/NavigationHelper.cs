@@ -101,6 +101,9 @@ namespace BrideLor
                     // page read this context.
                     Util.Instance.AppContext = new AppContext();
                     await Util.Instance.AppContext.InitializeContent();
+                    // A token refresh refused meanwhile has ended the session and queued the sign-in page.
+                    if (!Util.Instance.ValidSession)
+                        return;
 
                     Util.Instance.LoadHome(passwordIsExpiring, false, true);
 

@@ -295,6 +295,18 @@ namespace BrideLor.Tests
             Assert.Equal(refreshed, Store.Refreshes > before);
         }
 
+        // A refresh refused while signing in (a short token, its refresh token already expired):
+        // the app says the saved sign-in expired and shows the sign-in page, and nothing else.
+        [Fact]
+        public void ARefusedRefreshWhileSigningInShowsOnlyTheExpiredMessage()
+        {
+            var screen = RunWith(() => { Store.Seed.TokenLifetimeSeconds = 200; Store.Seed.RefreshTokenLifetimeDays = -1; },
+                () => { Store.Seed.TokenLifetimeSeconds = 1200; Store.Seed.RefreshTokenLifetimeDays = 30; }, SignIn("employee"));
+
+            // The alert is the only one: the page follows it.
+            Assert.Contains("[ALERT Alert: Your saved sign in has expired. Please sign in with your password.] [OK]" + Environment.NewLine + "== LoginView", screen);
+        }
+
         // Session expiry: a call after the token has expired (here the client switch's
         // ExchangeAccessToken) asks to sign in again.
         [Fact]
