@@ -39,7 +39,8 @@ namespace BrideLor
             _settingsViewModel.PushNotificationPreferencesClicked += LoadPushNotificationpreferences;
             BindingContext = _settingsViewModel;
             // Attach the handler only once, so that building another SettingsView does not make
-            // one authentication result run two handlers.
+            // one authentication result run two handlers; it updates the page of the switch that
+            // asked, not this one's view model.
             if (!_fingerprintInterface.IsDeviceAuthenticateUserActionEventHandlerRegistered())
             {
                 _fingerprintInterface.DeviceAuthenticateUserAction += FingerPrintAuthHandler;
@@ -115,6 +116,7 @@ namespace BrideLor
         /// </summary>
         public async void FingerPrintAuthHandler(object sender, FingerprintModel e)
         {
+            var settingsViewModel = (SettingsViewModel)((Switch)sender).BindingContext;
             if (e.Status)
             {
                 Settings.BiometricAuthenticationEnabled = true;
@@ -129,8 +131,8 @@ namespace BrideLor
                     Settings.UserName = usernameForFP;
                 }
                 ((Switch)sender).IsToggled = true;
-                _settingsViewModel.IsFingerprintToggled = true;
-                _settingsViewModel.ToggleFingerprintText();
+                settingsViewModel.IsFingerprintToggled = true;
+                settingsViewModel.ToggleFingerprintText();
             }
             else
             {
@@ -140,7 +142,7 @@ namespace BrideLor
                 if (Settings.UserName == Util.Instance.CurrentUsername)
                 {
                     Settings.BiometricAuthenticationEnabled = false;
-                    _settingsViewModel.IsFingerprintToggled = false;
+                    settingsViewModel.IsFingerprintToggled = false;
                 }
             }
         }

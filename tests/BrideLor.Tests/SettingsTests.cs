@@ -56,11 +56,13 @@ namespace BrideLor.Tests
             var reader = new Dictionary<string, string> { ["BRIDELOR_FINGERPRINT"] = "match" };
             try
             {
-                Run(folder, reader, Commands("manager", "tap No, thanks", "tap Menu", "tap Settings", "type FingerprintToggle on",
+                var screens = Run(folder, reader, Commands("manager", "tap No, thanks", "tap Menu", "tap Settings", "type FingerprintToggle on",
                     "tap NotificationPreferences", "type MasterSwitch off", "tap OK"));
+                // The text under the switch follows it once the scan matches.
+                Assert.Contains("[SWITCH FingerprintToggle: on]" + Environment.NewLine + "Turn off to stop signing in with your fingerprint.", After(screens, "type FingerprintToggle on"));
 
                 // Restarted: the stored fingerprint sign-in opens home by itself.
-                var screens = Run(folder, reader, "tap Menu", "tap Settings", "type FingerprintToggle off", "tap NotificationPreferences", "type MasterSwitch on");
+                screens = Run(folder, reader, "tap Menu", "tap Settings", "type FingerprintToggle off", "tap NotificationPreferences", "type MasterSwitch on");
                 Assert.Contains("[SWITCH FingerprintToggle: on]", After(screens, "tap Settings"));
                 Assert.Contains("[SWITCH MasterSwitch: off]", After(screens, "tap NotificationPreferences"));
 
