@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using BrideLor;
 using BrideLor.Services.Factory;
+using BrideLor.Validations;
 using BrideLor.ViewModels;
 using Xamarin.Forms;
 
@@ -26,6 +27,11 @@ namespace Zallaria.Mobile.PortalQueries.Models.Employees.EmergencyContacts
 
         public bool CanDelete => CanEdit && !IsNewContact;
 
+        /// <summary>The required names, checked on save; the page shows each one's message under its field.</summary>
+        public ValidatableObject<string> FirstName { get; } = new ValidatableObject<string>();
+
+        public ValidatableObject<string> LastName { get; } = new ValidatableObject<string>();
+
         public ICommand SaveCommand { get; }
 
         public ICommand DeleteCommand { get; }
@@ -39,11 +45,18 @@ namespace Zallaria.Mobile.PortalQueries.Models.Employees.EmergencyContacts
             _personId = personId;
             SaveCommand = new Command(async () => await Save(), () => CanEdit);
             DeleteCommand = new Command(async () => await Delete(), () => CanDelete);
+            FirstName.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = ResourceHandler.GetPropertyValue("lblFirstNameRequired") });
+            LastName.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = ResourceHandler.GetPropertyValue("lblLastNameRequired") });
         }
 
         private async Task Save()
         {
-            if (_isSaving || string.IsNullOrWhiteSpace(Contact.FirstName) || string.IsNullOrWhiteSpace(Contact.LastName))
+            // Both names are checked before combining the results, so each field shows its own message.
+            FirstName.Value = Contact.FirstName;
+            LastName.Value = Contact.LastName;
+            var isValidFirstName = FirstName.Validate();
+            var isValidLastName = LastName.Validate();
+            if (_isSaving || !isValidFirstName || !isValidLastName)
             {
                 return;
             }

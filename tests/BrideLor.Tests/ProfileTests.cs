@@ -147,12 +147,16 @@ namespace BrideLor.Tests
         {
             var screens = Run("contacts", null, "tap Iris Cole", "tap Emergency contacts",
                 "tap June", "type RelationshipEntry Sibling", "tap Save changes",
-                "tap New emergency contact", "type FirstNameEntry Omar", "type LastNameEntry Cole", "type RelationshipEntry Father", "tap Save changes",
+                "tap New emergency contact", "tap Save changes", "type FirstNameEntry Omar", "type LastNameEntry Cole", "type RelationshipEntry Father", "tap Save changes",
                 "tap Adam", "tap Delete");
 
-            var list = screens[screens.Count - 11];
+            var list = screens[screens.Count - 12];
             Assert.Contains("EMERGENCY CONTACTS (2)", list);
             Assert.Contains("- [TAP Adam] | Adam | Cole | Spouse", list);
+            // Saved without names, the new contact stays open and says what is missing.
+            var unnamed = screens[screens.Count - 7];
+            Assert.Contains("[FIELD FirstNameEntry: ]" + Environment.NewLine + "First name is required", unnamed);
+            Assert.Contains("[FIELD LastNameEntry: ]" + Environment.NewLine + "Last name is required", unnamed);
             var last = screens.Last();
             Assert.Contains("EMERGENCY CONTACTS (2)", last);
             Assert.Contains("- [TAP June] | June | Marsh | Sibling", last);
