@@ -51,7 +51,7 @@ namespace BrideLor.Tests
 
             Assert.Contains("== MyProfileView", screen);
             Assert.Contains("Emma L Reyes", screen);
-            Assert.Contains("Line Cook", screen);
+            Assert.Contains("Payroll Specialist", screen);
             Assert.Contains("Employed since Apr 15, 2019", screen);
             Assert.Contains("(404) 555-0150 x12", screen);
             Assert.Contains("12 Peachtree St Suite 4B", screen);

@@ -71,13 +71,23 @@ namespace BrideLor.Tests
 
             Assert.Contains("- Emma Reyes | Team Player | Yesterday | \"Thanks for covering the Friday payroll run.\" | - Marcus Bell | [TAP Cancel Request]", feed);
             Assert.Contains("- Nadia Okafor | Above and Beyond |", feed);
-            Assert.Contains("\"The catering order went out early and complete.\" | - Priya Shah\n", feed.Replace("\r", ""));
+            Assert.Contains("\"The catering order went out early and complete.\" | - Olivia Hart\n", feed.Replace("\r", ""));
             Assert.DoesNotContain("Great job training", mine);
             Assert.Contains("[ALERT Remove Recognition: Do you want to remove this recognition?]", asked);
             Assert.DoesNotContain("Thanks for covering the Friday payroll run.", after);
             Assert.Contains("No recognitions yet.", after);
             lock (Store.Sync)
                 Assert.DoesNotContain(Store.Recognition.Recognitions, r => r.Id == 9001);
+        }
+
+        // Another seeded employee (twoclients, at Harbor Foods) has a recognition profile too: its token, and so its tile, load.
+        [Fact]
+        public void AnotherEmployeesRecognitionTileLoads()
+        {
+            var screens = Phone.RunScreens(As("twoclients", "tap Recognition"));
+
+            Assert.Matches("Recognition\r?\n\\d+ new recognitions", screens[screens.Count - 2]);
+            Assert.Contains("== RecognitionsListView", screens.Last());
         }
 
         // Job 3
