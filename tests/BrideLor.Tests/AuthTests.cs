@@ -38,11 +38,11 @@ namespace BrideLor.Tests
 
         static Store Store => Store.Current;
 
-        // Job 1
+        // Job 1, typed as the README has it (the sign-in button by its text, which also heads the page)
         [Fact]
         public void TheRightPasswordOpensHome()
         {
-            var screen = Phone.Run(SignIn("employee"));
+            var screen = Phone.Run("type Username employee", "tap Next", "type Password Passw0rd!", "tap Sign In");
 
             Assert.Contains("== HomePage", screen);
             Assert.Contains("Emma Reyes", screen);
@@ -96,6 +96,35 @@ namespace BrideLor.Tests
 
             Assert.Contains("== AnnouncementView", screen);
             Assert.Contains("Scheduled maintenance", screen);
+        }
+
+        // A non-blocking announcement shows at start only: signed in past it, a resume (a
+        // notification's tap) keeps the app's pages.
+        [Fact]
+        public void ANonBlockingAnnouncementDoesNotReturnOnResume()
+        {
+            var announcement = new SeedAnnouncement
+            {
+                AnnouncementId = "a2",
+                AnnouncementTitle = "Office move",
+                AnnouncementText = "We move next week.",
+                DateStart = DateTimeOffset.UtcNow.AddHours(-1),
+                DateEnd = DateTimeOffset.UtcNow.AddHours(1),
+            };
+            List<string> screens;
+            Store.Seed.Metadata.Announcements.Add(announcement);
+            try
+            {
+                screens = Phone.RunScreens(Then(Then(new[] { "tap Go to Sign In" }, SignIn("employee")),
+                    "push message=\"Your pay is ready\" messagetype=\"Notification of Pay\""));
+            }
+            finally
+            {
+                Store.Seed.Metadata.Announcements.Remove(announcement);
+            }
+
+            Assert.Contains("== AnnouncementView", screens[0]);
+            Assert.Contains("== PayView", screens.Last());
         }
 
         // Job 3, and the refused wrong code
@@ -180,6 +209,16 @@ namespace BrideLor.Tests
             }
         }
 
+        // Job 6, declined: "No, thanks" goes home once its content is loaded (the recognition token among it).
+        [Fact]
+        public void TheDeclinedFingerprintOfferGoesHomeWithItsTiles()
+        {
+            var screen = RunWithReader(null, Then(SignIn("employee"), "tap No, thanks")).Last();
+
+            Assert.Contains("== HomePage", screen);
+            Assert.Matches("Recognition\r?\n\\d+ new recognitions", screen);
+        }
+
         // A stored refresh token the server no longer takes (here it expired): Authenticate answers
         // LoginInfoInvalid, the app says the saved sign-in expired and drops the token, so the
         // fingerprint link keeps asking for the password, which signs in.
@@ -254,6 +293,18 @@ namespace BrideLor.Tests
 
             Assert.Contains("== HomePage", screen);
             Assert.Equal(refreshed, Store.Refreshes > before);
+        }
+
+        // A refresh refused while signing in (a short token, its refresh token already expired):
+        // the app says the saved sign-in expired and shows the sign-in page, and nothing else.
+        [Fact]
+        public void ARefusedRefreshWhileSigningInShowsOnlyTheExpiredMessage()
+        {
+            var screen = RunWith(() => { Store.Seed.TokenLifetimeSeconds = 200; Store.Seed.RefreshTokenLifetimeDays = -1; },
+                () => { Store.Seed.TokenLifetimeSeconds = 1200; Store.Seed.RefreshTokenLifetimeDays = 30; }, SignIn("employee"));
+
+            // The alert is the only one: the page follows it.
+            Assert.Contains("[ALERT Alert: Your saved sign in has expired. Please sign in with your password.] [OK]" + Environment.NewLine + "== LoginView", screen);
         }
 
         // Session expiry: a call after the token has expired (here the client switch's
