@@ -236,7 +236,8 @@ namespace BrideLor.Tests
                 Assert.False(Server.Manages(SessionOf("manager"), 20011));
                 Assert.False(Server.Manages(SessionOf("manager"), 20002));
                 // Olivia Hart (20011) manages Marcus Bell, and through him his reports.
-                Assert.True(Server.Manages(SessionOf("toduser"), 20021));
+                var olivia = new Session { Grant = new Grant { User = new SeedUser { Clients = { new SeedMembership { ClientId = 1001, EmployeeUid = 20011 } } } }, ClientId = 1001 };
+                Assert.True(Server.Manages(olivia, 20021));
                 Assert.False(Server.Manages(SessionOf("employee"), 20021));
             }
         }
