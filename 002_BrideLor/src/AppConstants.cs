@@ -78,10 +78,6 @@ namespace BrideLor
         public const string ShoutoutReceived = "Employee Shoutout Received";
 
         public const string NewChatUserNotification = "New Chat User Notification";
-        /// <summary>
-        /// Neither Twilio name appears in NotificationTypes, so code that scans that list will not
-        /// match these values.
-        /// </summary>
         public const string TwilioNewMessage = "twilio.channel.new_message";
         public const string TwilioNewMessage_Android = "NEW_MESSAGE";
 
@@ -116,7 +112,7 @@ namespace BrideLor
         public const string MyDepartments = "My Departments";
 
         /// <summary>
-        /// Every notification type constant above except the two Twilio names is listed here. A new
+        /// Every notification type constant above is listed here. A new
         /// type constant has to be added by hand or it is left out of this list. The array is not
         /// readonly, so any caller can replace it or change its entries.
         /// </summary>
@@ -132,6 +128,8 @@ namespace BrideLor
             TORRecorded,
             ShoutoutReceived,
             NewChatUserNotification,
+            TwilioNewMessage,
+            TwilioNewMessage_Android,
             TaskListUpdates,
             DocumentAcknowledgement,
             PerformanceReview,

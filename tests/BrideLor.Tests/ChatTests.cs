@@ -49,6 +49,19 @@ namespace BrideLor.Tests
             Assert.True(HasRow(screen, "- Marcus Bell | " + last), screen);
         }
 
+        // A chat push, as Twilio sends it or under its Twilio type name, opens the conversations when tapped.
+        [Fact]
+        public void AChatMessagePushOpensTheConversations()
+        {
+            var screens = Run(As("employee", "push twi_message_type=twilio.channel.new_message twi_body=\"Are you in today?\"", "tap Home",
+                "push messagetype=twilio.channel.new_message message=\"Running late\""));
+
+            Assert.Contains("[NOTIFICATION Zallaria: Are you in today?]", screens[5]);
+            Assert.Contains("== ChatListView", screens[5]);
+            Assert.Contains("== HomePage", screens[6]);
+            Assert.Contains("== ChatListView", screens[7]);
+        }
+
         // Job 2: search the directory (no match shows the empty state), pick a colleague and send the first message.
         [Fact]
         public void ASearchedColleagueGetsANewConversationWithTheFirstMessage()
