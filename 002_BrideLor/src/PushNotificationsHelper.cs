@@ -201,7 +201,7 @@ namespace BrideLor
 					return "CompanyNews";
 				
 				case "Employee Shoutout Received":
-                    return "Shoutouts";
+                    return "Recognition";
 
                 case "twilio.channel.new_message":
                 case "NEW_MESSAGE":

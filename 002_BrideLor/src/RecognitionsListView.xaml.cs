@@ -52,8 +52,8 @@ namespace BrideLor
             }
             // Going from -1 to 0 raises SelectedIndexChanged, so FilterChanged runs for the
             // initial filter.
-            pkrFilter.SelectedIndex = 0;
             _vm.FilterText = "Everybody";
+            pkrFilter.SelectedIndex = 0;
             NavigationPage.SetHasBackButton(this, false);
             HtmlWebViewSource source = new HtmlWebViewSource();
             // The base URL lets the relative confetti image path resolve.
@@ -166,9 +166,9 @@ namespace BrideLor
                     if(Util.Instance.ChangeRecognitionFilterToReceived)
                     {
                         // Setting SelectedIndex here raises SelectedIndexChanged, so this handler
-                        // runs again with index 2.
-                        picker.SelectedIndex = 2;
-                        _vm.FilterText = "My Departments";
+                        // runs again with index 1.
+                        picker.SelectedIndex = 1;
+                        _vm.FilterText = "Me";
                     }
                     _vm.NEW_OFFSET = 0;
 

@@ -80,6 +80,18 @@ namespace BrideLor.Tests
                 Assert.DoesNotContain(Store.Recognition.Recognitions, r => r.Id == 9001);
         }
 
+        // A shoutout push opens the feed on what the user received.
+        [Fact]
+        public void AShoutoutPushOpensTheFeedOfWhatIReceived()
+        {
+            var screen = Phone.Run(As("employee", "push messagetype=\"Employee Shoutout Received\" message=\"Marcus gave you a shoutout\""));
+
+            Assert.Contains("== RecognitionsListView", screen);
+            Assert.Contains("[PICKER pkrFilter: Me]", screen);
+            Assert.DoesNotContain("Great job training the new shift.", screen);
+            Assert.DoesNotContain("The catering order went out early and complete.", screen);
+        }
+
         // Job 3
         [Fact]
         public void AColleagueGetsMyRecognitionOnceItHasAMessage()
