@@ -23,7 +23,11 @@ namespace BrideLor.Tests
         [Fact]
         public void PunchInFromTheTileAndOutThenSeeThemOnThePunchClock()
         {
-            Phone.Run(As("puncher", "tap imgBtnPunch"));
+            string Eastern() => TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "America/New_York").ToString("hh:mm tt", CultureInfo.InvariantCulture) + "Eastern";
+            var before = Eastern();
+            var home = Phone.RunScreens(As("puncher", "tap imgBtnPunch"))[4];
+            // The tile's clock is the client's: the time in the zone it names.
+            Assert.True(home.Contains(before) || home.Contains(Eastern()), home);
             var screen = Phone.Run(As("puncher", "tap imgBtnPunch", "tap Menu", "tap TimeCard"));
 
             Assert.Contains("== PunchclockView", screen);

@@ -30,14 +30,15 @@ namespace ApiServer
                 {
                     return Requests.Unauthorized();
                 }
-                var now = DateTime.Now;
+                var zone = store.TimeCards.Zone;
+                var now = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, zone);
                 return Results.Json(new Dictionary<string, object>
                 {
                     ["employeeUid"] = employeeId,
                     ["clientId"] = clientId,
                     ["time"] = now.ToString("yyyy-MM-ddTHH:mm:ss"),
                     ["timeZone"] = store.TimeCards.TimeZone,
-                    ["observeDaylightSaving"] = TimeZoneInfo.Local.IsDaylightSavingTime(now),
+                    ["observeDaylightSaving"] = zone.IsDaylightSavingTime(now),
                 }, Store.Json);
             });
 
@@ -69,7 +70,7 @@ namespace ApiServer
                 var clientId = session.ClientId;
                 var employeeUid = session.EmployeeUid;
                 var settings = store.TimeCards;
-                var now = DateTime.Now;
+                var now = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, settings.Zone);
 
                 var punch = new PunchRecord
                 {
@@ -752,7 +753,12 @@ namespace ApiServer
 
     public class TimeCardSettings
     {
+        /// <summary>
+        /// The client's time zone, as the app shows it ("Eastern"); its clock stamps the punches.
+        /// </summary>
         public string TimeZone { get; set; }
+
+        public TimeZoneInfo Zone => TimeZoneInfo.FindSystemTimeZoneById(TimeZone + " Standard Time");
         public int RecentPunchCount { get; set; } = 6;
         public double MaxShiftHours { get; set; } = 16;
         public int PayPeriodDays { get; set; } = 14;
