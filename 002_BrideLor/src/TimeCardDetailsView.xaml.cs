@@ -138,7 +138,7 @@ namespace BrideLor
                     }
                 };
                 lblScheduleData.IsVisible = true;
-                lblScheduleTotal.Text = ResourceHandler.GetPropertyValue("lbltotal");
+                lblScheduleTotal.Text = ResourceHandler.GetPropertyValue("lblTotal");
             }
 
             lblActual.Text = ResourceHandler.GetPropertyValue("lblActual").ToUpperInvariant();

@@ -150,6 +150,28 @@ namespace BrideLor.Tests
             }
         }
 
+        // Punching in after the shift starts is a non-critical exception the manager sees.
+        [Fact]
+        public void ALateInPunchIsANonCriticalException()
+        {
+            var day = Enumerable.Range(1, 5).Select(DaysAgo).First(d => d != DaysAgo(2) && d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday);
+            var punches = new[] { (9.5, "In"), (17.0, "Out") }.Select(p => new PunchRecord { PunchId = Guid.NewGuid(), Time = day.AddHours(p.Item1), Status = p.Item2, Activity = "Work" }).ToList();
+            lock (Server.Sync)
+                Server.PunchesOf(1001, 20021).AddRange(punches);
+            string screen;
+            try
+            {
+                screen = Phone.Run(As("manager", "tap Time Card Approvals"));
+            }
+            finally
+            {
+                lock (Server.Sync)
+                    Server.PunchesOf(1001, 20021).RemoveAll(punches.Contains);
+            }
+
+            Assert.Matches("- Wendy Walker \\|.*\\| 1 non-critical exception \\|", screen);
+        }
+
         [Fact]
         public void ATimeCardWithOpenExceptionsIsNotApproved()
         {

@@ -99,6 +99,47 @@ namespace BrideLor.Tests
             Assert.Equal(new[] { "Home department", "Regular", "8.50" }, lines.Skip(punches + 9).Take(3));
         }
 
+        // A day of the time card shows its shift and the hours a manager added, another the seeded other
+        // pay (two days ago); the period adds up its shifts.
+        [Fact]
+        public void ADayShowsItsShiftTheAddedHoursAndTheOtherPay()
+        {
+            var store = Store.TimeCardsStore;
+            var start = store.TimeCards.PeriodOf(DateTime.Now.Date).Start;
+            var day = Enumerable.Range(0, 5).Select(i => start.AddDays(i)).First(d => d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday);
+            var hours = new HourRecord { HourId = Guid.NewGuid().ToString(), Date = day, Total = 2, EarningCodeUid = "c1e00000-0000-4000-8000-000000000002" };
+            lock (store.Sync)
+                store.HoursOf(1001, 20001).Add(hours);
+            List<string> screens;
+            try
+            {
+                screens = Phone.RunScreens(As("employee", "tap Time Card", "tap slViewCurrentTimeCard", "tap Day" + ((day - start).Days + 1), "back",
+                    "tap Day" + ((DateTime.Now.Date.AddDays(-2) - start).Days + 1)));
+            }
+            finally
+            {
+                lock (store.Sync)
+                    store.HoursOf(1001, 20001).Remove(hours);
+            }
+
+            // Fourteen days hold ten weekdays of the seeded 9 to 5 shift.
+            Assert.Contains("Total Scheduled Hours\n80.00", screens[screens.Count - 4].Replace("\r", ""));
+            var detail = screens[screens.Count - 3].Replace("\r", "");
+            Assert.Contains("SCHEDULE\n8.00\nTotal\n09:00 AM - 05:00 PM", detail);
+            Assert.Contains("Holiday\n2.00", detail);
+            Assert.Contains("ADDITIONAL PAY\nTips\n$42.50", screens.Last().Replace("\r", ""));
+        }
+
+        // An employee exempt from approving his time card is not offered the approval.
+        [Fact]
+        public void AnExemptEmployeeIsNotAskedToApproveHisTimeCard()
+        {
+            var screen = Phone.Run(As("detailpuncher", "tap Time Card", "tap slViewPreviousTimeCard"));
+
+            Assert.Contains("== PayPeriodTimeCardView", screen);
+            Assert.DoesNotContain("Approve Time Card", screen);
+        }
+
         [Fact]
         public void MissedPunchIsCheckedByTheAppThenSentToTheManager()
         {

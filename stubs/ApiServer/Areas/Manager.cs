@@ -288,7 +288,7 @@ namespace ApiServer
 
         /// <summary>
         /// The manager's approval of an employee's pay period (POST time/timecardapproval for
-        /// someone else than the caller): once the period is over, with no exception left
+        /// someone else than the caller): once the period is over, with no critical exception left
         /// unacknowledged and no missed punch waiting, and only once. The employee sees it too.
         /// </summary>
         public static IResult ApproveTimeCard(Store store, Session session, Dictionary<string, string> fields)
@@ -306,7 +306,7 @@ namespace ApiServer
                 }
                 var period = store.TimeCards.PeriodOf(start.Date);
                 var refusal = ManagerRules.RefuseApproval(period, start.Date, DateTime.Now.Date,
-                    Exceptions(store, session.ClientId, employeeUid).Count(x => x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
+                    Exceptions(store, session.ClientId, employeeUid).Count(x => x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
                     MissedPunchesOf(store, session.ClientId, employeeUid).Count(p => p.Time.Date >= period.Start && p.Time.Date <= period.End),
                     store.ManagerApprovals.Any(a => a.ClientId == session.ClientId && a.EmployeeUid == employeeUid && a.PeriodStart == period.Start));
                 if (refusal != null)
@@ -467,8 +467,8 @@ namespace ApiServer
             return new Dictionary<string, object>
             {
                 ["NumberOfMissedPunchesRequests"] = MissedPunchesOf(store, clientId, employeeUid).Count(p => p.Time.Date >= period.Start && p.Time.Date <= period.End),
-                ["NumberOfCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
-                ["NumberOfNonCriticalExceptions"] = 0,
+                ["NumberOfCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
+                ["NumberOfNonCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => !x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
                 ["NeedsApproval"] = NeedsApproval(store, clientId, employeeUid, period),
                 ["StartDate"] = Date(period.Start),
                 ["EndDate"] = Date(period.End),
@@ -487,7 +487,7 @@ namespace ApiServer
                 ["approvalVerbiage"] = store.TimeCards.ApprovalVerbiage,
                 ["isTimeCardApprovalEnabled"] = true,
                 ["timeCardNeedsApporval"] = NeedsApproval(store, clientId, employeeUid, period),
-                ["numberOfCriticalExceptions"] = open.Count,
+                ["numberOfCriticalExceptions"] = open.Count(x => x.IsCritical),
                 ["numberOfTimeOffRequests"] = timeOff.Count(r => r.Status == "Pending"),
                 ["exceptionDetails"] = open.Select(x => ExceptionReply(store, clientId, x, period)).ToList(),
                 ["missedPunches"] = MissedPunchesOf(store, clientId, employeeUid).Where(p => p.Time.Date >= period.Start && p.Time.Date <= period.End).Select(p => MissedPunchReply(store, clientId, employeeUid, p)).ToList(),
@@ -532,7 +532,8 @@ namespace ApiServer
                 ["unprocessedPunchList"] = MissedPunchesOf(store, clientId, employeeUid).Where(p => p.Time.Date == date).Select(p => MissedPunchReply(store, clientId, employeeUid, p)).ToList(),
                 ["scheduleList"] = TimeOffBook.Shifts(store.TimeOff.Find(clientId, employeeUid), date)
                     .Select(s => new Dictionary<string, object> { ["start"] = s.Start, ["end"] = s.End, ["totalHours"] = (decimal)(s.End - s.Start).TotalHours }).ToList(),
-                ["otherPayList"] = new object[0],
+                ["otherPayList"] = settings.OtherPayOf(clientId, employeeUid, date)
+                    .Select(p => new Dictionary<string, object> { ["earningCode"] = p.EarningCode, ["displayEarning"] = p.Description, ["amount"] = p.Amount }).ToList(),
             };
         }
 
@@ -586,7 +587,7 @@ namespace ApiServer
             return new Dictionary<string, object>
             {
                 ["timeCardExceptionId"] = exception.Id, ["timeCardExceptionPolicyId"] = store.ManagerSeed.ExceptionPolicyId, ["clientId"] = clientId,
-                ["date"] = Date(exception.Date), ["exception"] = exception.Exception, ["isCritical"] = true, ["isEdited"] = acknowledged != null,
+                ["date"] = Date(exception.Date), ["exception"] = exception.Exception, ["isCritical"] = exception.IsCritical, ["isEdited"] = acknowledged != null,
                 ["note"] = acknowledged?.Note, ["reasonCategoryId"] = acknowledged?.ReasonCategoryId, ["reasonCodeAssociationCount"] = store.ManagerSeed.ReasonCodes.Count,
                 ["payPeriodStartDate"] = Date(period.Start), ["payPeriodEndDate"] = Date(period.End),
             };
@@ -618,7 +619,7 @@ namespace ApiServer
             return PunchRules.Card(punches, DateTime.Now, store.TimeCards.MaxShiftHours).Pairs.FirstOrDefault(p => (p.In ?? p.Out).PunchId == pairId);
         }
 
-        static string EarningName(Store store, string earningCodeUid)
+        public static string EarningName(Store store, string earningCodeUid)
         {
             return store.ManagerSeed.EarningCodes.FirstOrDefault(c => c.ClientEarningCodeUid == earningCodeUid)?.ClientEarningDescription ?? "";
         }
@@ -788,6 +789,7 @@ namespace ApiServer
         public long EmployeeUid { get; set; }
         public DateTime Date { get; set; }
         public string Exception { get; set; }
+        public bool IsCritical { get; set; }
     }
 
     public class Acknowledgement
@@ -897,16 +899,18 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// The exceptions of an employee's punches, each with an id that stays the same while the
-        /// exception does (from the employee, the day and the kind).
+        /// The exceptions of an employee's punches (critical), and against the employee's shifts
+        /// (non-critical), each with an id that stays the same while the exception does (from the
+        /// employee, the day and the kind).
         /// </summary>
         public IEnumerable<ExceptionRecord> ExceptionsOf(int clientId, long employeeUid)
         {
             var card = PunchRules.Card(PunchesOf(clientId, employeeUid), DateTime.Now, TimeCards.MaxShiftHours);
-            return card.Exceptions.Select(x => new ExceptionRecord
+            var employee = TimeOff.Find(clientId, employeeUid);
+            return card.Exceptions.Concat(PunchRules.ScheduleExceptions(card, date => TimeOffBook.Shifts(employee, date))).Select(x => new ExceptionRecord
             {
                 Id = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(clientId + "/" + employeeUid + "/" + x.Date.ToString("yyyy-MM-dd") + "/" + x.Exception))),
-                ClientId = clientId, EmployeeUid = employeeUid, Date = x.Date, Exception = x.Exception,
+                ClientId = clientId, EmployeeUid = employeeUid, Date = x.Date, Exception = x.Exception, IsCritical = x.IsCritical,
             });
         }
 

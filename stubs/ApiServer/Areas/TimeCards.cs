@@ -216,6 +216,8 @@ namespace ApiServer
                     var card = PunchRules.Card(store.PunchesOf(clientId, employeeId), DateTime.Now, settings.MaxShiftHours);
                     var days = Enumerable.Range(0, (period.End - period.Start).Days + 1).Select(i => period.Start.AddDays(i)).ToList();
                     var total = card.HoursBetween(period.Start, period.End);
+                    var employee = store.TimeOff.Find(clientId, employeeId);
+                    var nonCritical = store.ExceptionsOf(clientId, employeeId).Where(x => !x.IsCritical).ToList();
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["PeriodStartDate"] = Date(period.Start),
@@ -224,11 +226,13 @@ namespace ApiServer
                         {
                             ["Date"] = Date(d),
                             ["WorkedHours"] = card.HoursBetween(d, d),
+                            ["ScheduledHours"] = ScheduledHours(employee, d),
                             ["CriticalExceptions"] = card.ExceptionsBetween(d, d).Count,
-                            ["NonCriticalExceptions"] = 0,
+                            ["NonCriticalExceptions"] = nonCritical.Count(x => x.Date == d),
                             ["HasCriticalException"] = card.ExceptionsBetween(d, d).Count > 0,
                             ["HasException"] = card.ExceptionsBetween(d, d).Count > 0,
                         }).ToList(),
+                        ["TotalScheduledHours"] = days.Sum(d => ScheduledHours(employee, d)),
                         ["TotalWorkedHours"] = total,
                         ["TotalHoursByEarningCode"] = total > 0
                             ? new[] { new Dictionary<string, object> { ["Amount"] = total, ["EarningCode"] = PunchRules.RegularCode, ["EarningDescription"] = PunchRules.RegularDescription } }
@@ -255,12 +259,16 @@ namespace ApiServer
                     var card = PunchRules.Card(store.PunchesOf(clientId, employeeId), DateTime.Now, settings.MaxShiftHours);
                     var pairs = card.Pairs.Where(p => p.Date == date).ToList();
                     var punches = pairs.SelectMany(p => new[] { p.In, p.Out }).Where(p => p != null).OrderBy(p => p.Time);
+                    var employee = store.TimeOff.Find(clientId, employeeId);
+                    var shifts = TimeOffBook.Shifts(employee, date);
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["Date"] = Date(date),
                         ["DateFormatted"] = date.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture),
                         ["DayOfWeek"] = date.DayOfWeek.ToString(),
-                        ["ScheduledHoursFormatted"] = "0.00",
+                        ["ScheduledHoursFormatted"] = ScheduledHours(employee, date).ToString("0.00", CultureInfo.InvariantCulture),
+                        ["ScheduleStart"] = shifts.Count == 0 ? null : shifts.Min(s => s.Start).ToString("yyyy-MM-ddTHH:mm:ss"),
+                        ["ScheduleEnd"] = shifts.Count == 0 ? null : shifts.Max(s => s.End).ToString("yyyy-MM-ddTHH:mm:ss"),
                         ["PunchPairHoursFormatted"] = card.HoursBetween(date, date).ToString("0.00", CultureInfo.InvariantCulture),
                         ["Punches"] = punches.Select(p => new Dictionary<string, object>
                         {
@@ -268,8 +276,9 @@ namespace ApiServer
                             ["PunchType"] = p.Status,
                             ["PunchTime"] = p.Time.ToString("yyyy-MM-ddTHH:mm:ss"),
                         }).ToList(),
-                        ["NonPunchHours"] = new object[0],
-                        ["OtherPay"] = new object[0],
+                        ["NonPunchHours"] = store.HoursOf(clientId, employeeId).Where(h => h.Date == date)
+                            .Select(h => Earning(ManagerArea.EarningName(store, h.EarningCodeUid), h.Total)).ToList(),
+                        ["OtherPay"] = settings.OtherPayOf(clientId, employeeId, date).Select(p => Earning(p.Description, p.Amount)).ToList(),
                         ["HourGroups"] = pairs.Where(p => p.Hours > 0)
                             .GroupBy(p => settings.DepartmentName(p.In.DepartmentId))
                             .Select(g => new Dictionary<string, object>
@@ -300,7 +309,7 @@ namespace ApiServer
                     var card = PunchRules.Card(store.PunchesOf(clientId, employeeId), now, settings.MaxShiftHours);
                     return Results.Json(new Dictionary<string, object>
                     {
-                        ["ShowApproveTimeCard"] = true,
+                        ["ShowApproveTimeCard"] = !settings.ApprovalExemptEmployeeUids.Contains(employeeId),
                         ["CurrentTimeCardNeedsApproval"] = PunchRules.NeedsApproval(current, now.Date, store.ApprovalOf(clientId, employeeId, current.Start) != null),
                         ["PreviousTimeCardNeedsApproval"] = PunchRules.NeedsApproval(previous, now.Date, store.ApprovalOf(clientId, employeeId, previous.Start) != null),
                         ["CurrentTimeCardHasExceptions"] = card.ExceptionsBetween(current.Start, current.End).Count > 0,
@@ -399,6 +408,16 @@ namespace ApiServer
             };
         }
 
+        static decimal ScheduledHours(TimeOffEmployee employee, DateTime date)
+        {
+            return TimeOffBook.Shifts(employee, date).Sum(s => (decimal)(s.End - s.Start).TotalHours);
+        }
+
+        static Dictionary<string, object> Earning(string name, decimal amount)
+        {
+            return new Dictionary<string, object> { ["EarningCodeName"] = name, ["AmountFormatted"] = amount.ToString("0.00", CultureInfo.InvariantCulture) };
+        }
+
         static List<Dictionary<string, object>> ApprovalList(TimeCardApproval approval)
         {
             return approval == null ? new List<Dictionary<string, object>>() : new List<Dictionary<string, object>> { ApprovalReply(approval) };
@@ -449,6 +468,8 @@ namespace ApiServer
         public const string RegularDescription = "Regular";
         public const string MissingOut = "Missing out punch";
         public const string MissingIn = "Missing in punch";
+        public const string LateIn = "Late in punch";
+        public const string EarlyOut = "Early out punch";
 
         /// <summary>
         /// "In" and "Out" stay as sent. "Auto" (or nothing) is an out punch when the employee's
@@ -526,6 +547,33 @@ namespace ApiServer
         }
 
         /// <summary>
+        /// The non-critical exceptions against the schedule: a day's first in punch after its first
+        /// shift starts, and its last out punch before its last shift ends.
+        /// </summary>
+        public static List<TimeCardExceptionRecord> ScheduleExceptions(TimeCard card, Func<DateTime, List<(DateTime Start, DateTime End)>> shiftsOn)
+        {
+            var found = new List<TimeCardExceptionRecord>();
+            foreach (var day in card.Pairs.Where(p => p.In != null).GroupBy(p => p.Date))
+            {
+                var shifts = shiftsOn(day.Key);
+                if (shifts.Count == 0)
+                {
+                    continue;
+                }
+                if (day.Min(p => p.In.Time) > shifts.Min(s => s.Start))
+                {
+                    found.Add(new TimeCardExceptionRecord { Date = day.Key, Exception = LateIn, IsCritical = false });
+                }
+                var lastOut = day.OrderBy(p => p.In.Time).Last().Out;
+                if (lastOut != null && lastOut.Time < shifts.Max(s => s.End))
+                {
+                    found.Add(new TimeCardExceptionRecord { Date = day.Key, Exception = EarlyOut, IsCritical = false });
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
         /// A period needs the employee's approval once it has ended, until it is approved.
         /// </summary>
         public static bool NeedsApproval(Period period, DateTime today, bool approved)
@@ -592,6 +640,7 @@ namespace ApiServer
     {
         public DateTime Date { get; set; }
         public string Exception { get; set; }
+        public bool IsCritical { get; set; } = true;
     }
 
     public class TimeCard
@@ -735,6 +784,7 @@ namespace ApiServer
                     Seed.AccessProfiles[profile.Key] = profile.Value;
                 }
                 Seed.Users.AddRange(seed.Users);
+                seed.OtherPay.ForEach(p => p.Date = today.AddDays(-p.DaysAgo));
                 foreach (var punch in seed.Punches)
                 {
                     PunchesOf(punch.ClientId, punch.EmployeeUid).Add(new PunchRecord
@@ -759,6 +809,7 @@ namespace ApiServer
         public string TimeZone { get; set; }
 
         public TimeZoneInfo Zone => TimeZoneInfo.FindSystemTimeZoneById(TimeZone + " Standard Time");
+
         public int RecentPunchCount { get; set; } = 6;
         public double MaxShiftHours { get; set; } = 16;
         public int PayPeriodDays { get; set; } = 14;
@@ -771,6 +822,21 @@ namespace ApiServer
         public Dictionary<string, Dictionary<string, bool>> AccessProfiles { get; set; } = new Dictionary<string, Dictionary<string, bool>>();
         public List<SeedUser> Users { get; set; } = new List<SeedUser>();
         public List<SeedPunch> Punches { get; set; } = new List<SeedPunch>();
+
+        /// <summary>
+        /// Employees who don't approve their own time cards (the others are asked to).
+        /// </summary>
+        public List<long> ApprovalExemptEmployeeUids { get; set; } = new List<long>();
+
+        /// <summary>
+        /// Pay other than hours (tips, allowances) on a day of an employee's time card.
+        /// </summary>
+        public List<SeedOtherPay> OtherPay { get; set; } = new List<SeedOtherPay>();
+
+        public IEnumerable<SeedOtherPay> OtherPayOf(int clientId, long employeeUid, DateTime date)
+        {
+            return OtherPay.Where(p => p.ClientId == clientId && p.EmployeeUid == employeeUid && p.Date == date);
+        }
 
         /// <summary>
         /// The first day of a pay period; periods follow each other every PayPeriodDays days.
@@ -828,6 +894,21 @@ namespace ApiServer
         public string Id { get; set; }
         public string Code { get; set; }
         public string Name { get; set; }
+    }
+
+    public class SeedOtherPay
+    {
+        public int ClientId { get; set; }
+        public long EmployeeUid { get; set; }
+        public int DaysAgo { get; set; }
+        public string EarningCode { get; set; }
+        public string Description { get; set; }
+        public decimal Amount { get; set; }
+
+        /// <summary>
+        /// The day, DaysAgo before the server started.
+        /// </summary>
+        public DateTime Date { get; set; }
     }
 
     public class SeedPunch
