@@ -111,6 +111,28 @@ namespace BrideLor.Tests
             Assert.DoesNotContain(HoursOf(20801), h => h.Date == DateTime.Now.Date);
         }
 
+        // Hours punched on the time clock show on the day beside the allocations and count in the totals.
+        [Fact]
+        public void PunchedHoursShowOnTheDayAndInTheTotals()
+        {
+            var punches = new[] { (7.0, "In"), (9.5, "Out") }.Select(p => new PunchRecord { PunchId = Guid.NewGuid(), Time = DateTime.Now.Date.AddHours(p.Item1), Status = p.Item2, Activity = "Work" }).ToList();
+            lock (Store.Sync)
+                Store.PunchesOf(1001, 20801).AddRange(punches);
+            List<string> lines;
+            try
+            {
+                lines = Lines(Phone.Run(As("timesheeter", "tap Log Today's Hours")));
+            }
+            finally
+            {
+                lock (Store.Sync)
+                    Store.PunchesOf(1001, 20801).RemoveAll(punches.Contains);
+            }
+
+            Assert.Equal(new[] { "Punched hours", "2.50" }, lines.SkipWhile(l => l != "Punched hours").Take(2));
+            Assert.Equal(new[] { "Today", "2.50", "Pay period", "15.50" }, lines.SkipWhile(l => l != "Today").Take(4));
+        }
+
         [Fact]
         public void AddAnAllocationWithDepartmentAndLaborCodeThenEditIt()
         {

@@ -101,6 +101,11 @@ namespace ApiServer
                     var hours = store.AllocationHoursOf(clientId, employeeId, first, last);
                     var days = Enumerable.Range(0, (last - first).Days + 1).Select(i => first.AddDays(i)).ToList();
                     var total = TimeSheetRules.Total(hours, first, last);
+                    // Punched hours are the time card's: the worked punch pairs of each day.
+                    var punched = PunchRules.Card(store.PunchesOf(clientId, employeeId), DateTime.Now, store.TimeCards.MaxShiftHours).Pairs
+                        .Where(p => p.Hours > 0 && p.Date >= first && p.Date <= last)
+                        .GroupBy(p => p.Date, (d, pairs) => (Date: d, Hours: pairs.Sum(p => p.Hours))).ToList();
+                    var unallocated = punched.Sum(p => p.Hours);
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["allocationDetails"] = store.AllocationsOf(clientId, employeeId, first, last).Select(a => AllocationReply(store, a, hours.Where(h => h.GroupId == a.GroupId).ToList())).ToList(),
@@ -109,9 +114,20 @@ namespace ApiServer
                             ["key"] = Date(d),
                             ["value"] = new Dictionary<string, object> { ["total"] = TimeSheetRules.Total(hours, d, d), ["displayHhMm"] = false, ["totalString"] = TimeSheetRules.Text(TimeSheetRules.Total(hours, d, d)) },
                         }).ToList(),
-                        ["unAllocatedHours"] = new object[0],
-                        ["unallocatedTotalHours"] = 0,
-                        ["payPeriodUnallocatedTotalHoursString"] = TimeSheetRules.Text(0),
+                        ["unAllocatedHours"] = punched.Select(p => new Dictionary<string, object>
+                        {
+                            ["clientId"] = clientId,
+                            ["employeeUid"] = employeeId,
+                            ["earningCodeUid"] = PunchRules.RegularCode,
+                            ["displayDate"] = Date(p.Date),
+                            ["startDateTime"] = Date(p.Date),
+                            ["endDateTime"] = Date(p.Date),
+                            ["displayEarning"] = PunchRules.RegularDescription,
+                            ["total"] = p.Hours,
+                            ["totalString"] = TimeSheetRules.Text(p.Hours),
+                        }).ToList(),
+                        ["unallocatedTotalHours"] = unallocated,
+                        ["payPeriodUnallocatedTotalHoursString"] = TimeSheetRules.Text(unallocated),
                         ["displayHhMm"] = false,
                         ["allocationTotal"] = total,
                         ["allocationTotalString"] = TimeSheetRules.Text(total),
