@@ -34,6 +34,16 @@ namespace BrideLor.Tests
         }
 
         [Fact]
+        public void ALifePlansDetailsListItsBeneficiaries()
+        {
+            var screen = Phone.Run(As(SignInEmployee, "tap My Benefits", "tap UpcomingBenefitsImage", "tap Steady Life Term"));
+
+            Assert.Contains("== BenefitDetailsView", screen);
+            Assert.Contains("- Daniel | J | Reyes | Spouse | Type: | Primary | Allocation: | 100", screen);
+            Assert.Contains("- Lucas | Reyes | Child | Type: | Contingent | Allocation: | 100", screen);
+        }
+
+        [Fact]
         public void BenefitsGroupCurrentAndUpcomingElectionsWithWaivedLast()
         {
             var screens = Phone.RunScreens(As(SignInEmployee, "tap My Benefits", "tap Vision", "tap UpcomingBenefitsImage"));

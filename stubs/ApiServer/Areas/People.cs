@@ -343,6 +343,7 @@ namespace ApiServer
         public string CarrierPhone { get; set; }
         public List<ResourceReply> Resources { get; set; } = new List<ResourceReply>();
         public List<DependentReply> Dependents { get; set; } = new List<DependentReply>();
+        public List<BeneficiaryReply> Beneficiaries { get; set; } = new List<BeneficiaryReply>();
 
         /// <summary>
         /// Current once its effective date has come.
@@ -370,7 +371,7 @@ namespace ApiServer
                 new DetailRowReply { PropertyName = "Effective Date", PropertyValue = EffectiveDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), PropertyNote = "" },
                 new DetailRowReply { PropertyName = "ProviderPhoneNumber", PropertyValue = CarrierPhone, PropertyNote = "" },
             };
-            return new BenefitDetailsReply { BenefitDetailsListItem = rows, Dependents = Dependents, Beneficiaries = new List<object>(), Resources = Resources };
+            return new BenefitDetailsReply { BenefitDetailsListItem = rows, Dependents = Dependents, Beneficiaries = Beneficiaries, Resources = Resources };
         }
     }
 
@@ -404,7 +405,7 @@ namespace ApiServer
     {
         [JsonPropertyName("benefitDetailsListItem")] public List<DetailRowReply> BenefitDetailsListItem { get; set; }
         [JsonPropertyName("dependents")] public List<DependentReply> Dependents { get; set; }
-        [JsonPropertyName("beneficiaries")] public List<object> Beneficiaries { get; set; }
+        [JsonPropertyName("beneficiaries")] public List<BeneficiaryReply> Beneficiaries { get; set; }
         [JsonPropertyName("resources")] public List<ResourceReply> Resources { get; set; }
     }
 
@@ -423,6 +424,16 @@ namespace ApiServer
         [JsonPropertyName("dateOfBirth")] public DateTime DateOfBirth { get; set; }
         [JsonPropertyName("relationship")] public string Relationship { get; set; }
         [JsonPropertyName("coverageEffectiveDate")] public DateTime CoverageEffectiveDate { get; set; }
+    }
+
+    public class BeneficiaryReply
+    {
+        [JsonPropertyName("firstName")] public string FirstName { get; set; }
+        [JsonPropertyName("middleName")] public string MiddleName { get; set; }
+        [JsonPropertyName("lastName")] public string LastName { get; set; }
+        [JsonPropertyName("relationship")] public string Relationship { get; set; }
+        [JsonPropertyName("beneficiaryType")] public string BeneficiaryType { get; set; }
+        [JsonPropertyName("allocation")] public double Allocation { get; set; }
     }
 
     public class ResourceReply
