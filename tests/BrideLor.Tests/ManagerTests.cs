@@ -85,14 +85,27 @@ namespace BrideLor.Tests
             }
         }
 
+        // The summary shows the mailing address of the employee's profile.
         [Fact]
-        public void HasEmployeeAccessRefusesSomeoneOutsideTheTeam()
+        public void TheSummaryShowsTheMailingAddressOfTheEmployeesProfile()
         {
-            var screen = Phone.Run(As("manager", "tap View All People", "tap Olivia Hart"));
+            var screen = Phone.Run(As("manager", "tap My Team", "scroll", "tap Emma Reyes"));
 
-            Assert.Contains("== ManageEmployeeView", screen);
-            Assert.Contains("This profile could not be loaded.", screen);
-            Assert.DoesNotContain("Previous Time Card", screen);
+            Assert.Matches("Mailing Address\r?\n12 Peachtree St *\r?\nAtlanta, GA 303010000", screen);
+        }
+
+        // Managing employees reaches everyone of the client the All People list offers; outside
+        // the team only the profile, not the time off or time card.
+        [Fact]
+        public void AManagerOfEveryoneOpensTheProfileOfSomeoneOutsideTheTeam()
+        {
+            var screens = Phone.RunScreens(As("manager", "tap View All People", "tap Olivia Hart", "tap Time Off"));
+
+            var summary = screens[screens.Count - 2];
+            Assert.Contains("== ManageEmployeeView", summary);
+            Assert.DoesNotContain("This profile could not be loaded.", summary);
+            Assert.Contains("General Manager", summary);
+            Assert.Contains("You can't view the time off of Olivia Hart.", screens.Last());
         }
 
         [Fact]

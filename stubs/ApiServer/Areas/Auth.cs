@@ -215,8 +215,8 @@ namespace ApiServer
                 return Results.Json(Success(store, request, store.CreateSession(newGrant)), Store.Json);
             });
 
-            // The manager's flags toward one employee: each asked flag the manager holds, for an
-            // employee of that client.
+            // The manager's flags toward one employee of that client: each asked flag the manager
+            // holds; for someone outside his team (whom managing employees reaches), only that one.
             app.MapPost(Infra + "/v2_2/HasEmployeeAccess", async (HttpRequest request) =>
             {
                 var session = store.FindSession(request);
@@ -235,12 +235,13 @@ namespace ApiServer
                 {
                     return Requests.Message(404, "The employee was not found.");
                 }
-                if (!store.Manages(session, employeeUid))
+                var team = store.Manages(session, employeeUid);
+                if (!team && !access.GetValueOrDefault("HasManageEmployees"))
                 {
                     return Requests.Message(403, "The employee is not in your team.");
                 }
                 var asked = await Requests.ReadFieldsAsync(request);
-                bool Grants(string askedFlag, string heldFlag) => asked.Field(askedFlag) == "true" && access.GetValueOrDefault(heldFlag);
+                bool Grants(string askedFlag, string heldFlag) => asked.Field(askedFlag) == "true" && access.GetValueOrDefault(heldFlag) && (team || heldFlag == "HasManageEmployees");
                 return Results.Json(new Dictionary<string, bool>
                 {
                     ["HasApproveTimeOff"] = Grants("HasApproveTimeOff", "HasApproveTimeOff"),

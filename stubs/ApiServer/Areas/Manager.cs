@@ -79,6 +79,7 @@ namespace ApiServer
                 Employee(store, request, clientId, employeeUid, (session, person) =>
                 {
                     var manager = store.People.Directory.FirstOrDefault(e => e.ClientId == clientId && e.EmployeeUid == person.ManagerUid);
+                    var address = store.ProfileOf(clientId, employeeUid).Contact.LegalAddress;
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["id"] = person.EmployeeId, ["tenantId"] = store.People.TenantOf(clientId), ["clientId"] = clientId,
@@ -88,8 +89,13 @@ namespace ApiServer
                         ["person"] = new Dictionary<string, object> { ["firstName"] = person.FirstName, ["lastName"] = person.LastName },
                         ["manager"] = new Dictionary<string, object> { ["managerEmployeeNumber"] = manager?.EmployeeNumber.ToString(CultureInfo.InvariantCulture), ["managerClientId"] = clientId.ToString(CultureInfo.InvariantCulture) },
                         ["departmentCode"] = person.DepartmentCode, ["departmentDescription"] = person.DepartmentDescription,
+                        ["primaryAddress"] = string.IsNullOrWhiteSpace(address?.Line1) ? null : new Dictionary<string, object>
+                        {
+                            ["addressType"] = "Legal", ["addressLine1"] = address.Line1, ["addressLine2"] = address.Line2, ["suite"] = address.Suite,
+                            ["city"] = address.City, ["state"] = address.State, ["zip"] = address.Zip, ["county"] = address.County, ["country"] = address.Country,
+                        },
                     }, Store.Json);
-                }));
+                }, "HasManageEmployees"));
 
             app.MapGet(TimeV2 + "/clients/{clientId}/payperiodreview", (HttpRequest request, int clientId) =>
                 Manager(store, request, clientId, session =>
@@ -350,14 +356,16 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Runs reply for an employee of the manager's team.
+        /// Runs reply for an employee of the manager's team, or of the client for a holder of
+        /// everyoneFlag.
         /// </summary>
-        static IResult Employee(Store store, HttpRequest request, int clientId, long employeeUid, Func<Session, SeedPerson, IResult> reply)
+        static IResult Employee(Store store, HttpRequest request, int clientId, long employeeUid, Func<Session, SeedPerson, IResult> reply, string everyoneFlag = null)
         {
             return Manager(store, request, clientId, session =>
             {
                 var person = store.People.Directory.FirstOrDefault(e => e.ClientId == clientId && e.EmployeeUid == employeeUid);
-                return person == null || !store.Manages(session, employeeUid) ? Requests.Message(403, "The employee is not in your team.") : reply(session, person);
+                var everyone = everyoneFlag != null && (store.AccessOf(session.User, clientId)?.GetValueOrDefault(everyoneFlag) ?? false);
+                return person == null || !(everyone || store.Manages(session, employeeUid)) ? Requests.Message(403, "The employee is not in your team.") : reply(session, person);
             });
         }
 
