@@ -87,14 +87,27 @@ namespace BrideLor.Tests
             }
         }
 
+        // The summary shows the mailing address of the employee's profile.
         [Fact]
-        public void HasEmployeeAccessRefusesSomeoneOutsideTheTeam()
+        public void TheSummaryShowsTheMailingAddressOfTheEmployeesProfile()
         {
-            var screen = Phone.Run(As("manager", "tap View All People", "tap Olivia Hart"));
+            var screen = Phone.Run(As("manager", "tap My Team", "scroll", "tap Emma Reyes"));
 
-            Assert.Contains("== ManageEmployeeView", screen);
-            Assert.Contains("This profile could not be loaded.", screen);
-            Assert.DoesNotContain("Previous Time Card", screen);
+            Assert.Matches("Mailing Address\r?\n12 Peachtree St *\r?\nAtlanta, GA 303010000", screen);
+        }
+
+        // Managing employees reaches everyone of the client the All People list offers; outside
+        // the team only the profile, not the time off or time card.
+        [Fact]
+        public void AManagerOfEveryoneOpensTheProfileOfSomeoneOutsideTheTeam()
+        {
+            var screens = Phone.RunScreens(As("manager", "tap View All People", "tap Olivia Hart", "tap Time Off"));
+
+            var summary = screens[screens.Count - 2];
+            Assert.Contains("== ManageEmployeeView", summary);
+            Assert.DoesNotContain("This profile could not be loaded.", summary);
+            Assert.Contains("General Manager", summary);
+            Assert.Contains("You can't view the time off of Olivia Hart.", screens.Last());
         }
 
         [Fact]
@@ -152,6 +165,28 @@ namespace BrideLor.Tests
                 Assert.DoesNotContain(Server.MissedPunchRequests, r => r.EmployeeUid == 20021);
                 Assert.Contains(Server.Acknowledged.Values, a => a.Note == "Left early" && a.ReasonCategoryId == Guid.Parse("9a4e2c10-7d3b-4f4e-8c1a-00000000b001"));
             }
+        }
+
+        // Punching in after the shift starts is a non-critical exception the manager sees.
+        [Fact]
+        public void ALateInPunchIsANonCriticalException()
+        {
+            var day = Enumerable.Range(1, 5).Select(DaysAgo).First(d => d != DaysAgo(2) && d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday);
+            var punches = new[] { (9.5, "In"), (17.0, "Out") }.Select(p => new PunchRecord { PunchId = Guid.NewGuid(), Time = day.AddHours(p.Item1), Status = p.Item2, Activity = "Work" }).ToList();
+            lock (Server.Sync)
+                Server.PunchesOf(1001, 20021).AddRange(punches);
+            string screen;
+            try
+            {
+                screen = Phone.Run(As("manager", "tap Time Card Approvals"));
+            }
+            finally
+            {
+                lock (Server.Sync)
+                    Server.PunchesOf(1001, 20021).RemoveAll(punches.Contains);
+            }
+
+            Assert.Matches("- Wendy Walker \\|.*\\| 1 non-critical exception \\|", screen);
         }
 
         [Fact]

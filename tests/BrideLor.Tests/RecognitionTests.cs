@@ -90,6 +90,18 @@ namespace BrideLor.Tests
             Assert.Contains("== RecognitionsListView", screens.Last());
         }
 
+        // A shoutout push opens the feed on what the user received.
+        [Fact]
+        public void AShoutoutPushOpensTheFeedOfWhatIReceived()
+        {
+            var screen = Phone.Run(As("employee", "push messagetype=\"Employee Shoutout Received\" message=\"Marcus gave you a shoutout\""));
+
+            Assert.Contains("== RecognitionsListView", screen);
+            Assert.Contains("[PICKER pkrFilter: Me]", screen);
+            Assert.DoesNotContain("Great job training the new shift.", screen);
+            Assert.DoesNotContain("The catering order went out early and complete.", screen);
+        }
+
         // Job 3
         [Fact]
         public void AColleagueGetsMyRecognitionOnceItHasAMessage()

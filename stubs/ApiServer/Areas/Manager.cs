@@ -79,6 +79,7 @@ namespace ApiServer
                 Employee(store, request, clientId, employeeUid, (session, person) =>
                 {
                     var manager = store.People.Directory.FirstOrDefault(e => e.ClientId == clientId && e.EmployeeUid == person.ManagerUid);
+                    var address = store.ProfileOf(clientId, employeeUid).Contact.LegalAddress;
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["id"] = person.EmployeeId, ["tenantId"] = store.People.TenantOf(clientId), ["clientId"] = clientId,
@@ -88,8 +89,13 @@ namespace ApiServer
                         ["person"] = new Dictionary<string, object> { ["firstName"] = person.FirstName, ["lastName"] = person.LastName },
                         ["manager"] = new Dictionary<string, object> { ["managerEmployeeNumber"] = manager?.EmployeeNumber.ToString(CultureInfo.InvariantCulture), ["managerClientId"] = clientId.ToString(CultureInfo.InvariantCulture) },
                         ["departmentCode"] = person.DepartmentCode, ["departmentDescription"] = person.DepartmentDescription,
+                        ["primaryAddress"] = string.IsNullOrWhiteSpace(address?.Line1) ? null : new Dictionary<string, object>
+                        {
+                            ["addressType"] = "Legal", ["addressLine1"] = address.Line1, ["addressLine2"] = address.Line2, ["suite"] = address.Suite,
+                            ["city"] = address.City, ["state"] = address.State, ["zip"] = address.Zip, ["county"] = address.County, ["country"] = address.Country,
+                        },
                     }, Store.Json);
-                }));
+                }, "HasManageEmployees"));
 
             app.MapGet(TimeV2 + "/clients/{clientId}/payperiodreview", (HttpRequest request, int clientId) =>
                 Manager(store, request, clientId, session =>
@@ -288,7 +294,7 @@ namespace ApiServer
 
         /// <summary>
         /// The manager's approval of an employee's pay period (POST time/timecardapproval for
-        /// someone else than the caller): once the period is over, with no exception left
+        /// someone else than the caller): once the period is over, with no critical exception left
         /// unacknowledged and no missed punch waiting, and only once. The employee sees it too.
         /// </summary>
         public static IResult ApproveTimeCard(Store store, Session session, Dictionary<string, string> fields)
@@ -306,7 +312,7 @@ namespace ApiServer
                 }
                 var period = store.TimeCards.PeriodOf(start.Date);
                 var refusal = ManagerRules.RefuseApproval(period, start.Date, DateTime.Now.Date,
-                    Exceptions(store, session.ClientId, employeeUid).Count(x => x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
+                    Exceptions(store, session.ClientId, employeeUid).Count(x => x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
                     MissedPunchesOf(store, session.ClientId, employeeUid).Count(p => p.Time.Date >= period.Start && p.Time.Date <= period.End),
                     store.ManagerApprovals.Any(a => a.ClientId == session.ClientId && a.EmployeeUid == employeeUid && a.PeriodStart == period.Start));
                 if (refusal != null)
@@ -350,14 +356,16 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Runs reply for an employee of the manager's team.
+        /// Runs reply for an employee of the manager's team, or of the client for a holder of
+        /// everyoneFlag.
         /// </summary>
-        static IResult Employee(Store store, HttpRequest request, int clientId, long employeeUid, Func<Session, SeedPerson, IResult> reply)
+        static IResult Employee(Store store, HttpRequest request, int clientId, long employeeUid, Func<Session, SeedPerson, IResult> reply, string everyoneFlag = null)
         {
             return Manager(store, request, clientId, session =>
             {
                 var person = store.People.Directory.FirstOrDefault(e => e.ClientId == clientId && e.EmployeeUid == employeeUid);
-                return person == null || !store.Manages(session, employeeUid) ? Requests.Message(403, "The employee is not in your team.") : reply(session, person);
+                var everyone = everyoneFlag != null && (store.AccessOf(session.User, clientId)?.GetValueOrDefault(everyoneFlag) ?? false);
+                return person == null || !(everyone || store.Manages(session, employeeUid)) ? Requests.Message(403, "The employee is not in your team.") : reply(session, person);
             });
         }
 
@@ -467,8 +475,8 @@ namespace ApiServer
             return new Dictionary<string, object>
             {
                 ["NumberOfMissedPunchesRequests"] = MissedPunchesOf(store, clientId, employeeUid).Count(p => p.Time.Date >= period.Start && p.Time.Date <= period.End),
-                ["NumberOfCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
-                ["NumberOfNonCriticalExceptions"] = 0,
+                ["NumberOfCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
+                ["NumberOfNonCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => !x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
                 ["NeedsApproval"] = NeedsApproval(store, clientId, employeeUid, period),
                 ["StartDate"] = Date(period.Start),
                 ["EndDate"] = Date(period.End),
@@ -487,7 +495,7 @@ namespace ApiServer
                 ["approvalVerbiage"] = store.TimeCards.ApprovalVerbiage,
                 ["isTimeCardApprovalEnabled"] = true,
                 ["timeCardNeedsApporval"] = NeedsApproval(store, clientId, employeeUid, period),
-                ["numberOfCriticalExceptions"] = open.Count,
+                ["numberOfCriticalExceptions"] = open.Count(x => x.IsCritical),
                 ["numberOfTimeOffRequests"] = timeOff.Count(r => r.Status == "Pending"),
                 ["exceptionDetails"] = open.Select(x => ExceptionReply(store, clientId, x, period)).ToList(),
                 ["missedPunches"] = MissedPunchesOf(store, clientId, employeeUid).Where(p => p.Time.Date >= period.Start && p.Time.Date <= period.End).Select(p => MissedPunchReply(store, clientId, employeeUid, p)).ToList(),
@@ -532,7 +540,8 @@ namespace ApiServer
                 ["unprocessedPunchList"] = MissedPunchesOf(store, clientId, employeeUid).Where(p => p.Time.Date == date).Select(p => MissedPunchReply(store, clientId, employeeUid, p)).ToList(),
                 ["scheduleList"] = TimeOffBook.Shifts(store.TimeOff.Find(clientId, employeeUid), date)
                     .Select(s => new Dictionary<string, object> { ["start"] = s.Start, ["end"] = s.End, ["totalHours"] = (decimal)(s.End - s.Start).TotalHours }).ToList(),
-                ["otherPayList"] = new object[0],
+                ["otherPayList"] = settings.OtherPayOf(clientId, employeeUid, date)
+                    .Select(p => new Dictionary<string, object> { ["earningCode"] = p.EarningCode, ["displayEarning"] = p.Description, ["amount"] = p.Amount }).ToList(),
             };
         }
 
@@ -586,7 +595,7 @@ namespace ApiServer
             return new Dictionary<string, object>
             {
                 ["timeCardExceptionId"] = exception.Id, ["timeCardExceptionPolicyId"] = store.ManagerSeed.ExceptionPolicyId, ["clientId"] = clientId,
-                ["date"] = Date(exception.Date), ["exception"] = exception.Exception, ["isCritical"] = true, ["isEdited"] = acknowledged != null,
+                ["date"] = Date(exception.Date), ["exception"] = exception.Exception, ["isCritical"] = exception.IsCritical, ["isEdited"] = acknowledged != null,
                 ["note"] = acknowledged?.Note, ["reasonCategoryId"] = acknowledged?.ReasonCategoryId, ["reasonCodeAssociationCount"] = store.ManagerSeed.ReasonCodes.Count,
                 ["payPeriodStartDate"] = Date(period.Start), ["payPeriodEndDate"] = Date(period.End),
             };
@@ -618,7 +627,7 @@ namespace ApiServer
             return PunchRules.Card(punches, DateTime.Now, store.TimeCards.MaxShiftHours).Pairs.FirstOrDefault(p => (p.In ?? p.Out).PunchId == pairId);
         }
 
-        static string EarningName(Store store, string earningCodeUid)
+        public static string EarningName(Store store, string earningCodeUid)
         {
             return store.ManagerSeed.EarningCodes.FirstOrDefault(c => c.ClientEarningCodeUid == earningCodeUid)?.ClientEarningDescription ?? "";
         }
@@ -788,6 +797,7 @@ namespace ApiServer
         public long EmployeeUid { get; set; }
         public DateTime Date { get; set; }
         public string Exception { get; set; }
+        public bool IsCritical { get; set; }
     }
 
     public class Acknowledgement
@@ -897,16 +907,18 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// The exceptions of an employee's punches, each with an id that stays the same while the
-        /// exception does (from the employee, the day and the kind).
+        /// The exceptions of an employee's punches (critical), and against the employee's shifts
+        /// (non-critical), each with an id that stays the same while the exception does (from the
+        /// employee, the day and the kind).
         /// </summary>
         public IEnumerable<ExceptionRecord> ExceptionsOf(int clientId, long employeeUid)
         {
             var card = PunchRules.Card(PunchesOf(clientId, employeeUid), DateTime.Now, TimeCards.MaxShiftHours);
-            return card.Exceptions.Select(x => new ExceptionRecord
+            var employee = TimeOff.Find(clientId, employeeUid);
+            return card.Exceptions.Concat(PunchRules.ScheduleExceptions(card, date => TimeOffBook.Shifts(employee, date))).Select(x => new ExceptionRecord
             {
                 Id = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(clientId + "/" + employeeUid + "/" + x.Date.ToString("yyyy-MM-dd") + "/" + x.Exception))),
-                ClientId = clientId, EmployeeUid = employeeUid, Date = x.Date, Exception = x.Exception,
+                ClientId = clientId, EmployeeUid = employeeUid, Date = x.Date, Exception = x.Exception, IsCritical = x.IsCritical,
             });
         }
 
