@@ -231,7 +231,7 @@ namespace ApiServer
                 {
                     return Requests.Message(403, "The user has no access to this client.");
                 }
-                if (store.FindUserByEmployee(clientId, employeeUid) == null)
+                if (!store.People.Directory.Any(e => e.ClientId == clientId && e.EmployeeUid == employeeUid))
                 {
                     return Requests.Message(404, "The employee was not found.");
                 }
