@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Hosting;
@@ -24,6 +25,14 @@ namespace ApiServer
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
 
             var app = builder.Build();
+            // The server keeps its client's clock: local time is the time in the zone that
+            // seed.timecards.json names ("Eastern"), which the server time it answers carries.
+            var zone = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.timecards.json"))).RootElement.GetProperty("timeZone").GetString();
+            if (TimeZoneInfo.TryConvertWindowsIdToIanaId(zone + " Standard Time", out var ianaZone))
+            {
+                Environment.SetEnvironmentVariable("TZ", ianaZone);
+                TimeZoneInfo.ClearCachedData();
+            }
             var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
 
             app.MapAuth(store);

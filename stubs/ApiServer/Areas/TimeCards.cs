@@ -30,15 +30,14 @@ namespace ApiServer
                 {
                     return Requests.Unauthorized();
                 }
-                var zone = store.TimeCards.Zone;
-                var now = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, zone);
+                var now = DateTime.Now;
                 return Results.Json(new Dictionary<string, object>
                 {
                     ["employeeUid"] = employeeId,
                     ["clientId"] = clientId,
                     ["time"] = now.ToString("yyyy-MM-ddTHH:mm:ss"),
                     ["timeZone"] = store.TimeCards.TimeZone,
-                    ["observeDaylightSaving"] = zone.IsDaylightSavingTime(now),
+                    ["observeDaylightSaving"] = TimeZoneInfo.Local.IsDaylightSavingTime(now),
                 }, Store.Json);
             });
 
@@ -70,7 +69,7 @@ namespace ApiServer
                 var clientId = session.ClientId;
                 var employeeUid = session.EmployeeUid;
                 var settings = store.TimeCards;
-                var now = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, settings.Zone);
+                var now = DateTime.Now;
 
                 var punch = new PunchRecord
                 {
@@ -803,12 +802,7 @@ namespace ApiServer
 
     public class TimeCardSettings
     {
-        /// <summary>
-        /// The client's time zone, as the app shows it ("Eastern"); its clock stamps the punches.
-        /// </summary>
         public string TimeZone { get; set; }
-
-        public TimeZoneInfo Zone => TimeZoneInfo.FindSystemTimeZoneById(TimeZone + " Standard Time");
 
         public int RecentPunchCount { get; set; } = 6;
         public double MaxShiftHours { get; set; } = 16;
