@@ -472,11 +472,12 @@ namespace ApiServer
         static Dictionary<string, object> PeriodCounts(Store store, int clientId, long employeeUid, bool previous)
         {
             var period = PeriodOf(store, previous);
+            var open = Exceptions(store, clientId, employeeUid).Where(x => x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)).ToList();
             return new Dictionary<string, object>
             {
                 ["NumberOfMissedPunchesRequests"] = MissedPunchesOf(store, clientId, employeeUid).Count(p => p.Time.Date >= period.Start && p.Time.Date <= period.End),
-                ["NumberOfCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
-                ["NumberOfNonCriticalExceptions"] = Exceptions(store, clientId, employeeUid).Count(x => !x.IsCritical && x.Date >= period.Start && x.Date <= period.End && !store.Acknowledged.ContainsKey(x.Id)),
+                ["NumberOfCriticalExceptions"] = open.Count(x => x.IsCritical),
+                ["NumberOfNonCriticalExceptions"] = open.Count(x => !x.IsCritical),
                 ["NeedsApproval"] = NeedsApproval(store, clientId, employeeUid, period),
                 ["StartDate"] = Date(period.Start),
                 ["EndDate"] = Date(period.End),
