@@ -101,12 +101,13 @@ namespace BrideLor.Tests
         [Fact]
         public void AManagerOfEveryoneOpensTheProfileOfSomeoneOutsideTheTeam()
         {
-            var screens = Phone.RunScreens(As("manager", "tap View All People", "tap Olivia Hart", "tap Time Off"));
+            var screens = Phone.RunScreens(As("manager", "tap View All People", "tap Olivia Hart", "tap Time Card", "tap Time Off"));
 
-            var summary = screens[screens.Count - 2];
+            var summary = screens[screens.Count - 3];
             Assert.Contains("== ManageEmployeeView", summary);
             Assert.DoesNotContain("This profile could not be loaded.", summary);
             Assert.Contains("General Manager", summary);
+            Assert.Contains("You can't view the time card of Olivia Hart.", screens[screens.Count - 2]);
             Assert.Contains("You can't view the time off of Olivia Hart.", screens.Last());
         }
 
