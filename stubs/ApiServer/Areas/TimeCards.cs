@@ -216,7 +216,7 @@ namespace ApiServer
                     var days = Enumerable.Range(0, (period.End - period.Start).Days + 1).Select(i => period.Start.AddDays(i)).ToList();
                     var total = card.HoursBetween(period.Start, period.End);
                     var employee = store.TimeOff.Find(clientId, employeeId);
-                    var nonCritical = store.ExceptionsOf(clientId, employeeId).Where(x => !x.IsCritical).ToList();
+                    var nonCritical = PunchRules.ScheduleExceptions(card, d => TimeOffBook.Shifts(employee, d));
                     return Results.Json(new Dictionary<string, object>
                     {
                         ["PeriodStartDate"] = Date(period.Start),
@@ -803,7 +803,6 @@ namespace ApiServer
     public class TimeCardSettings
     {
         public string TimeZone { get; set; }
-
         public int RecentPunchCount { get; set; } = 6;
         public double MaxShiftHours { get; set; } = 16;
         public int PayPeriodDays { get; set; } = 14;
