@@ -138,7 +138,15 @@ namespace BrideLor
             // opens details.
             if (Util.Instance.HasValidSession(false) && this.AcquireTapLock())
             {
-                await this.ShowBenefitDetails(sender, args);
+                try
+                {
+                    await this.ShowBenefitDetails(sender, args);
+                }
+                catch (Exception ex)
+                {
+                    BenefitsList.ClearValue(ListView.SelectedItemProperty);
+                    Logger.ReportException(ex);
+                }
             }
         }
 
