@@ -97,6 +97,7 @@ namespace BrideLor
                     {
                         //for the purpose of keeping the math operations standard, I am going to keep the loop in here for if the settings are changed mid prompting period
                         Settings.DateUntilInitialization = currentDateTime;
+                        break;
 
                     }
                 }
