@@ -28,11 +28,11 @@ namespace BrideLor
         /// </summary>
         void CalendarList_ViewCellBindingContextChanged(object sender, System.EventArgs e)
         {
-            // Acts only on cells hosted directly in a ListView whose view sits in a StackLayout;
+            // Acts only on cells hosted directly in a ListView whose view is a StackLayout;
             // any other cell is left at full opacity.
             if (sender is ViewCell cell && cell.RealParent is ListView listView)
             {
-                if (cell.Parent is StackLayout slEventItem)
+                if (cell.View is StackLayout slEventItem)
                 {
                     // Fades only when the cell is at most 61 units tall; taller cells get the same
                     // 0.5 opacity set at once, with no animation.
