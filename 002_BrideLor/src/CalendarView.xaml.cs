@@ -67,7 +67,7 @@ namespace BrideLor
             {
                 if (Util.Instance.AppContext.HasPerformTime)
                 {
-                    var newRequestParams = new NewRequestTimeOffParams(_svm.SelectedDate.Value, null, null, AppConstants.AppFeature.TimeOff);
+                    var newRequestParams = new NewRequestTimeOffParams(_svm.SelectedDate ?? DateTime.Now, null, null, AppConstants.AppFeature.TimeOff);
                     await Navigation.PushModalAsync(new NewRequestTimeOff(newRequestParams));
                 }
                 else
