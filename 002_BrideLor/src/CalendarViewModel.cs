@@ -392,6 +392,7 @@ namespace BrideLor
                 });
 
             GroupedEmpEventDetails = new ObservableCollection<CalendarGrouping<string, UserCalendarEventModel>>(eventGroups);
+            OnPropertyChanged(nameof(GroupedEmpEventDetails));
 
             // Comparing short date strings matches events by calendar day and ignores the time.
             // When SelectedDate is null, no event matches.
