@@ -228,8 +228,8 @@ namespace BrideLor
             }
 
             // Figure out if the user has scrolled to the bottom:
-            var lastScrollableIndex = ConversationListView.MessagesCount - ConversationListView.VisibleTiles - 1;
-            // With 20 messages and 5 visible tiles the bottom is index 20 - 5 - 1 = 14. Any other
+            var lastScrollableIndex = ConversationListView.MessagesCount - 1;
+            // With 20 messages the bottom is reached when the last visible index is 20 - 1 = 19. Any other
             // last visible index counts as scrolled up, which stops new messages from snapping the
             // list back.
             if (e.LastVisibleItemIndex == lastScrollableIndex)
