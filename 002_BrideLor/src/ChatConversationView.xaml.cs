@@ -35,7 +35,6 @@ namespace BrideLor
                 _twilioChatHelper.MarkAllMessagesAsRead(_vm.ConversationChannelSid);
             }
 
-            SubscribeToMessagingCenter();
             ChatEntryView.SendClicked += Chat_SendMessage;
             ChatEntryView.UserTyping += Chat_UserTyping;
             ChatEntryView.EditorFocused += (sender, e) =>
@@ -54,6 +53,7 @@ namespace BrideLor
             base.OnAppearing();
             // Tells the chat list to refresh once the user returns to it.
             Util.Instance.ShouldUpdateChatList = true;
+            SubscribeToMessagingCenter();
         }
 
         protected override void OnDisappearing()
@@ -94,7 +94,7 @@ namespace BrideLor
                             }
                             else
                             {
-                                _twilioChatHelper.SendMessage(_vm.Message, _vm.ConversationChannelSid, true);
+                                _twilioChatHelper.SendMessage(message, _vm.ConversationChannelSid, true);
                             }
 
                             Logger.TrackEvent("User started a New Chat");
