@@ -329,8 +329,9 @@ namespace BrideLor
                                 channel.Members.FirstOrDefault(m => !m.IsCurrentUser);
                             if (othermember != null)
                             {
-                                Util.Instance.ChatData.Channels[i].ChannelDisplayName =
-                                    Util.Instance.ChatUsers[othermember.Identity].Name;
+                                if (Util.Instance.ChatUsers.TryGetValue(othermember.Identity, out var otherUser))
+                                    Util.Instance.ChatData.Channels[i].ChannelDisplayName =
+                                        otherUser.Name;
                                 Util.Instance.ChatData.Channels[i].ChannelInitials =
                                     othermember.NameInitials;
                             }
