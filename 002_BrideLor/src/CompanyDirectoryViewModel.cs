@@ -271,9 +271,9 @@ namespace BrideLor
         {
             try
             {
-                // With ConfigureAwait(false), the property updates below may run off the UI
-                // thread.
-                var directorySearchResults = await _hrPrivateApi.SearchEmployeeDirectory(Util.Instance.SelectedClient.CompanyId, searchText).ConfigureAwait(false);
+                // The await resumes on the calling context, so the property updates below run
+                // there.
+                var directorySearchResults = await _hrPrivateApi.SearchEmployeeDirectory(Util.Instance.SelectedClient.CompanyId, searchText);
 
                 Logger.TrackEvent("Performed Directory Search:", new Dictionary<string, string>() { { "searchText", searchText } });
 
@@ -324,10 +324,10 @@ namespace BrideLor
 
 
         /// <summary>
-        /// Fetches the next page into dm and waits for it on the calling thread. It does not add
+        /// Fetches the next page into dm without blocking the calling thread. It does not add
         /// the page to DirectoryListItems; PopulateDirectoryListItems does that.
         /// </summary>
-        public void LoadOnDemandData()
+        public async void LoadOnDemandData()
         {
 
             try
@@ -347,7 +347,8 @@ namespace BrideLor
                 } //no connection
 
                 Logger.TrackEvent("Fetching directory records", new Dictionary<string, string> { { "pageNumber", PAGE_NUMBER.ToString() } });
-                DirectoryModel model = HrPrivateApi.GetCompanyDirectoryTask(Util.Instance.SelectedClient.CompanyId, PAGE_NUMBER).Result;
+                dm = new List<CompanyEmployee>();
+                DirectoryModel model = await HrPrivateApi.GetCompanyDirectoryTask(Util.Instance.SelectedClient.CompanyId, PAGE_NUMBER);
 
                 // A null page leaves PAGE_NUMBER unchanged, so the next call requests the same
                 // page again.
