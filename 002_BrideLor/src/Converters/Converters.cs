@@ -185,7 +185,7 @@ namespace BrideLor.Converters
             {
                 decimal hoursDecimalValue = decimal.Parse((string)value);
 
-                if (hoursDecimalValue >= 4 && hoursDecimalValue % 4 == 0)
+                if (hoursDecimalValue >= 4 && hoursDecimalValue % 4 == 0 && (hoursDecimalValue <= 12 || hoursDecimalValue % 8 == 0))
                 {
                     int totalTimeOffFrames = (int)hoursDecimalValue / 4;
 
