@@ -78,6 +78,11 @@ namespace BrideLor
                         this.ToolbarItems[0].Clicked += SharePdf;
                     }
 
+                    foreach (var oldWebView in slDocument.Children.OfType<CustomWebView>().ToList())
+                    {
+                        slDocument.Children.Remove(oldWebView);
+                    }
+
                     slDocument.Children.Add(customWebView);
                     _vm.RefreshObj.IsNoRecordsTextVisible = false;
                     // Through the XAML bindings, this hides RetryLoadingView and shows slDocument
