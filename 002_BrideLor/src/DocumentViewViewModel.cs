@@ -48,7 +48,7 @@ namespace BrideLor
 
         public ICommand RetryCommand { get; set; }
 
-        public void LoadDocument()
+        public async void LoadDocument()
         {
             // Resets to the loading state before each attempt, which shows the loading text and
             // hides the document.
@@ -62,7 +62,7 @@ namespace BrideLor
 
                 // The download runs on a worker thread, so LoadDocument returns before it
                 // completes.
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     LocalPath = await DocumentHelper.DownloadDocumentPDF(_document);
 
