@@ -219,7 +219,7 @@ namespace BrideLor
                                 EmployerID = Util.Instance.SelectedClient.ClientId
                             };
 
-                            var earnedWages = payActiv.GetPayActivInformationTask(payActivAuthRequest).Result;
+                            var earnedWages = await payActiv.GetPayActivInformationTask(payActivAuthRequest);
 
                             _activityIndicator?.HideActivityIndicator();
 
@@ -241,6 +241,7 @@ namespace BrideLor
                         }
                         catch (Exception)
                         {
+                            _activityIndicator?.HideActivityIndicator();
                             AlertsHelper.DisplayAlertWithDictionaryData("Error", "UnknownError", "AlertOk");
                         }
                     }
