@@ -761,8 +761,12 @@ namespace BrideLor
                             {
                                 _lastPunch = ResourceHandler.GetPropertyValue("Pending") + ", " + punchViewModel.PunchDate.TrimStart();
                             }
-                            // _recentPunches is the same list object as data.Punches, so Clear and
-                            // Add change the caller's list too.
+                            // When data.Punches is set, _recentPunches is the same list object, so
+                            // Clear and Add change the caller's list too.
+                            if (_recentPunches == null)
+                            {
+                                _recentPunches = new List<PunchViewModel>();
+                            }
                             _recentPunches.Clear();
                             _recentPunches.Add(punchViewModel);
                         }
