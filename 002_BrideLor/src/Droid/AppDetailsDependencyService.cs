@@ -26,7 +26,10 @@ namespace BrideLor.Droid
 					string afterVersionStrings = "</";
 					string s = webClient.DownloadString(queryString);
 					// For example, ...softwareVersion"> 3.2.1 </div> yields "3.2.1" after Trim.
-					int len1 = s.IndexOf(beforeVersionString, StringComparison.InvariantCultureIgnoreCase) + beforeVersionString.Length;
+					int markerIndex = s.IndexOf(beforeVersionString, StringComparison.InvariantCultureIgnoreCase);
+					if (markerIndex < 0)
+						return "0";
+					int len1 = markerIndex + beforeVersionString.Length;
 					int len2 = s.IndexOf(afterVersionStrings, len1, StringComparison.Ordinal);
 					appVersion = s.Substring(len1, len2 - len1).Trim();
 				}
