@@ -142,11 +142,10 @@ namespace BrideLor.Droid
                     Name = args.Channel.FriendlyName,
                     Type = $"{args.Channel.Type}",
                     ChannelDisplayName = args.Channel.FriendlyName,
-                    IsChannelChat = !string.IsNullOrEmpty(args.Channel.FriendlyName),
-                    LastActivityTimeStamp = args.Channel.LastMessageIndex != null ? DateTimeHelper.FromUnixTime(args.Channel.LastMessageDate.Time) : DateTimeHelper.FromUnixTime(args.Channel.DateCreatedAsDate.Time)
+                    IsChannelChat = !string.IsNullOrEmpty(args.Channel.FriendlyName)
                 };
 
-                // Overrides the initializer's timestamp with the same fallback used in OnSuccess.
+                // Sets the timestamp with the same fallback used in OnSuccess.
                 if (args.Channel.LastMessageIndex != null && args.Channel.LastMessageDate != null)
                 {
                     newChannel.LastActivityTimeStamp = DateTimeHelper.FromUnixTime(args.Channel.LastMessageDate.Time);
