@@ -66,7 +66,7 @@ namespace BrideLor.Droid
 				Stage = AppConstants.Stage.NEW_FINGERPRINT_ENROLLED;
 				if (retry)
 				{
-					CreateCipher(false);
+					return CreateCipher(false);
 				}
 				else
 				{
@@ -79,7 +79,7 @@ namespace BrideLor.Droid
 				Stage = AppConstants.Stage.NEW_FINGERPRINT_ENROLLED;
 				if (retry)
 				{
-					CreateCipher(false);
+					return CreateCipher(false);
 				}
 				else
 				{
