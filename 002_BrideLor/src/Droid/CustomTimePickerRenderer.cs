@@ -22,6 +22,9 @@ namespace BrideLor.Droid
         {
             base.OnElementChanged(e);
 
+            if (e.NewElement == null)
+                return;
+
             // The dialog is built once with the element's time at this point and shown again on
             // every tap.
             TimePickerDialogIntervals timePickerDlg = new TimePickerDialogIntervals(Context, 1, UpdateDuration, Element.Time.Hours, Element.Time.Minutes, true);

@@ -27,6 +27,8 @@ namespace BrideLor.Droid
 				e.OldElement.PropertyChanged -= ElementOnPropertyChanged;
 			}
 
+			if (e.NewElement == null) return;
+
 			// The native control is created once and reused for new elements, so the CheckedChange
 			// handler is attached only once.
 			if (Control == null)
