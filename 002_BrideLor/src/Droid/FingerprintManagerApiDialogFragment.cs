@@ -257,6 +257,7 @@ namespace BrideLor.Droid
 				{
 					var userCancelled = "Scan cancelled by user";
 					ReportScanFailure(-1, userCancelled);
+					MessagingCenter.Send("FingerprintLogin", "Cancelled");
 				}
 				else if (FingerprintScanStopped)
 				{
