@@ -3,6 +3,7 @@ using BrideLor.Helpers;
 using BrideLor.Droid.Helpers;
 using System.Threading.Tasks;
 using System;
+using System.Collections.Generic;
 using Com.Twilio.Chat;
 using BrideLor.Droid.Listeners;
 using System.Linq;
@@ -30,6 +31,7 @@ namespace BrideLor.Droid.Helpers
         /// </summary>
         public Channel currentChannel;
         private FcmMessageBroadcastReceiver fcmMessageBroadcastReceiver;
+        private readonly HashSet<string> subscribedChannelSids = new HashSet<string>();
 
         public TwilioChatHelper()
         {
@@ -70,6 +72,7 @@ namespace BrideLor.Droid.Helpers
             // Pushes are dropped from here until the asynchronously created client is supplied
             // again.
             this.chatClient = null;
+            subscribedChannelSids.Clear();
             ChatClient.SetLogLevel((int)Android.Util.LogPriority.Info);
             var properties = new ChatClient.ClientProperties.Builder().CreateProperties();
             ChatClient.Create(Android.App.Application.Context, chatToken, properties, new ChatClientCallbackListener(this));
@@ -78,7 +81,7 @@ namespace BrideLor.Droid.Helpers
         public void SubscribeToClientEvents(ChatClient client)
         {
             // Every channel event below re-runs the full channel mirroring.
-            // SubscribeToChannelEvents also attaches handlers each time it runs.
+            // SubscribeToChannelEvents attaches handlers only once per channel sid.
             client.ChannelAdded += (sender, args) => SubscribeToChannelEvents(args.Channel);
             client.ChannelUpdated += (sender, args) => SubscribeToChannelEvents(args.Channel);
             client.ChannelInvited += (sender, args) => SubscribeToChannelEvents(args.Channel);
@@ -98,7 +101,7 @@ namespace BrideLor.Droid.Helpers
         {
             // LastActivityTimeStamp uses the last message date when the channel has messages, and
             // the creation date when it has none.
-            ChatDataHelper.AddOrUpdateChannel(new Models.Chat.Channel() { ClientId = GetClientId(channel), IsArchived = GetArchiveStatus(channel), Sid = channel.Sid, Name = channel.FriendlyName, Type = $"{channel.Type}", ChannelDisplayName = channel.FriendlyName, IsChannelChat = !string.IsNullOrEmpty(channel.FriendlyName), LastActivityTimeStamp = channel.LastMessageIndex != null ? DateTimeHelper.FromUnixTime(channel.LastMessageDate.Time) : Convert.ToDateTime(channel.DateCreated) });
+            ChatDataHelper.AddOrUpdateChannel(new Models.Chat.Channel() { ClientId = GetClientId(channel), IsArchived = GetArchiveStatus(channel), Sid = channel.Sid, Name = channel.FriendlyName, Type = $"{channel.Type}", ChannelDisplayName = channel.FriendlyName, IsChannelChat = !string.IsNullOrEmpty(channel.FriendlyName), LastActivityTimeStamp = channel.LastMessageIndex != null && channel.LastMessageDate != null ? DateTimeHelper.FromUnixTime(channel.LastMessageDate.Time) : Convert.ToDateTime(channel.DateCreated) });
 
             if (channel.LastMessageIndex != null)
             {
@@ -123,10 +126,15 @@ namespace BrideLor.Droid.Helpers
                 ChatDataHelper.UpdateChannelMembers(channel.Sid, channelMembers);
             }
 
+            if (!subscribedChannelSids.Add(channel.Sid))
+            {
+                return;
+            }
+
             channel.TypingStarted += (sender, args) => { ChatDataHelper.UpdateUsersTyping(channel.Sid, args.Member.Identity, true); };
             channel.TypingEnded += (sender, args) => { ChatDataHelper.UpdateUsersTyping(channel.Sid, args.Member.Identity, false); };
             channel.MemberDeleted += (sender, args) => { ChatDataHelper.RemoveChannelMember(channel.Sid, args.Member.Identity); };
-            channel.SynchronizationChanged += (sender, args) => { if (args.Channel.SynchronizationStatus.Equals(Channel.ChannelStatus.Joined)) ChatDataHelper.AddOrUpdateChannel(new Models.Chat.Channel() { ClientId = GetClientId(channel), IsArchived = GetArchiveStatus(channel), Sid = args.Channel.Sid, Name = args.Channel.FriendlyName, Type = $"{args.Channel.Type}", ChannelDisplayName = args.Channel.FriendlyName, IsChannelChat = !string.IsNullOrEmpty(channel.FriendlyName), LastActivityTimeStamp = args.Channel.LastMessageIndex != null ? DateTimeHelper.FromUnixTime(args.Channel.LastMessageDate.Time) : Convert.ToDateTime(args.Channel.DateCreated) }); };
+            channel.SynchronizationChanged += (sender, args) => { if (args.Channel.SynchronizationStatus.Equals(Channel.ChannelStatus.Joined)) ChatDataHelper.AddOrUpdateChannel(new Models.Chat.Channel() { ClientId = GetClientId(channel), IsArchived = GetArchiveStatus(channel), Sid = args.Channel.Sid, Name = args.Channel.FriendlyName, Type = $"{args.Channel.Type}", ChannelDisplayName = args.Channel.FriendlyName, IsChannelChat = !string.IsNullOrEmpty(channel.FriendlyName), LastActivityTimeStamp = args.Channel.LastMessageIndex != null && args.Channel.LastMessageDate != null ? DateTimeHelper.FromUnixTime(args.Channel.LastMessageDate.Time) : Convert.ToDateTime(args.Channel.DateCreated) }); };
 
             // Each new message is pushed on its own as a one-item batch. The count is then fetched
             // again so unread totals follow.
