@@ -415,10 +415,14 @@ namespace BrideLor.Droid
         TextColor = new Java.Lang.Integer(AppConstants.ColorGray2.ToAndroid())
       });
 
-      numberFilter.IsFromCurrentMonth = Boolean.False;
+      var otherMonthFilter = new Filter
+      {
+        CellType = Com.Telerik.Widget.Calendar.CalendarCellType.Date,
+        IsFromCurrentMonth = Boolean.False
+      };
       Control.AddDayCellStyle(new Com.Telerik.Widget.Calendar.CalendarDayCellStyle
       {
-        Filter = numberFilter,
+        Filter = otherMonthFilter,
         TextColor = new Java.Lang.Integer(AppConstants.ColorGray5.ToAndroid()),
         BackgroundColor = new Java.Lang.Integer(Xamarin.Forms.Color.Transparent.ToAndroid())
       });
