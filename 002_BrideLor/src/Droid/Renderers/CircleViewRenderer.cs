@@ -39,7 +39,7 @@ namespace BrideLor.Droid.Renderers
         {
             base.OnSizeChanged(w, h, oldw, oldh);
                         
-            if ((w != oldw && h != oldh) || _bounds == null)
+            if ((w != oldw || h != oldh) || _bounds == null)
             {
                 _bounds = new RectF(0, 0, w, h);
             }
