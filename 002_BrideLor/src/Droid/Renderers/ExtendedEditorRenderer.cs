@@ -32,6 +32,10 @@ namespace BrideLor.Droid.Renderers
                 Control.SetBackgroundColor(Android.Graphics.Color.Transparent);
                 // Growth stops at five lines, and longer text scrolls inside the editor.
                 Control.SetMaxLines(5);
+                if (e.NewElement is ExtendedEditor editor && editor.HasRoundedCorner)
+                {
+                    ApplyBorder();
+                }
                 
             }
         }
