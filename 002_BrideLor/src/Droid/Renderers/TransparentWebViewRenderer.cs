@@ -31,7 +31,7 @@ namespace BrideLor.Droid.Renderers
             }
 
             // A transparent background lets the parent's colour show behind the page.
-            Control.SetBackgroundColor(Android.Graphics.Color.Transparent);
+            Control?.SetBackgroundColor(Android.Graphics.Color.Transparent);
         }
     }
 }
