@@ -96,12 +96,17 @@ namespace BrideLor
                 return;
             }
 
+            var previousFirstName = _employeePersonalModel.Name.FirstName;
+            var previousLastName = _employeePersonalModel.Name.LastName;
+            var previousLegalFirstName = _employeePersonalModel.Name.LegalFirstName;
+            var previousMiddleName = _employeePersonalModel.Name.MiddleName;
+            var updated = false;
             try
             {
                 Device.BeginInvokeOnMainThread(() => { _activityIndicator?.ShowActivityIndicator(); });
 
-                // The model is updated before the request is sent, so after a failed update it
-                // still holds the edited, trimmed values.
+                // The model is updated before the request is sent; after a failed update the
+                // previous values are put back in the finally block.
                 _employeePersonalModel.Name.FirstName = _fName.Value?.Trim();
                 _employeePersonalModel.Name.LastName = _lName.Value?.Trim();
                 _employeePersonalModel.Name.LegalFirstName = _legalFirstName?.Trim();
@@ -113,6 +118,7 @@ namespace BrideLor
                 // shows the generic error alert.
                 if ((int)response.StatusCode == 200)
                 {
+                    updated = true;
                     DataUpdated?.Invoke(this, EventArgs.Empty);
                 }
                 else
@@ -137,6 +143,13 @@ namespace BrideLor
             {
                 // This runs after success, a non-200 response or an exception, but not after the
                 // early returns above.
+                if (!updated)
+                {
+                    _employeePersonalModel.Name.FirstName = previousFirstName;
+                    _employeePersonalModel.Name.LastName = previousLastName;
+                    _employeePersonalModel.Name.LegalFirstName = previousLegalFirstName;
+                    _employeePersonalModel.Name.MiddleName = previousMiddleName;
+                }
                 Logger.TrackEvent("User updated personal information From My Profile");
             }
         }
