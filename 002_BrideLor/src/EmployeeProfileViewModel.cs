@@ -269,6 +269,7 @@ namespace BrideLor
                 Logger.ReportException(exc);
 
                 BrideLorMainApp.DisplayNetworkError();
+                HandleError(exc);
             }
             catch (Exception exc)
             {
