@@ -910,7 +910,7 @@ namespace BrideLor
 				// non-edited ones, so other days stay untouched.
 				result.RemoveAll(r => r.Date.Date.Equals(_tcdayInfo.WorkDate.Date));
 				result.AddRange(
-					data.ExceptionList.Where(d => !d.IsEdited).ToList());
+					_exceptions.Where(d => !d.IsEdited).ToList());
 				Util.Instance.EmployeeTimeCardExceptions = result;
 			}
 			if(Util.Instance.EmployeeMissedPunchRequests != null)
@@ -980,7 +980,13 @@ namespace BrideLor
 			{
 				PunchPairs = data.PunchPairList;
 				Hours = data.HourList;
-				DisplayPunches = FormatPunches(data.PunchPairList);
+				DisplayPunches = FormatPunches(data.PunchPairList ?? new List<PunchPair>());
+			}
+			else
+			{
+				PunchPairs = data.PunchPairList;
+				Hours = data.HourList;
+				DisplayPunches = FormatPunches(new List<PunchPair>());
 			}
 
 			FormatExceptions();
@@ -1009,7 +1015,7 @@ namespace BrideLor
 			// shows as "8.00".
 			ScheduledHoursFormatted = totalScheduledHours.ToString("#0.00");
 
-			Schedules = new ObservableCollection<Schedule>(data.ScheduleList);
+			Schedules = new ObservableCollection<Schedule>(data.ScheduleList ?? Enumerable.Empty<Schedule>());
 
 			DayName = new CultureInfo(BrideLorMainApp.Language)?.DateTimeFormat.GetDayName(_tcdayInfo.WorkDate.Date.DayOfWeek);
 
@@ -1043,7 +1049,7 @@ namespace BrideLor
 
 			OtherPay = TimeCardDetailsData.OtherPayList;
 
-            (HasMealDeductions, MealDeductionHours) = CalculateMealDeductions(data.PunchPairList);
+            (HasMealDeductions, MealDeductionHours) = CalculateMealDeductions(data.PunchPairList ?? new List<PunchPair>());
 
 			// Set last so later loads take the reload path in LoadData and sync the shared lists.
 			_viewLoaded = true;
@@ -1207,7 +1213,7 @@ namespace BrideLor
 
 			// Every list and heading is reset above, so a day with no exceptions shows no
 			// leftovers from an earlier load.
-			if (!TimeCardDetailsData.ExceptionList.Any()) return;
+			if (!_exceptions.Any()) return;
 
 			// Edited exceptions and those dated on another day are left out.
 			List<TimeCardExceptionOccurrence> relevantExceptions = _exceptions.Where(x => !x.IsEdited && _tcdayInfo.WorkDate.Date.Equals(x.Date.Date)).ToList();
