@@ -388,6 +388,8 @@ namespace BrideLor
 
         private void InitializeSearchBar()
         {
+            if (SearchBar.Behaviors.OfType<EventToCommandBehavior>().Any(b => b.EventName == "TextChanged"))
+                return;
             _ = new TextChangedEventArgsConverter();
             EventToCommandBehavior eventBehavior = new EventToCommandBehavior
             {
