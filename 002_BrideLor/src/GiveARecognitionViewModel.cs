@@ -42,6 +42,7 @@ namespace BrideLor
         private List<Badge> _badges;
         private RefreshObject _refreshObj;
         private UserProfile _selectedSearchResult;
+        private bool _isPosting;
 
         public EventHandler RecognitionCreated { get; set; }
 
@@ -290,10 +291,11 @@ namespace BrideLor
         {
             // Guards against the command running while a note, a colleague or a badge is missing.
             // UpdateCharactersCountAndSubmitButton keeps this flag current.
-            if (!IsSubmitButtonEnabled)
+            if (!IsSubmitButtonEnabled || _isPosting)
             {
                 return;
             }
+            _isPosting = true;
 
             // The awaited recognition-session check runs only when the general session is valid.
             // If either check fails, the submit does nothing and shows no alert.
@@ -303,6 +305,7 @@ namespace BrideLor
                 hasValidSession = await Util.Instance.HasValidRecognitionSession();
             }
 
+            _isPosting = hasValidSession;
             if (hasValidSession)
             {
                 try
@@ -358,6 +361,7 @@ namespace BrideLor
                     {
                         _activityIndicator.HideActivityIndicator();
                     });
+                    _isPosting = false;
 
                     // Because this sits in finally, the event is tracked for every attempt that
                     // passed the session checks, failed ones included.
@@ -463,14 +467,14 @@ namespace BrideLor
 
         /// <summary>
         /// Reached from a failed search and from exceptions in Initialize. It ends the searching
-        /// state and reloads Badges from Util.Instance.RecognitionBadges. DataRefresh is set only
-        /// when that list is null or empty.
+        /// state and reloads Badges from Util.Instance.RecognitionBadges, filtered as in GetBadges.
+        /// DataRefresh is set only when the result is null or empty.
         /// </summary>
         public void HandleError(Exception exc)
         {
             RefreshObj.IsNoRecordsTextVisible = false;
             IsSearching = false;
-            Badges = Util.Instance.RecognitionBadges;
+            Badges = Util.Instance.RecognitionBadges?.Where(x => x.Active && (x.Departments is null || x.Departments.Count == 0)).ToList();
 
             if (Badges != null && Badges.Count > 0)
             {
