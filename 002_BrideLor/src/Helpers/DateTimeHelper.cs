@@ -208,6 +208,8 @@ namespace BrideLor.Helpers
                     return "1d";
                 default:
                     //Data customer wants to shorten dates to X. For instance, 12 hours should display 12h
+                    if (lblHumanize.Split(' ').Length < 2)
+                        return lblHumanize;
                     var firstWord = lblHumanize.Truncate(1, "", Truncator.FixedNumberOfWords, TruncateFrom.Right);
                     var secondWord = lblHumanize.Truncate(2, Truncator.FixedNumberOfWords, TruncateFrom.Right).Split(' ')[1];
                     var datePart = "{0}{1}".FormatWith(firstWord, secondWord.Substring(0, 1));
