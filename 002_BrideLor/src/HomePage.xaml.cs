@@ -362,7 +362,7 @@ namespace BrideLor
                     _tasksTile?.Refresh(AppConstants.AppFeature.TasksAndNotifications);
                 if (appContext.TimeCardTileVisible)
                     (tiles.FirstOrDefault(e => ((HomeTile)e).Feature == AppConstants.AppFeature.TimeCard) as HomeTile)?.Refresh(AppConstants.AppFeature.TimeCard);
-                if (appContext.ManageMyTeamVisible)
+                if (appContext.ManageEmployeesVisible)
                     (tiles.FirstOrDefault(e => ((HomeTile)e).Feature == AppConstants.AppFeature.ManageEmployees) as HomeTile)?.Refresh(AppConstants.AppFeature.ManageEmployees);
                 if (appContext.ManageTimeOffVisible)
                     (tiles.FirstOrDefault(e => ((HomeTile)e).Feature == AppConstants.AppFeature.ManageTimeOff) as HomeTile)?.Refresh(AppConstants.AppFeature.ManageTimeOff);
