@@ -55,7 +55,15 @@ namespace BrideLor
             lblTaxDocument.Text = ResourceHandler.GetPropertyValue("lblTaxDocument");
             slTaxDocument.Command = new Command(async () =>
                 {
-                    await ShowTaxDocumentSummary();
+                    try
+                    {
+                        await ShowTaxDocumentSummary();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.ReportException(ex);
+                        AlertsHelper.DisplayExceptionMessage(ex);
+                    }
                 });
 
             lblRetryMessage.Text = ResourceHandler.GetControlValue("lblRetry");
@@ -91,6 +99,11 @@ namespace BrideLor
                 taxDocumentSummaryView.BindingContext = new TaxDocumentSummaryViewModel(taxDocumentSummaryView);
 
                 await Navigation.PushAsync(taxDocumentSummaryView, false);
+            }
+            catch (Exception ex)
+            {
+                Logger.ReportException(ex);
+                Device.BeginInvokeOnMainThread(() => _activityIndicator?.HideActivityIndicator());
             }
             finally
             {
