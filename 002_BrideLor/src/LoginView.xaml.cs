@@ -177,6 +177,8 @@ namespace BrideLor
 
         private async Task SSOAuthorization()
         {
+            try
+            {
             if (BrideLorMainApp.IsNetworkReachable)
             {
                 // indicate that this isn't a Fingerprint login
@@ -210,6 +212,16 @@ namespace BrideLor
 
                 LoginButton.Text = ResourceHandler.GetPropertyValue("btnLogin");
                 BrideLorMainApp.DisplayNetworkError();
+            }
+            }
+            catch (Exception exception)
+            {
+                Logger.ReportException(exception);
+                _activityIndicator.HideActivityIndicator();
+
+                LoginButton.Text = ResourceHandler.GetPropertyValue("btnLogin");
+
+                await DisplayAlert(ResourceHandler.GetPropertyValue("AlertTitle"), ResourceHandler.GetPropertyValue("UnknownError"), ResourceHandler.GetPropertyValue("AlertOk"));
             }
         }
 
