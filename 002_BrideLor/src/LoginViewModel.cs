@@ -428,7 +428,8 @@ namespace BrideLor
                         MFAProcess = tempErrorDes.MFAProcess,
                         PendingEmailAddress = tempErrorDes.PendingEmailAddress,
                         SessionId = tempErrorDes.SessionId,
-                        PhoneNumbers = tempErrorDes.PhoneNumbers
+                        PhoneNumbers = tempErrorDes.PhoneNumbers,
+                        HasGoogleAuthEnabled = tempErrorDes.HasGoogleAuthEnabled
                     };
 
                     tempData.Error = tempError.Error;
