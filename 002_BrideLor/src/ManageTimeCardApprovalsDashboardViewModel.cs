@@ -259,6 +259,7 @@ namespace BrideLor
             // DataRefresh puts the refresh object into its error state; the placeholder text is
             // hidden so the two do not show together.
             HasData = false;
+            IsRefreshingMyTeam = false;
             MyTeamRefreshObj.DataRefresh = true;
             MyTeamRefreshObj.IsNoRecordsTextVisible = false;
         }
