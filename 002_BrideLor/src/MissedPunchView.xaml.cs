@@ -307,6 +307,7 @@ namespace BrideLor
             if (_vm.IsDetailedPunch)
             {
                 MessagingCenter.Unsubscribe<string, LookupItem>("LocalSearchSelectedIndex", "LookupItemSelectedIndex");
+                MessagingCenter.Unsubscribe<string, CategoryItem>("LocalSearchSelectedIndex", "LaborCodeSelectedIndex");
                 _vm.Reset();
             }
 
