@@ -12,7 +12,7 @@ namespace BrideLor
 		#region Properties
 		// Using a BindableProperty as the backing store for SubmitText. This enables animation, styling, binding, etc...
 		public static readonly BindableProperty SubmitTextProperty =
-			BindableProperty.Create(nameof(SubmitText), typeof(string), typeof(ModalHeaderView), null, BindingMode.OneWay, null, null, null, null, null);
+			BindableProperty.Create(nameof(SubmitText), typeof(string), typeof(ModalHeaderView), null, BindingMode.OneWay, null, OnSubmitTextChanged, null, null, null);
 
 		// Using a BindableProperty as the backing store for TitleText. This enables animation, styling, binding, etc...
 		public static readonly BindableProperty TitleTextProperty =
@@ -21,19 +21,22 @@ namespace BrideLor
 		public string SubmitText
 		{
 			get { return (string)GetValue(SubmitTextProperty); }
-			set
+			set { SetValue(SubmitTextProperty, value); }
+		}
+
+		private static void OnSubmitTextChanged(BindableObject bindable, object oldValue, object newValue)
+		{
+			var view = (ModalHeaderView)bindable;
+			var value = (string)newValue;
+			// The Count check adds at most one recognizer however often SubmitText is set.
+			// Clearing the text later leaves the recognizer in place.
+			if (!string.IsNullOrEmpty(value) && view.SubmitLabel.GestureRecognizers.Count == 0)
 			{
-				SetValue(SubmitTextProperty, value);
-				// The Count check adds at most one recognizer however often SubmitText is set.
-				// Clearing the text later leaves the recognizer in place.
-				if (!string.IsNullOrEmpty(value) && SubmitLabel.GestureRecognizers.Count == 0)
-				{
-					var tapGestureRecognizer = new TapGestureRecognizer();
-					// "SubmitCommand" is looked up on the inherited binding context, not on this
-					// view.
-					tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, "SubmitCommand");
-					SubmitLabel.GestureRecognizers.Add(tapGestureRecognizer);
-				}
+				var tapGestureRecognizer = new TapGestureRecognizer();
+				// "SubmitCommand" is looked up on the inherited binding context, not on this
+				// view.
+				tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, "SubmitCommand");
+				view.SubmitLabel.GestureRecognizers.Add(tapGestureRecognizer);
 			}
 		}
 
