@@ -26,7 +26,7 @@ namespace BrideLor.Models.Time
             {
                 // The "Select" placeholder is shown grey; the color is set on the passed item
                 // itself.
-                if(value.LaborCode == "Select")
+                if(value?.LaborCode == "Select")
                 {
                     value.LaborCodeColor = AppConstants.ColorGray5;
                 }
