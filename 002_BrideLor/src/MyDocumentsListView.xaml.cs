@@ -22,6 +22,9 @@ namespace BrideLor
 
         async void NavigateToDetails(object sender, Document selectedDocument) 
         {
+            if (selectedDocument == null)
+                return;
+
             // Only file names ending in ".pdf", in any letter case, reach the viewer. Any other
             // file gets the alert and never takes the tap lock.
             if (!selectedDocument.FileName.EndsWith(".pdf", StringComparison.CurrentCultureIgnoreCase))
@@ -38,12 +41,14 @@ namespace BrideLor
                     return;
 
                 if (!BrideLorMainApp.IsNetworkReachable)
+                {
+                    BrideLorMainApp.DisplayNetworkError();
                     return;
+                }
 
                 if (!Util.Instance.HasValidSession(false))
                     return;
                 
-                BrideLorMainApp.DisplayNetworkError();
                 Logger.TrackEvent("User Accessed Document Details");
                 await this.Navigation.PushAsync(new DocumentView(selectedDocument), false);
             }
