@@ -25,10 +25,11 @@ namespace BrideLor
 		public MyDocumentsListViewModel(List<Document> documents)
 		{
 			RefreshObj = new RefreshObject();
-			// An empty list leaves Documents and the source list unset and shows the "no records"
-			// state.
+			// An empty list leaves Documents unset, keeps the empty source list and shows the
+			// "no records" state.
 			if (!documents.Any())
 			{
+				_currentList = documents;
 				RefreshObj.IsNoRecordsTextVisible = true;
 				RefreshObj.IsNoDataFound = true;
 			}
@@ -170,6 +171,7 @@ namespace BrideLor
 			}
 			catch (AppNetworkError ane)
 			{
+				IsRefreshingList = false;
 				Logger.ReportException(ane);
 				BrideLorMainApp.DisplayNetworkError();
 			}
