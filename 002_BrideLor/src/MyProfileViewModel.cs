@@ -675,6 +675,7 @@ namespace BrideLor
                         if (string.IsNullOrWhiteSpace(PrimaryAddress.Line2))
                         {
                             AddressLine2 = (PrimaryAddress.City ?? string.Empty) + " " + (PrimaryAddress.State ?? string.Empty) + " " + primaryZip;
+                            AddressLine3 = string.Empty;
                         }
                         else
                         {
