@@ -28,6 +28,8 @@ namespace BrideLor
         private RefreshObject _refreshObj;
         private readonly IManageEmployeesService _manageEmployeesService;
         private bool _isDataLoadingError = false;
+        private bool _isFetchingNextPage;
+        private bool _skipCachedFirstPage;
         /// <summary>
         /// Holds the page fetched ahead, one page beyond what MyTeam shows. LoadOnDemandData
         /// appends it and then refills it.
@@ -114,7 +116,7 @@ namespace BrideLor
         }
         /// <summary>
         /// Becomes false once a fetched-ahead page comes back empty, which stops all later appends.
-        /// Nothing in this class sets it back; only the GetNextPage setter can.
+        /// A pull to refresh, which loads page 1 afresh, sets it back, as the GetNextPage setter can.
         /// </summary>
         private bool _getNextPage = true;
         /// <summary>
@@ -163,7 +165,10 @@ namespace BrideLor
         public async Task RefreshData()
         {
             IsRefreshing = true;
+            _skipCachedFirstPage = true;
+            _getNextPage = true;
             await LoadData();
+            _skipCachedFirstPage = false;
             IsRefreshing = false;
         }
 
@@ -187,6 +192,7 @@ namespace BrideLor
             {
                 // Clear and Reset everything
                 PAGE_NUMBER = 1;
+                _isDataLoadingError = false;
                 // Page 1 may come from the Util cache instead of the service.
                 var employee = await GetEmployeesData(PAGE_NUMBER);
 
@@ -307,9 +313,17 @@ namespace BrideLor
 
                         // Refills dm with the next page, which keeps it one page ahead.
                         PAGE_NUMBER++;
-                        dm = await GetEmployeesData(PAGE_NUMBER);
+                        _isFetchingNextPage = true;
+                        try
+                        {
+                            dm = await GetEmployeesData(PAGE_NUMBER);
+                        }
+                        finally
+                        {
+                            _isFetchingNextPage = false;
+                        }
                     }
-                    else
+                    else if (!_isFetchingNextPage)
                     {
                         dm.Clear();
                         _getNextPage = false;
@@ -332,10 +346,10 @@ namespace BrideLor
         {
             try
             {
-                // For page 1, the cached list wins over a new fetch, so returning to this screen
+                // For page 1, except on a pull to refresh, the cached list wins over a new fetch, so returning to this screen
                 // reuses the list already handed to the next screen. Only SetUtilInstance fills
                 // this cache.
-                if (page == 1)
+                if (page == 1 && !_skipCachedFirstPage)
                 {
                     // Since data is cached in the Util class, and we have already proceeded to the next screen.
                     // Hence, check cached data first, instead of fetching, this is to remove the 2nd effect since we need the already fetched list to pass it to the next screen..
