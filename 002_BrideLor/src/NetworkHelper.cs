@@ -149,7 +149,7 @@ namespace BrideLor
                     // A 400 body with no Error value is read again as EmployeeNotFoundModel. A 400
                     // can therefore return either type.
                     BadRequestModel badRequestModel = JsonConvert.DeserializeObject<BadRequestModel>(responseText);
-                    if(badRequestModel.Error == null)
+                    if(badRequestModel?.Error == null)
                         return JsonConvert.DeserializeObject<EmployeeNotFoundModel>(responseText);
                     else
                         return badRequestModel;
