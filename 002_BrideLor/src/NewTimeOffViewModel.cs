@@ -349,10 +349,13 @@ namespace BrideLor
                 HasTORData = false;
                 TORRefreshObj.DataRefresh = false;
 
-                var _timeOffService = ServiceFactory.CreateTimeOffService();
-                _timeOffService
-                    .RetrieveTimeOffRequests(Util.Instance.SelectedClient.ClientId, (long)Util.Instance.SelectedClient.EmployeeUid)
-                    .Subscribe(new TimeOffRequestsLoader(this));
+                if (Util.Instance.SelectedClient.EmployeeUid != null)
+                {
+                    var _timeOffService = ServiceFactory.CreateTimeOffService();
+                    _timeOffService
+                        .RetrieveTimeOffRequests(Util.Instance.SelectedClient.ClientId, (long)Util.Instance.SelectedClient.EmployeeUid)
+                        .Subscribe(new TimeOffRequestsLoader(this));
+                }
             }
         }
 
