@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using System;
+using System.Globalization;
 
 namespace BrideLor
 {
@@ -60,9 +61,9 @@ namespace BrideLor
                 if (hoursSplit[1].Length > decimalPlaces)
                 {
                     inputValue = hoursSplit[0] + "." + hoursSplit[1].Remove(hoursSplit[1].Length - 1);
-                    // The format always shows two decimals. For example, with decimalPlaces 2,
+                    // The format shows decimalPlaces decimals. For example, with decimalPlaces 2,
                     // "1.234" is cut to "1.23" and shown as "1.23".
-                    entry.Text = string.Format("{0:#0.00}", Convert.ToDecimal(inputValue));
+                    entry.Text = Convert.ToDecimal(inputValue, CultureInfo.InvariantCulture).ToString("F" + decimalPlaces, CultureInfo.InvariantCulture);
                     return;
                 }
             }

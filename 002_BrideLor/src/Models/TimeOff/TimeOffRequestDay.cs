@@ -144,7 +144,7 @@ namespace BrideLor.Models.TimeOff
 				_hoursFormatted = value;
 				// Only replacing the whole object re-syncs _hours; later edits to
 				// HoursFormatted.Value do not. A failed parse sets _hours to 0.
-				decimal.TryParse(_hoursFormatted.Value, out _hoursFormattedDecimal);
+				decimal.TryParse(_hoursFormatted.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out _hoursFormattedDecimal);
 				_hours = _hoursFormattedDecimal;
 			}
 		}

@@ -553,7 +553,7 @@ namespace BrideLor.ViewModels.Time
                     // hours are rejected here.
                     if (SelectedDay != ResourceHandler.GetControlValue("lblSelectADay") &&
                         !string.IsNullOrEmpty(HoursEntered) &&
-                        Convert.ToDecimal(HoursEntered) > 0M && EarningCodes.Any() && !ShouldSelectLaborCodes())
+                        Convert.ToDecimal(HoursEntered, CultureInfo.InvariantCulture) > 0M && EarningCodes.Any() && !ShouldSelectLaborCodes())
                     {
                         var hourPayLoad = BuildHoursPayLoad();
 
@@ -625,7 +625,7 @@ namespace BrideLor.ViewModels.Time
                 EndDateTime = Convert.ToDateTime(_selectedDay, _culture),
                 CanBeProcessed = true,
                 IsEdited = true,
-                Total = Convert.ToDecimal(HoursEntered),
+                Total = Convert.ToDecimal(HoursEntered, CultureInfo.InvariantCulture),
                 TotalString =HoursEntered,
                 LaborHourAssociations = laborHourAssociations
             };
@@ -678,7 +678,7 @@ namespace BrideLor.ViewModels.Time
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(HoursEntered) && Convert.ToDecimal(HoursEntered) > 0M && !ShouldSelectLaborCodes())
+                    if (!string.IsNullOrEmpty(HoursEntered) && Convert.ToDecimal(HoursEntered, CultureInfo.InvariantCulture) > 0M && !ShouldSelectLaborCodes())
                     {
                         var hourPayLoad = BuildUpdatedHoursPayLoad();
 
@@ -759,7 +759,7 @@ namespace BrideLor.ViewModels.Time
         private Hour BuildUpdatedHoursPayLoad()
         {
             _punchOrHoursInfo.SelectedHour.LaborHourAssociations = BuildLaborHourAssociations();
-            _punchOrHoursInfo.SelectedHour.Total = Convert.ToDecimal(HoursEntered);
+            _punchOrHoursInfo.SelectedHour.Total = Convert.ToDecimal(HoursEntered, CultureInfo.InvariantCulture);
             _punchOrHoursInfo.SelectedHour.DepartmentUid = SelectedDepartment.Uid;
             _punchOrHoursInfo.SelectedHour.EarningCodeUid = SelectedEarningCode.ClientEarningCodeUid;
 
