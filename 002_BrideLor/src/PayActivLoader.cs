@@ -40,9 +40,16 @@ namespace BrideLor
                 // returned.
                 Task.Run(async () =>
                 {
-                    var earnedWagesResponse = JsonConvert.DeserializeObject<EarnedWagesResponseModel>(await response.Content.ReadAsStringAsync());
+                    try
+                    {
+                        var earnedWagesResponse = JsonConvert.DeserializeObject<EarnedWagesResponseModel>(await response.Content.ReadAsStringAsync());
 
-                    _tileViewModel.LoadPayActiv(earnedWagesResponse);
+                        _tileViewModel.LoadPayActiv(earnedWagesResponse);
+                    }
+                    catch (Exception ex)
+                    {
+                        _tileViewModel.HandleError(ex);
+                    }
                 });
             }
         }
