@@ -15,6 +15,7 @@ namespace BrideLor
         PayStubPdfViewModel _pdfViewModel;
         readonly IActivityIndicator _activityIndicator;
         PayDetailsContainerViewModel _payDetailsContext;
+        PreviousPayStubModel _initialPaystub;
         static bool paystubView;
         static bool expandedView;
         public static double currentScrollY;
@@ -46,6 +47,7 @@ namespace BrideLor
             DonutChart.HeightRequest = height > 300 ? 300 : 240;
             // Loads before the tap handlers are attached, so a failure here shows the error panel
             // first.
+            _initialPaystub = selectedPaystub;
             LoadContainer(selectedPaystub);
             var tapNextPaystub = new TapGestureRecognizer();
             tapNextPaystub.Tapped += ShowNextPaystub;
@@ -231,7 +233,7 @@ namespace BrideLor
         public void ReloadPaystub(object sender = null, EventArgs args = null)
         {
             // The new view model is built from the stub at the index the old one held.
-            PreviousPayStubModel stub = Util.Instance.AllPaystubs[_payDetailsContext.SelectedPaystubIndex];
+            PreviousPayStubModel stub = _payDetailsContext != null ? Util.Instance.AllPaystubs[_payDetailsContext.SelectedPaystubIndex] : _initialPaystub;
             LoadContainer(stub);
         }
     }
