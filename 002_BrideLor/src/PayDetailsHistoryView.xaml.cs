@@ -172,6 +172,8 @@ namespace BrideLor
         private void SearchForPaystub()
         {
             var searchText = _paystubSearchBar.Text;
+            if (_paystubs == null)
+                return;
             if (!string.IsNullOrEmpty(searchText))
             {
                 var filteredPaystubs = _paystubs.Where(e => e.FormattedDate.ToLower().Contains(searchText.ToLower())).ToList();
