@@ -90,7 +90,7 @@ namespace BrideLor
 
     /// <summary>
     /// Picks the row layout per item: each PayItem gets a heading-and-hours row, and any other item
-    /// gets an empty DataTemplate instead of null.
+    /// gets a DataTemplate for an empty row instead of null.
     /// </summary>
     public class DesktopDataTemplateSelector : DataTemplateSelector
     {
@@ -138,7 +138,7 @@ namespace BrideLor
 
                 default:
                     // Non-PayItem items fall through to here.
-                    return new DataTemplate();
+                    return new DataTemplate(() => new ViewCell { View = new StackLayout() });
             }
         }
     }
