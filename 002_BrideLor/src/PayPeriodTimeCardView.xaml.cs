@@ -25,6 +25,8 @@ namespace BrideLor
 
     // list of future days in the Current Pay Period
     List<CurrentTimeCardHoursOneDay> futurePayPeriodDays = new List<CurrentTimeCardHoursOneDay>();
+    // rows built by LoadPayPeriodData, removed before the next load
+    readonly List<View> _payPeriodRows = new List<View>();
     // heights used for total approval hours rows
     const double TimeCardApprovalDetailsRowHeight_iOS = 40.00;
     const double TimeCardApprovalDetailsRowHeight_Android = 50.00;
@@ -229,6 +231,13 @@ namespace BrideLor
       int day = 0;
       bool hasException;
 
+      foreach (View row in _payPeriodRows)
+      {
+        slPayPeriodDailyHours.Children.Remove(row);
+        slPayPeriodItems.Children.Remove(row);
+      }
+      _payPeriodRows.Clear();
+
       foreach (CurrentTimeCardHoursOneDay cTime in _payPeriodTimeCardViewModel.PayPeriodData.Days)
       {
         day++;
@@ -236,26 +245,32 @@ namespace BrideLor
         hasException = cTime.CriticalExceptions > 0;
 
         StackLayout slPayPeriodDayHours = CreateDayHoursLayout(cTime, day, hasException);
-        slPayPeriodDailyHours.Children.Add(slPayPeriodDayHours);//add Day Layout to View
-        slPayPeriodDailyHours.Children.Add(CreateDivider());
+        AddPayPeriodRow(slPayPeriodDailyHours.Children, slPayPeriodDayHours);//add Day Layout to View
+        AddPayPeriodRow(slPayPeriodDailyHours.Children, CreateDivider());
       }
 
       //Total Scheduled Hours
-      slPayPeriodItems.Children.Add(CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalScheduledHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalScheduledHoursFormatted, false));
+      AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalScheduledHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalScheduledHoursFormatted, false));
       // This divider is darker gray and separates the scheduled total from the earning code rows.
-      slPayPeriodItems.Children.Add(CreateDivider(false));
+      AddPayPeriodRow(slPayPeriodItems.Children, CreateDivider(false));
 
       //Earning Hours
       foreach (WorkedHour wHour in _payPeriodTimeCardViewModel.PayPeriodData.TotalHoursByEarningCode)
       {
-        slPayPeriodItems.Children.Add(CreateSummaryLayout(wHour.EarningDescription, wHour.AmountFormatted, false));
+        AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(wHour.EarningDescription, wHour.AmountFormatted, false));
         // Each earning code row is followed by a light gray divider. No divider is added before
         // the overall total.
-        slPayPeriodItems.Children.Add(CreateDivider());
+        AddPayPeriodRow(slPayPeriodItems.Children, CreateDivider());
       }
 
       //Total Hours
-      slPayPeriodItems.Children.Add(CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalWorkedHoursFormatted, true));
+      AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalWorkedHoursFormatted, true));
+    }
+
+    private void AddPayPeriodRow(IList<View> children, View row)
+    {
+      children.Add(row);
+      _payPeriodRows.Add(row);
     }
     /// <summary>
     /// Builds one tappable row for a day: a colored strip, an exception icon, the date, the hours
