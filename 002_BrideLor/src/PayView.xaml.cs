@@ -107,6 +107,11 @@ namespace BrideLor
 
                 await Navigation.PushAsync(taxDocumentSummaryView, false);
             }
+            catch (Exception ex)
+            {
+                Logger.ReportException(ex);
+                Device.BeginInvokeOnMainThread(() => _activityIndicator?.HideActivityIndicator());
+            }
             finally
             {
                 // Logged whether or not the push succeeded.
