@@ -276,7 +276,8 @@ namespace BrideLor
             if (Util.Instance.PunchWasRestricted) return;
             if (punch != null && RecentPunches != null)
             {
-                _recentPunchDateTime = Convert.ToDateTime(punch.ActualDateTime);
+                // ActualDateTime holds only the date; the lockout armed below starts now.
+                _recentPunchDateTime = DateTime.Now;
 
                 // Drops the oldest entry before inserting, so the count never goes above
                 // MaxRecentPunches.
@@ -288,11 +289,11 @@ namespace BrideLor
                 RecentPunches.Insert(0, new PunchViewModel(punch));
                 HasPunchesData = true;
 
-                // Saved right after the insert, so a rebuilt view model can restore the lockout
+                CanPunch = false;
+
+                // Saved once the lockout has begun, so a rebuilt view model can restore the lockout
                 // from RecentPunchDateTime.
                 StateHelper.Instance.SetPunchclockState(_clientID, GetState());
-
-                CanPunch = false;
                 CreatePunchText = ResourceHandler.GetControlValue("lblPunchCaptured");
 
                 // One-shot: fires once after PunchButtonTimerInterval and never repeats.
