@@ -453,8 +453,8 @@ namespace BrideLor
 				// holds the user's new value. A request is sent only when they differ.
 				var currentRecord = _currentPreferences.Notifications.First(x => x.Id == id);
 				// Matches the category key case-insensitively and takes the first group with that
-				// key.
-				var items = PreferencesDisplay.FirstOrDefault(y => y.CategoryKey.ToLower().Equals(currentRecord.Category.ToLower()));
+				// key that holds the item.
+				var items = PreferencesDisplay.FirstOrDefault(y => y.CategoryKey.ToLower().Equals(currentRecord.Category.ToLower()) && y.Items.Any(t => t.Id == id));
 				var newRecord = items.Items.First(t => t.Id == id);
 				if (currentRecord.AllowNotification != newRecord.AllowNotification)
 				{
@@ -466,6 +466,7 @@ namespace BrideLor
 					{
 						// On failure, put the display value back to the confirmed state.
 						newRecord.AllowNotification = currentRecord.AllowNotification;
+						PreferencesDisplay = new ObservableCollection<MobilePreferencesDisplay>(_displayList);
 					}
 				}
 			}
