@@ -362,6 +362,7 @@ namespace BrideLor
                 catch (AppNetworkError ex)
                 {
                     Logger.ReportException(ex);
+                    IsRefreshing = false;
                     BrideLorMainApp.DisplayNetworkError();
                 }
                 catch (Exception ex)
@@ -377,7 +378,7 @@ namespace BrideLor
         /// </summary>
         public void LoadOnDemandData()
         {
-            Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 try
                 {
@@ -401,13 +402,13 @@ namespace BrideLor
                     switch (FilterText)
                     {
                         case "Everybody":
-                            data = _recognitionService.GetAllRecognitionsTask(50, OFFSET, null, null).Result;
+                            data = await _recognitionService.GetAllRecognitionsTask(50, OFFSET, null, null);
                             break;
                         case "Me":
-                            data = _recognitionService.GetAllRecognitionsTask(50, OFFSET, Util.Instance.RecognitionUserProfile.Id, null).Result;
+                            data = await _recognitionService.GetAllRecognitionsTask(50, OFFSET, Util.Instance.RecognitionUserProfile.Id, null);
                             break;
                         case "My Departments":
-                            data = _recognitionService.GetAllRecognitionsTask(50, OFFSET, null, Util.Instance.RecognitionUserProfile.Id).Result;
+                            data = await _recognitionService.GetAllRecognitionsTask(50, OFFSET, null, Util.Instance.RecognitionUserProfile.Id);
                             break;
                     }
 
@@ -492,6 +493,7 @@ namespace BrideLor
                     }
                 }
 
+                IsRefreshing = false;
                 // Both global flags are cleared after every result, null or not.
                 Util.Instance.RefreshRecognitionList = false;
                 Util.Instance.ChangeRecognitionFilterToReceived = false;
@@ -524,6 +526,7 @@ namespace BrideLor
             Device.BeginInvokeOnMainThread(() =>
             {
                 Util.Instance.RefreshRecognitionList = false;
+                IsRefreshing = false;
 
                 if (OFFSET == 0)
                 {
