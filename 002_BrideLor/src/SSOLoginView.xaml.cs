@@ -62,6 +62,9 @@ namespace BrideLor
             else if (Device.RuntimePlatform == "Android" && Util.Instance.AppResumed) _activityIndicator?.HideActivityIndicator();
 
             AppConstants.SubView = true;
+
+            UnsubscribeForMessages();
+            SubscribeForMessages();
         }
 
         protected override void OnDisappearing()
