@@ -360,6 +360,7 @@ namespace BrideLor
             }
 
             _tasksPage = 1;
+            _fetchedTaskList = new List<EmployeeTask>();
             // Counts only the first page. PopulateTasksListItems updates the count as later pages
             // are appended.
             Util.Instance.PendingTasksCount = employeeTasks.Count;
@@ -514,6 +515,7 @@ namespace BrideLor
             }
 
             _notificationsPage = 1;
+            _fetchedNotificationList = new List<EmployeeNotification>();
 
             NotificationList = new ObservableRangeCollection<EmployeeNotification>(employeeNotifications);
             if (employeeNotifications.Count > 0)
