@@ -12,7 +12,7 @@ namespace BrideLor
             // The header text is upper-cased with invariant culture rules.
             lblAdditionalPay.Text = ResourceHandler.GetPropertyValue("lblAdditionalPay").ToUpperInvariant();
 
-            // Rows are only appended, never cleared, so calling this twice duplicates every row.
+            slAdditionalPayData.Children.Clear();
             foreach (var otherPayData in _vm.TimeCardDetailsData.OtherPay)
             {
                 var payLabel = new Label

@@ -51,7 +51,14 @@ namespace BrideLor
                 // the main thread. The spinner is hidden only after the controls are filled.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    LoadTimeCardDetailsData();
+                    try
+                    {
+                        LoadTimeCardDetailsData();
+                    }
+                    catch
+                    {
+                        AlertsHelper.DisplayAlertWithDictionaryData("Error", "UnknownError", "AlertOk");
+                    }
                     _activityIndicator.HideActivityIndicator();
                 });
             }
@@ -178,6 +185,7 @@ namespace BrideLor
         void SetupPunches()
         {
             // Row definitions are rebuilt from scratch on each call.
+            dgPunches.Children.Clear();
             dgPunches.RowDefinitions = new RowDefinitionCollection();
             TimeCardDetails_Punch previousPunch = null;
             var addPunchRow = 0;
@@ -264,6 +272,7 @@ namespace BrideLor
         void SetupNonPunchHours()
         {
             lblOtherHours.Text = ResourceHandler.GetPropertyValue("lblOtherHours");
+            slOtherHoursData.Children.Clear();
 
             foreach (var earning in _vm.TimeCardDetailsData.NonPunchHours)
             {
@@ -318,6 +327,7 @@ namespace BrideLor
         {
             lblDepartmentAndEarningCodes.Text = ResourceHandler.GetPropertyValue("lblDepartmentAndEarningCodes");
             lblDepartmentAndEarningCodes.Style = DeviceStyles.GetStyle_TimeCardDetails_LightLabel(AppConstants.Font14);
+            slDepartmentAndEarningCodesData.Children.Clear();
             // The last department is kept so that no separator line is drawn after its entries.
             var lastItem = _vm.TimeCardDetailsData.HourGroups.Last();
 
