@@ -429,7 +429,7 @@ namespace BrideLor
 
             if(_canViewTimeOffRequests)
             {
-                _timeOffService.RetrieveTimeOffRequests(
+                _timeOffService?.RetrieveTimeOffRequests(
                     Util.Instance.SelectedClient.ClientId,
                     Util.Instance.SelectedClient.EmployeeUid.Value).Subscribe(new TimeOffRequestsLoader(this));
             }
@@ -483,7 +483,7 @@ namespace BrideLor
                 var viewModel = new TimeOffDetailsViewModel(item);
 
                 // Shown at once at the top, before the server returns the request.
-                TimeOffRequests.Insert(0, viewModel);
+                TimeOffRequests?.Insert(0, viewModel);
             }
             else
             {
@@ -500,12 +500,12 @@ namespace BrideLor
                 Util.Instance.RemovedTimeOffRequests = currentRequestIdRemovalList;
 
                 var updateExisting =
-                    TimeOffRequests.FirstOrDefault(t => t.TimeOffRequestId == requestIdToBeRemoved);
+                    TimeOffRequests?.FirstOrDefault(t => t.TimeOffRequestId == requestIdToBeRemoved);
                 if (updateExisting != null)
                 {
                     updateExisting.TimeOffStatus = "Removal Pending".ToUpper();
                 }
-                else
+                else if (calendarEvent != null)
                 {
                     // No row carries this id, as with a locally added request whose id is still
                     // null. Such a request is matched instead by the event's start day, end day
@@ -523,7 +523,7 @@ namespace BrideLor
 
                     // Dates are compared by day only here, while Initialize matches new requests
                     // on the exact date values.
-                    var itemToRemove = TimeOffRequests.FirstOrDefault(r =>
+                    var itemToRemove = TimeOffRequests?.FirstOrDefault(r =>
                         r.TimeOffDate.Date.Equals(calendarEvent.StartTime.Date) &&
                         r.TimeOffToDate.Date.Equals(calendarEvent.EndTime.Date) &&
                         r.HoursTaken == calendarEvent.TimeOffTotalHours);
