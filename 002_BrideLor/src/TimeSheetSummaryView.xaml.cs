@@ -176,6 +176,11 @@ namespace BrideLor
                     Logger.TrackEvent("User Viewed Current PayPeriod Timesheet");
                 }
 
+                if (!isCurrentPayPeriod && _timeSheetSummaryViewModel.TimeSheetSummaries.PreviousTimeSheetSummary == null)
+                {
+                    return;
+                }
+
                 // The tap is logged before this check, so it is tracked even when no navigation
                 // follows. AcquireTapLock is evaluated only when the session is valid.
                 if (Util.Instance.HasValidSession() && this.AcquireTapLock())

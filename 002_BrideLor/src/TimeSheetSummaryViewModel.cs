@@ -172,7 +172,7 @@ namespace BrideLor
             // A new CultureInfo built from the app language localises the month abbreviation. "dd"
             // zero-pads the day.
             ThisPayperiodDatesText = $"{timeSheetSummaries.CurrentTimeSheetSummary.StartDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))} - {timeSheetSummaries.CurrentTimeSheetSummary.EndDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))}";
-            LastPayperiodDatesText = $"{timeSheetSummaries.PreviousTimeSheetSummary.StartDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))} - {timeSheetSummaries.PreviousTimeSheetSummary.EndDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))}";
+            LastPayperiodDatesText = timeSheetSummaries.PreviousTimeSheetSummary == null ? string.Empty : $"{timeSheetSummaries.PreviousTimeSheetSummary.StartDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))} - {timeSheetSummaries.PreviousTimeSheetSummary.EndDate.ToString(DATEFORMAT, new System.Globalization.CultureInfo(BrideLorMainApp.Language))}";
 
             // Only calendar dates are compared, so time of day is ignored. An EndDate two days
             // after today, at any hour, gives 2.
