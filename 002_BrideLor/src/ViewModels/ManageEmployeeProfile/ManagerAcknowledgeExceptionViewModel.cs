@@ -141,7 +141,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile
         {
             get
             {
-                if (RequiresReasonCodes && (!RequiresReasonCodes || !IsLoadReasonCodesSuccessful || ReasonCodes.Count <= 0))
+                if (RequiresReasonCodes && (!RequiresReasonCodes || !IsLoadReasonCodesSuccessful || (ReasonCodes?.Count ?? 0) <= 0))
                     return false;
 
                 return true;
@@ -258,7 +258,7 @@ namespace BrideLor.ViewModels.ManageEmployeeProfile
                 {
                     IsLoadReasonCodesSuccessful = true;
                     var responseBody = await response.Content.ReadAsStringAsync();
-                    reasonCodes = JsonConvert.DeserializeObject<List<ReasonCategory>>(responseBody);
+                    reasonCodes = JsonConvert.DeserializeObject<List<ReasonCategory>>(responseBody) ?? new List<ReasonCategory>();
                     if (reasonCodes.Count == 0)
                     {
                         IsLoadReasonCodesSuccessful = false;
