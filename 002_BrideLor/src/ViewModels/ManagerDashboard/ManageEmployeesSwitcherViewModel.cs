@@ -279,7 +279,7 @@ namespace BrideLor.ViewModels.ManagerDashboard
         }
 
         /// <summary>
-        /// Because of ConfigureAwait(false), code after the service call may run off the UI thread.
+        /// Code after the service call resumes on the calling (UI) thread.
         /// SearchText is checked again afterwards, so a response is dropped if the text changed
         /// while the request ran.
         /// </summary>
@@ -296,7 +296,7 @@ namespace BrideLor.ViewModels.ManagerDashboard
                 };
 
                 List<MyTeamSearchResultsModel> searchResults = await ServiceFactory.CreateManageEmployeesService()
-                                                                            .SearchEmployeeProfiles(activeClient.ClientId, new Guid(Util.Instance.TenantId), searchParams).ConfigureAwait(false);
+                                                                            .SearchEmployeeProfiles(activeClient.ClientId, new Guid(Util.Instance.TenantId), searchParams).ConfigureAwait(true);
 
                 // The user may have shortened or cleared the box while the request was in flight,
                 // so stale results are not shown.
