@@ -860,7 +860,7 @@ namespace BrideLor.ViewModels.MyProfile
                     });
                     if (response.IsSuccessStatusCode)
                     {
-                        ImmunizationRecordSaved?.Invoke(this, EventArgs.Empty);
+                        TestRecordSaved?.Invoke(this, EventArgs.Empty);
                     }
                     else
                     {
