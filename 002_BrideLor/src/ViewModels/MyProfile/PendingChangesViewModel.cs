@@ -210,6 +210,7 @@ namespace BrideLor.ViewModels.MyProfile
                                     else
                                     {
                                         AlertsHelper.DisplayAlertWithDictionaryData("Error", "UnknownError", "AlertOk");
+                                        Device.BeginInvokeOnMainThread(() => _activityIndicator?.HideActivityIndicator());
                                     }
                                 }
                                 else
