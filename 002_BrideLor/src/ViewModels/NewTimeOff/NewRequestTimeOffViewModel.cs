@@ -866,15 +866,15 @@ namespace BrideLor.ViewModels.NewTimeOff
             var invalidIndex = 0;
             foreach(var day in _requestDays)
             {
-                // An empty or "0" entry falls back to the day's default hours and is rewritten in
-                // two-decimal form. For example, 7.5 is shown as "7.50".
-                if (day.HoursFormatted.Value.Equals(string.Empty) || day.HoursFormatted.Value.Equals("0"))
+                // An empty, "0" or unreadable entry falls back to the day's default hours and is
+                // rewritten in two-decimal form. For example, 7.5 is shown as "7.50".
+                if (day.HoursFormatted.Value.Equals(string.Empty) || day.HoursFormatted.Value.Equals("0") || !Decimal.TryParse(day.HoursFormatted.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out var parsedHours))
                 {
                     day.Hours = day.DefaultHours;
                     day.HoursFormatted.Value = day.Hours.ToString("#0.00");
                 }
                 else
-                    day.Hours = Decimal.Parse(day.HoursFormatted.Value);
+                    day.Hours = parsedHours;
                 
                 if (!day.ValidateHours())
                     invalidIndex++;
@@ -942,6 +942,7 @@ namespace BrideLor.ViewModels.NewTimeOff
             }
 
             TimeOffDays = new ObservableCollection<TimeOffRequestDay>(_requestDays);
+            if (_requestDays.Count < 2) IsDeleteAllowed = false;
 
             if(IsScheduleFetchFailed)
             {
