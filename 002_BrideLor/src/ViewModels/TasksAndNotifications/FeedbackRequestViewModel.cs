@@ -56,10 +56,10 @@ namespace BrideLor.ViewModels.TasksAndNotifications
             // alert naming the subject instead of posting.
             PostFeedbackCommand = new Command(async () =>
             {
-                if (string.IsNullOrWhiteSpace(TaskDetails.Response.Trim()))
+                if (string.IsNullOrWhiteSpace(TaskDetails?.Response))
                 {
                     var messageTitle = ResourceHandler.GetPropertyValue("Error");
-                    var messageBody = string.Format(ResourceHandler.GetPropertyValue("ProvideFeedback"), TaskDetails.SubjectFirstName);
+                    var messageBody = string.Format(ResourceHandler.GetPropertyValue("ProvideFeedback"), TaskDetails?.SubjectFirstName);
                     var messageButton = ResourceHandler.GetPropertyValue("AlertOk");
 
                     AlertsHelper.DisplayAlert(messageTitle, messageBody, messageButton);
@@ -131,7 +131,7 @@ namespace BrideLor.ViewModels.TasksAndNotifications
         /// </summary>
         public string CharacterCount => TaskDetails == null
             ? $"{0}/{maxEditorLength}"
-            : $"{TaskDetails.Response.Length}/{maxEditorLength}";
+            : $"{TaskDetails.Response?.Length ?? 0}/{maxEditorLength}";
 
         public int MaxLength => maxEditorLength;
 
@@ -191,6 +191,9 @@ namespace BrideLor.ViewModels.TasksAndNotifications
                 Logger.ReportException(ee);
                 AlertsHelper.DisplayAlertWithDictionaryData("ConnectionErrorTitle", "NoConnectionMessage", "AlertOk");
                 Logger.TrackEvent("Tasks: Network error getting feedback task details.");
+                HasTaskDetails = false;
+                RefreshObj.IsNoRecordsTextVisible = false;
+                RefreshObj.DataRefresh = true;
             }
             catch (Exception e)
             {
