@@ -164,6 +164,7 @@ namespace BrideLor.ViewModels.TasksAndNotifications
             catch (Exception e)
             {
                 HasTaskDetails = false;
+                RefreshObj.IsNoRecordsTextVisible = true;
                 NoRecordsText = ResourceHandler.GetPropertyValue("TaskRefreshError");
                 RefreshObj.DataRefresh = true;
                 Logger.ReportException(e);
