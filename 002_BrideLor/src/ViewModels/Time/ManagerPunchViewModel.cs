@@ -405,7 +405,11 @@ namespace BrideLor.ViewModels.Time
                 {
                     // For example, 14:05 becomes "2:05 PM". GetPunchDateTime later parses it back
                     // to get the time of day.
-                    SelectedTime = _punchOrHoursInfo.OriginalDateTime.ToString("h:mm tt");
+                    SelectedTime = _punchOrHoursInfo.OriginalDateTime.ToString(
+                        string.IsNullOrEmpty(CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator) ? "H:mm" : "h:mm tt");
+                    Note = _punchOrHoursInfo.IsInPunch
+                        ? _punchOrHoursInfo.PunchPair.InPunchNote
+                        : _punchOrHoursInfo.PunchPair.OutPunchNote;
 
                     // A null activity id falls back to 1. The name of the enum value becomes
                     // SelectedActivityType, and GetPunchActivity maps it back by name. An id with
