@@ -479,7 +479,7 @@ namespace BrideLor
                         // The survey modal appears only when the attestation was shown and its
                         // survey has responses. Only the other branch reloads the tile to reflect
                         // the new punch.
-                        if (Util.Instance.LastPunchResponse.AttestationResponse?.HasShown == true
+                        if (Util.Instance.LastPunchResponse?.AttestationResponse?.HasShown == true
                             && Util.Instance.LastPunchResponse.AttestationResponse.AttestationSurvey != null
                             && Util.Instance.LastPunchResponse.AttestationResponse.AttestationSurvey.Responses.Any())
                         {

@@ -104,7 +104,7 @@ namespace BrideLor.ViewModels.Time
                         if (!isMissedPunch.HasValue)
                         {
                             Util.Instance.LastPunchResponse = _punchResponse;
-                            if (Util.Instance.LastPunchResponse.AttestationResponse != null && Util.Instance.LastPunchResponse.AttestationResponse.AttestationSurvey == null)
+                            if (Util.Instance.LastPunchResponse?.AttestationResponse != null && Util.Instance.LastPunchResponse.AttestationResponse.AttestationSurvey == null)
                             {
                                 // The toast appears only when an attestation response came back
                                 // without a survey.
@@ -148,8 +148,25 @@ namespace BrideLor.ViewModels.Time
                 }
                 else
                 {
-                    var savedErrorMessage = JsonConvert.DeserializeObject<ApiErrorResponse>(apiException.Content);
-                    AlertsHelper.DisplayAlert(ResourceHandler.GetControlValue("AlertTimePunch"), savedErrorMessage.ExceptionMessage, ResourceHandler.GetControlValue("AlertOk"));
+                    ApiErrorResponse savedErrorMessage = null;
+                    try
+                    {
+                        if (!string.IsNullOrEmpty(apiException.Content))
+                        {
+                            savedErrorMessage = JsonConvert.DeserializeObject<ApiErrorResponse>(apiException.Content);
+                        }
+                    }
+                    catch (JsonException)
+                    {
+                    }
+                    if (savedErrorMessage != null)
+                    {
+                        AlertsHelper.DisplayAlert(ResourceHandler.GetControlValue("AlertTimePunch"), savedErrorMessage.ExceptionMessage, ResourceHandler.GetControlValue("AlertOk"));
+                    }
+                    else
+                    {
+                        AlertsHelper.DisplayAlertWithDictionaryData("AlertTimePunch", "PunchErrorMessage", "AlertOk");
+                    }
                 }
             }
             catch (Exception ex)
