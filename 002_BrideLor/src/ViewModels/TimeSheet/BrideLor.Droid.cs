@@ -274,6 +274,10 @@ namespace BrideLor.ViewModels.TimeSheet
             }
             else
             {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    _activityIndicator?.HideActivityIndicator();
+                });
                 BrideLorMainApp.DisplayNetworkError();
             }
         }
@@ -319,6 +323,7 @@ namespace BrideLor.ViewModels.TimeSheet
             catch (AppNetworkError anExc)
             {
                 Logger.ReportException(anExc);
+                Device.BeginInvokeOnMainThread(() => { _activityIndicator?.HideActivityIndicator(); });
                 BrideLorMainApp.DisplayNetworkError();
             }
             catch (Exception exc)
