@@ -39,6 +39,7 @@ namespace BrideLor.ViewModels.TimeSheet
         private bool _isDoneClicked;
         private List<DepartmentModel> deptList;
         private List<Allocation> _newAllocationsHoldingList;
+        private readonly Dictionary<string, string> _recentAddedGroupIds = new Dictionary<string, string>();
 
         public ICommand AddAllocationCommand { get; private set; }
         public ICommand EditAllocationCommand { get; private set; }
@@ -256,9 +257,9 @@ namespace BrideLor.ViewModels.TimeSheet
 
             CreateAllocationCommand = new Command(() =>
             {
-                // Each time the form opens it starts a fresh holding list. The holding-list
-                // duplicate check therefore only covers allocations added since then.
-                _newAllocationsHoldingList = new List<Allocation>();
+                // The holding list is created the first time the form opens and kept across
+                // later openings.
+                _newAllocationsHoldingList = _newAllocationsHoldingList ?? new List<Allocation>();
                 IsAddingAllocation = true;
             });
 
@@ -716,19 +717,37 @@ namespace BrideLor.ViewModels.TimeSheet
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    _activityIndicator?.ShowActivityIndicator();
-                    var timeAllocationDetails = BuildAllocationRequest();
-                    timeSheetPrivateApi = Factory.ServiceFactory.CreateTimeSheetService();
-                    var httpResponse = await timeSheetPrivateApi.EditAllocation(timeAllocationDetails);
-                    if (httpResponse != null && !string.IsNullOrWhiteSpace(httpResponse.GroupId))
+                    try
                     {
-                        Util.Instance.TimeSheetUpdated = true;
-                        ReturnToPreviousPage();
+                        _activityIndicator?.ShowActivityIndicator();
+                        var timeAllocationDetails = BuildAllocationRequest();
+                        timeSheetPrivateApi = Factory.ServiceFactory.CreateTimeSheetService();
+                        var httpResponse = await timeSheetPrivateApi.EditAllocation(timeAllocationDetails);
+                        if (httpResponse != null && !string.IsNullOrWhiteSpace(httpResponse.GroupId))
+                        {
+                            Util.Instance.TimeSheetUpdated = true;
+                            ReturnToPreviousPage();
+                        }
+                        else
+                        {
+                            _canEditAllocation = true;
+                            AlertsHelper.ShowToast(ResourceHandler.GetPropertyValue("AllocationNotEdited"));
+                        }
                     }
-                    else
+                    catch (AppNetworkError innerNetworkError)
                     {
+                        Logger.ReportException(innerNetworkError);
+                        BrideLorMainApp.DisplayNetworkError();
                         _canEditAllocation = true;
-                        AlertsHelper.ShowToast(ResourceHandler.GetPropertyValue("AllocationNotEdited"));
+                    }
+                    catch (Exception innerException)
+                    {
+                        Logger.ReportException(innerException);
+                        _canEditAllocation = true;
+                    }
+                    finally
+                    {
+                        _activityIndicator?.HideActivityIndicator();
                     }
                 });
             }
@@ -875,6 +894,7 @@ namespace BrideLor.ViewModels.TimeSheet
                 {
                     // Assigning a new collection raises the RecentAllocations change so the list
                     // rebinds with the updated flags.
+                    _recentAddedGroupIds[allocation.GroupId] = httpResponse.GroupId;
                     var list = RecentAllocations;
                     list.Where(r => r.GroupId == allocation.GroupId).FirstOrDefault().IsAdded = true;
                     list.Where(r => r.GroupId == allocation.GroupId).FirstOrDefault().IsChecked = true;
@@ -918,7 +938,8 @@ namespace BrideLor.ViewModels.TimeSheet
                 {
                     _activityIndicator?.ShowActivityIndicator();
                 });
-                var httpResponse = await timeSheetPrivateApi.DeleteAllocation(allocation.GroupId, timeSheetDailyDetail.PayPeriodStartDate.Date.ToString("yyyy-MM-dd"), timeSheetDailyDetail.PayPeriodEndDate.Date.ToString("yyyy-MM-dd"));
+                var groupIdToDelete = !allocation.IsNew && _recentAddedGroupIds.ContainsKey(allocation.GroupId) ? _recentAddedGroupIds[allocation.GroupId] : allocation.GroupId;
+                var httpResponse = await timeSheetPrivateApi.DeleteAllocation(groupIdToDelete, timeSheetDailyDetail.PayPeriodStartDate.Date.ToString("yyyy-MM-dd"), timeSheetDailyDetail.PayPeriodEndDate.Date.ToString("yyyy-MM-dd"));
                 if (httpResponse.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     var res = await httpResponse.Content.ReadAsStringAsync();
@@ -931,6 +952,7 @@ namespace BrideLor.ViewModels.TimeSheet
                         else
                         {
                             var list = RecentAllocations;
+                            _recentAddedGroupIds.Remove(allocation.GroupId);
                             list.Where(r => r.GroupId == allocation.GroupId).FirstOrDefault().IsAdded = false;
                             list.Where(r => r.GroupId == allocation.GroupId).FirstOrDefault().IsChecked = false;
                             RecentAllocations = new ObservableCollection<Allocation>(list);
@@ -1066,10 +1088,10 @@ namespace BrideLor.ViewModels.TimeSheet
             List<string> newAllocationLaborIds = new List<string>();
             if (LaborCategoryDetails.Any())
             {
-                // Only the first category's selection gates collection. If nothing in it is marked
+                // Collection runs when any category has a selected item. If nothing is marked
                 // selected, no category from any picker is collected and the new allocation
                 // compares as having no labor items.
-                if (LaborCategoryDetails[0].CategoryItems.Where(c => c.IsSelected).Any())
+                if (LaborCategoryDetails.Any(d => d.CategoryItems.Where(c => c.IsSelected).Any()))
                 {
                     foreach (var category in LaborCategoryDetails)
                     {
@@ -1116,7 +1138,7 @@ namespace BrideLor.ViewModels.TimeSheet
             //check if recently used allocation is being created (chips list item)
             if (IsAddMode)
             {
-                if (timeSheetPastAllocations.AllocationDetails.Any())
+                if (timeSheetPastAllocations?.AllocationDetails != null && timeSheetPastAllocations.AllocationDetails.Any())
                 {
                     foreach (var recentAllocation in timeSheetPastAllocations.AllocationDetails)
                     {
