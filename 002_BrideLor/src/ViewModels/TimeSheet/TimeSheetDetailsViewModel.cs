@@ -557,7 +557,7 @@ namespace BrideLor.ViewModels.TimeSheet
 
             // The lock state is looked up by matching the day against the "MM/dd/yyyy" string in
             // TimeCardDays.DisplayDate.
-            IsDayEditable = !TimeSheetDailyDetail.TimeCardDays.Where(x => x.DisplayDate.Equals(date.Date.ToString("MM/dd/yyyy"))).FirstOrDefault().IsLocked;
+            IsDayEditable = !TimeSheetDailyDetail.TimeCardDays.Where(x => x.DisplayDate.Equals(date.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture))).FirstOrDefault().IsLocked;
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace BrideLor.ViewModels.TimeSheet
                 {
                     foreach (var timecard in TimeSheetDailyDetail.TimeCardDays)
                     {
-                        if(timecard.HourList.Any() && timecard.DisplayDate == currentDate.Date.ToString("MM/dd/yyyy"))
+                        if(timecard.HourList.Any() && timecard.DisplayDate == currentDate.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture))
                         {
                             foreach (var hour in timecard.HourList)
                             {
@@ -664,10 +664,10 @@ namespace BrideLor.ViewModels.TimeSheet
             // When nothing changed, no request is made and no event is tracked.
             if (updates.Count > 0)
             {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
                 try
                 {
-                    Device.BeginInvokeOnMainThread(async () =>
-                    {
                         _activityIndicator?.ShowActivityIndicator();
                         var response = await timeSheetPrivateApi.PostAllocationHours(updates);
                         if (response.StatusCode == System.Net.HttpStatusCode.OK)
@@ -692,7 +692,6 @@ namespace BrideLor.ViewModels.TimeSheet
                             _activityIndicator?.HideActivityIndicator();
                             AlertsHelper.DisplayAlertWithDictionaryData("Error", "UnknownError", "AlertOk", null);
                         }                       
-                    });
                 }
                 catch (AppNetworkError exc)
                 {
@@ -710,6 +709,7 @@ namespace BrideLor.ViewModels.TimeSheet
                 {
                     Logger.TrackEvent("User Updated Time Sheet");
                 }
+                });
             }
         }
 
@@ -774,10 +774,10 @@ namespace BrideLor.ViewModels.TimeSheet
                     {
                         if (yes)
                         {
+                            Device.BeginInvokeOnMainThread(async () =>
+                            {
                             try
                             {
-                                Device.BeginInvokeOnMainThread(async () =>
-                                {
                                     _activityIndicator?.ShowActivityIndicator();
                                     var response = await timeSheetPrivateApi.DeleteAllocation(groupId, startDate, endDate);
                                     if (response.StatusCode == System.Net.HttpStatusCode.OK)
@@ -806,7 +806,6 @@ namespace BrideLor.ViewModels.TimeSheet
                                         _activityIndicator?.HideActivityIndicator();
                                         AlertsHelper.DisplayAlertWithDictionaryData("Error", "UnknownError", "AlertOk", null);
                                     }
-                                });
                             }
                             catch (AppNetworkError exc)
                             {
@@ -824,6 +823,7 @@ namespace BrideLor.ViewModels.TimeSheet
                             {
                                 Logger.TrackEvent("User Accessed Remove Allocation From Time Sheet");
                             }
+                            });
                         }
                     }));
             }
