@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using ApiServer;
@@ -137,6 +138,37 @@ namespace BrideLor.Tests
                 var hours = Server.HoursOf(1001, 20023).Single();
                 Assert.Equal((day, 2m, "Holiday"), (hours.Date, hours.Total, Server.ManagerSeed.EarningCodes.Single(c => c.ClientEarningCodeUid == hours.EarningCodeUid).ClientEarningDescription));
             }
+        }
+
+        // Once a day's only punch is deleted, the day shows no punch.
+        [Fact]
+        public void DeletingADaysOnlyPunchEmptiesTheDay()
+        {
+            var day = DaysAgo(9);
+            List<PunchRecord> before;
+            lock (Server.Sync)
+            {
+                before = Server.PunchesOf(1001, 20023).ToList();
+                Server.PunchesOf(1001, 20023).RemoveAll(p => p.Time.Date == day);
+                Server.PunchesOf(1001, 20023).Add(new PunchRecord { PunchId = Guid.NewGuid(), Time = day.AddHours(7), Status = "In", Activity = "Work", Source = "Seed" });
+            }
+            string screen;
+            try
+            {
+                screen = Phone.Run(As("manager", "tap My Team", "scroll", "tap Zoe Zimmer", "tap Time Card", "tap Previous Time Card", "tap " + day.ToString("MMM dd, yyyy", EnUs),
+                    "tap IN", "tap Delete"));
+            }
+            finally
+            {
+                lock (Server.Sync)
+                {
+                    Server.PunchesOf(1001, 20023).Clear();
+                    Server.PunchesOf(1001, 20023).AddRange(before);
+                }
+            }
+
+            Assert.Contains("== EmployeeTimeCardDailyDetailsView", screen);
+            Assert.DoesNotContain("[TAP IN]", screen);
         }
 
         [Fact]

@@ -56,6 +56,16 @@ namespace BrideLor.Tests
             Assert.Contains("== NewRequestTimeOff", screen);
         }
 
+        // Hours that are no number fall back to the day's scheduled hours once the field is left.
+        [Fact]
+        public void UnreadableHoursFallBackToTheDaysHours()
+        {
+            var screen = Phone.Run(As("accrualsuser", "tap Time Off", "tap RequestTimeOff",
+                "type fromDatePicker " + Monday(60).ToString("yyyy-MM-dd"), "type HoursFormatted abc"));
+
+            Assert.Contains("[FIELD HoursFormatted: 8.00]", screen);
+        }
+
         [Fact]
         public void AnEndBeforeTheStartMovesTheStart()
         {
