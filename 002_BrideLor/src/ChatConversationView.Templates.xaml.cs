@@ -40,7 +40,7 @@ namespace BrideLor
 
         /// <summary>
         /// The date and time break between messages (DisplayDate, DisplayTime). Written after
-        /// CreateDateTimeTemplate in ChatConversationView.4, which is not built.
+        /// CreateDateTimeTemplate in ChatConversationView.DateTimeTemplate, which is not built.
         /// </summary>
         private sealed class BreakTemplateLoader
         {
@@ -65,7 +65,7 @@ namespace BrideLor
 
         /// <summary>
         /// An outgoing message: the text in a bubble and, under it, SubText (red when IsErrorText).
-        /// Written after CreateOutgoingMessageCell in ChatConversationView.5, which is not built.
+        /// Written after CreateOutgoingMessageCell in ChatConversationView.AutoScroll, which is not built.
         /// </summary>
         private sealed class OutgoingTemplateLoader
         {
