@@ -58,7 +58,7 @@ namespace BrideLor
         /// <summary>
         /// One pending time-off request of the PTO list: dates and total hours with a "View" link;
         /// a tap runs the page view model's ShowPTORequestCommand with the request. Written after
-        /// LoadTimeOffTemplate in EmployeePayPeriodTimeCardView.5, which is not built.
+        /// LoadTimeOffTemplate in EmployeePayPeriodTimeCardView.TimeOffTemplate, which is not built.
         /// </summary>
         private sealed class PendingTimeOffTemplate
         {
