@@ -9,7 +9,7 @@ namespace BrideLor.Views.ManagerDashboard
     {
         /// <summary>
         /// One row of slPunches: the in punch and the out punch side by side, each shown only when
-        /// valid. Written after CreatePunchesTemplate in ManagerHandleMissedPunchRequestView.3,
+        /// valid. Written after CreatePunchesTemplate in ManagerHandleMissedPunchRequestView.ShadowPopupAndPunches,
         /// which is not built.
         /// </summary>
         private sealed class ze
