@@ -36,10 +36,10 @@ namespace BrideLor {
         /// Builds the totals row: a thin divider followed by the right-aligned total, laid out side
         /// by side in one horizontal row.
         /// </summary>
-        private sealed class cn {
+        private sealed class DeductionTotalTemplate {
             internal object[] parentValues;
             internal PayDetailsView root;
-            public cn() {
+            public DeductionTotalTemplate() {
             }
             internal object LoadDataTemplate() {
                 var separator = new ContentView {
@@ -88,10 +88,10 @@ namespace BrideLor {
         /// <summary>
         /// Builds one deduction line, with its name stacked above its amount.
         /// </summary>
-        private sealed class co {
+        private sealed class DeductionTemplate {
             internal object[] parentValues;
             internal PayDetailsView root;
-            public co() {
+            public DeductionTemplate() {
             }
             internal object LoadDataTemplate() {
                 var keyLabel = new Label {
@@ -122,10 +122,10 @@ namespace BrideLor {
                 return new ViewCell { View = itemLayout };
             }
         }
-        private sealed partial class cp {
+        private sealed partial class UnusedEmptyTemplate {
             internal object[] parentValues;
             internal PayDetailsView root;
-            public cp() {
+            public UnusedEmptyTemplate() {
             }
         }
     }
