@@ -6,7 +6,7 @@ namespace BrideLor
 {
     public partial class BenefitsView : ContentPage, ITapLock
     {
-        private sealed partial class fp
+        private sealed partial class BenefitRowTemplate
         {
             /// <summary>
             /// Builds one row per call; the returned ViewCell is the root, so every element below

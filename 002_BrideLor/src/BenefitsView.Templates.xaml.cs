@@ -2,7 +2,7 @@ namespace BrideLor
 {
     public partial class BenefitsView
     {
-        private sealed partial class fp
+        private sealed partial class BenefitRowTemplate
         {
             internal object[] parentValues;
             internal BenefitsView root;

@@ -23,7 +23,7 @@ namespace BrideLor
 		public BenefitsView()
 		{
             InitializeComponent();
-            BenefitsList.ItemTemplate = new DataTemplate(() => new fp { root = this, parentValues = new object[] { this } }.LoadDataTemplate());
+            BenefitsList.ItemTemplate = new DataTemplate(() => new BenefitRowTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate());
             
             NavigationPage.SetHasBackButton(this, false);
             _activityIndicator = DependencyService.Get<IActivityIndicator>();
