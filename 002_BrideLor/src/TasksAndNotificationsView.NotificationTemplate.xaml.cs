@@ -6,7 +6,7 @@ namespace BrideLor
 {
 	public partial class TasksAndNotificationsView : ContentPage
 	{
-		sealed class ns
+		sealed class NotificationCellTemplate
 		{
 			internal object[] parentValues;
 			internal TasksAndNotificationsView root;

@@ -17,7 +17,7 @@ namespace BrideLor
         }
 
         /// <summary>
-        /// One notification row of lvNotifications: the cell built by ns.
+        /// One notification row of lvNotifications: the cell built by NotificationCellTemplate.
         /// </summary>
         private sealed class NotificationsItemTemplate
         {
@@ -26,7 +26,7 @@ namespace BrideLor
 
             internal object LoadDataTemplate()
             {
-                return new ns { parentValues = parentValues, root = root }.LoadDataTemplate();
+                return new NotificationCellTemplate { parentValues = parentValues, root = root }.LoadDataTemplate();
             }
         }
     }
