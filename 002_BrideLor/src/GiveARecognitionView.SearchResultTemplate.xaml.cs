@@ -7,13 +7,13 @@ namespace BrideLor
 	public partial class GiveARecognitionView : global::Xamarin.Forms.ContentPage, ITapLock
 	{
 
-		private sealed class xr
+		private sealed class SearchResultTemplate
 		{
 			internal object[] parentValues;
 
 			internal GiveARecognitionView root;
 
-			public xr()
+			public SearchResultTemplate()
 			{
 			}
 
@@ -66,13 +66,13 @@ namespace BrideLor
 			}
 		}
 
-		private sealed partial class xs
+		private sealed partial class BadgeTemplate
 		{
 			internal object[] parentValues;
 
 			internal GiveARecognitionView root;
 
-			public xs()
+			public BadgeTemplate()
 			{
 			}
 		}

@@ -9,7 +9,7 @@ namespace BrideLor
 {
     public partial class GiveARecognitionView : ContentPage, ITapLock
     {
-        private sealed partial class xs
+        private sealed partial class BadgeTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -163,7 +163,7 @@ namespace BrideLor
             lvSearchResults.SetBinding(VisualElement.IsVisibleProperty, "IsSearchResultsVisible");
             lvSearchResults.SetBinding(ListView.ItemsSourceProperty, "SearchResults");
             lvSearchResults.ItemTapped += SearchResultsListItemTapped;
-            var searchResultTemplateLoader = new xr { root = this };
+            var searchResultTemplateLoader = new SearchResultTemplate { root = this };
             var searchResultTemplate = new DataTemplate(searchResultTemplateLoader.LoadDataTemplate);
             searchResultTemplateLoader.parentValues = new object[]
             {
@@ -256,7 +256,7 @@ namespace BrideLor
                 BackgroundColor = AppConstants.ColorWhite,
             };
             tagsList.SetBinding(BindableStackLayout.ItemsSourceProperty, "Badges");
-            var badgeTemplateLoader = new xs { root = this };
+            var badgeTemplateLoader = new BadgeTemplate { root = this };
             var badgeTemplate = new DataTemplate(badgeTemplateLoader.LoadDataTemplate);
             badgeTemplateLoader.parentValues = new object[]
             {
