@@ -6,7 +6,7 @@ namespace BrideLor {
 
 
     public partial class NewRequestTimeOff : global::Xamarin.Forms.ContentPage {
-        private sealed partial class vd
+        private sealed partial class DayRowTemplate
         {
             internal object LoadDataTemplate()
             {
@@ -193,7 +193,7 @@ namespace BrideLor {
                 };
                 slSchedules.SetBinding(VisualElement.IsVisibleProperty, new Binding("HasScheduleOnDay"));
                 slSchedules.SetBinding(BindableStackLayout.ItemsSourceProperty, new Binding("Schedules"));
-                var schedulesTemplateLoader = new ve();
+                var schedulesTemplateLoader = new ScheduleRowTemplate();
                 var schedulesTemplate = new DataTemplate(schedulesTemplateLoader.LoadDataTemplate);
                 // Resource lookup order for schedule rows: their own template, slSchedules, this
                 // dayItem, then this row's own parents. FindTemplateResource returns the first

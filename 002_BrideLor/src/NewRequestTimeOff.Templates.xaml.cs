@@ -4,28 +4,29 @@ namespace BrideLor
 {
     public partial class NewRequestTimeOff
     {
-        private sealed partial class vd
+        private sealed partial class DayRowTemplate
         {
             internal object[] parentValues;
             internal NewRequestTimeOff root;
         }
 
         /// <summary>
-        /// The day row of slTimeOffHours: the cell built by vd, looking up resources on the list
-        /// and the page.
+        /// The day row of slTimeOffHours: the cell built by DayRowTemplate, looking up resources on
+        /// the list and the page.
         /// </summary>
         private DataTemplate DayTemplate()
         {
-            var loader = new vd { root = this };
+            var loader = new DayRowTemplate { root = this };
             var template = new DataTemplate(loader.LoadDataTemplate);
             loader.parentValues = new object[] { template, slTimeOffHours, this };
             return template;
         }
 
         /// <summary>
-        /// One schedule row of a day (slSchedules in vd): the cell of CreateScheduleTemplate.
+        /// One schedule row of a day (slSchedules in DayRowTemplate): the cell of
+        /// CreateScheduleTemplate.
         /// </summary>
-        private sealed class ve
+        private sealed class ScheduleRowTemplate
         {
             internal object[] parentValues;
             internal NewRequestTimeOff root;
