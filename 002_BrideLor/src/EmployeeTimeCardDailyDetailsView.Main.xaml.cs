@@ -28,8 +28,8 @@ namespace BrideLor
             var parents = new object[] { this };
             slSchedules.ItemTemplate = new DataTemplate(new PunchRangeTemplate { root = this, parentValues = parents }.LoadDataTemplate);
             slPunches.ItemTemplate = new DataTemplate(LoadPunchTemplate);
-            slAddedHours.ItemTemplate = new DataTemplate(new rq { root = this, parentValues = parents }.LoadDataTemplate);
-            slOtherPay.ItemTemplate = new DataTemplate(new rv { root = this, parentValues = parents }.LoadDataTemplate);
+            slAddedHours.ItemTemplate = new DataTemplate(new TimeEntryTemplate { root = this, parentValues = parents }.LoadDataTemplate);
+            slOtherPay.ItemTemplate = new DataTemplate(new OtherPayTemplate { root = this, parentValues = parents }.LoadDataTemplate);
             slDeptLaborCodes.ItemTemplate = new DataTemplate(CreateDepartmentTemplate);
             slEarningCodeTotals.ItemTemplate = CreateEarningHoursTemplate();
             slCriticalExceptions.ItemTemplate = LoadExceptionTemplate();

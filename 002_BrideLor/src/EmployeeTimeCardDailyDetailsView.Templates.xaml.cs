@@ -2,13 +2,13 @@ namespace BrideLor
 {
     public partial class EmployeeTimeCardDailyDetailsView
     {
-        private sealed partial class rq
+        private sealed partial class TimeEntryTemplate
         {
             internal object[] parentValues;
             internal EmployeeTimeCardDailyDetailsView root;
         }
 
-        private sealed partial class rv
+        private sealed partial class OtherPayTemplate
         {
             internal object[] parentValues;
             internal EmployeeTimeCardDailyDetailsView root;

@@ -6,7 +6,7 @@ namespace BrideLor
 {
 	public partial class EmployeeTimeCardDailyDetailsView : ContentPage, ITapLock
 	{
-		private sealed partial class rq
+		private sealed partial class TimeEntryTemplate
 		{
 			/// <summary>
 			/// Builds one card per time entry, with department and total on a row, earning type

@@ -4,7 +4,7 @@ namespace BrideLor
 {
     public partial class EmployeeTimeCardDailyDetailsView : ContentPage, ITapLock
     {
-        private sealed partial class rv
+        private sealed partial class OtherPayTemplate
         {
             internal object LoadDataTemplate()
             {
