@@ -5,7 +5,7 @@ using Xamarin.Forms.Internals;
 
 namespace BrideLor {
     public partial class BenefitDetailsView : global::Xamarin.Forms.ContentPage {
-        private sealed partial class ft {
+        private sealed partial class DetailRowTemplate {
             internal object LoadDataTemplate() {
                 var propertyName = new Label();
                 var propertyValue = new Label();

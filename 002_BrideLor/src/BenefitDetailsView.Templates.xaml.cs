@@ -2,7 +2,7 @@ namespace BrideLor
 {
     public partial class BenefitDetailsView
     {
-        private sealed partial class ft
+        private sealed partial class DetailRowTemplate
         {
             internal object[] parentValues;
             internal BenefitDetailsView root;
@@ -17,7 +17,7 @@ namespace BrideLor
         /// <summary>
         /// One dependent of DependentsList: the cell built by DependentItemTemplate.
         /// </summary>
-        private sealed class fu
+        private sealed class DependentsListTemplate
         {
             internal object[] parentValues;
             internal BenefitDetailsView root;
@@ -31,7 +31,7 @@ namespace BrideLor
         /// <summary>
         /// One beneficiary of BeneficiariesList: the page's LoadBeneficiaryCell.
         /// </summary>
-        private sealed class fv
+        private sealed class BeneficiariesListTemplate
         {
             internal object[] parentValues;
             internal BenefitDetailsView root;

@@ -249,7 +249,7 @@ namespace BrideLor {
             detailsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
             var benefitDetailsTemplate = new DataTemplate();
-            ((IDataTemplate)benefitDetailsTemplate).LoadTemplate = new ft {
+            ((IDataTemplate)benefitDetailsTemplate).LoadTemplate = new DetailRowTemplate {
                 parentValues = new object[] { benefitDetailsTemplate, benefitDetailsList, detailsGrid, contentStack, scrollView, bodyStack, mainStack, layout, this },
                 root = this
             }.LoadDataTemplate;
@@ -259,7 +259,7 @@ namespace BrideLor {
             detailsGrid.Children.Add(CreateSectionHeader(dependentsLabel, "lblDependents", 1, "HasDependents"));
 
             var dependentsTemplate = new DataTemplate();
-            ((IDataTemplate)dependentsTemplate).LoadTemplate = new fu {
+            ((IDataTemplate)dependentsTemplate).LoadTemplate = new DependentsListTemplate {
                 parentValues = new object[] { dependentsTemplate, dependentsList, detailsGrid, contentStack, scrollView, bodyStack, mainStack, layout, this },
                 root = this
             }.LoadDataTemplate;
@@ -269,7 +269,7 @@ namespace BrideLor {
             detailsGrid.Children.Add(CreateSectionHeader(beneficiariesLabel, "lblBeneficiaries", 3, "HasBeneficiaries"));
 
             var beneficiariesTemplate = new DataTemplate();
-            ((IDataTemplate)beneficiariesTemplate).LoadTemplate = new fv {
+            ((IDataTemplate)beneficiariesTemplate).LoadTemplate = new BeneficiariesListTemplate {
                 parentValues = new object[] { beneficiariesTemplate, beneficiariesList, detailsGrid, contentStack, scrollView, bodyStack, mainStack, layout, this },
                 root = this
             }.LoadDataTemplate;
