@@ -5,11 +5,11 @@ using Xamarin.Forms;
 namespace BrideLor {
     public partial class NewTimeOffDetailsView : global::Xamarin.Forms.ContentPage {
         
-        private sealed partial class sq {
-            internal sealed class sr {
+        private sealed partial class DayTemplateParts {
+            internal sealed class ScheduleTemplate {
                 internal object[] parentValues;
                 internal NewTimeOffDetailsView root;
-                public sr() {
+                public ScheduleTemplate() {
                 }
                 
                 internal object LoadDataTemplate() {

@@ -7,7 +7,7 @@ namespace BrideLor
     {
         /// <summary>
         /// One requested day of slTimeOffHours (a TimeOffRequestDay): day, date and hours, then the
-        /// day's schedules, each drawn by sq.sr.
+        /// day's schedules, each drawn by DayTemplateParts.ScheduleTemplate.
         /// </summary>
         private sealed class DayTemplateLoader
         {
@@ -45,7 +45,7 @@ namespace BrideLor
                 var slSchedules = new BindableStackLayout { AutomationId = "slSchedules", Padding = new Thickness(16, 0, 0, 0), Spacing = 4 };
                 slSchedules.SetBinding(VisualElement.IsVisibleProperty, "HasScheduleOnDay");
                 slSchedules.SetBinding(BindableStackLayout.ItemsSourceProperty, "Schedules");
-                var scheduleLoader = new sq.sr { root = root };
+                var scheduleLoader = new DayTemplateParts.ScheduleTemplate { root = root };
                 var scheduleTemplate = new DataTemplate(scheduleLoader.LoadDataTemplate);
                 var scheduleParents = new object[(parentValues?.Length ?? 0) + 3];
                 scheduleParents[0] = scheduleTemplate;
