@@ -3,7 +3,7 @@ using Xamarin.Forms.Internals;
 
 namespace BrideLor {
     public partial class NewTimeOffView : global::Xamarin.Forms.ContentPage, ITapLock {
-        private sealed partial class sv {
+        private sealed partial class BalanceRowTemplate {
             internal object LoadDataTemplate() {
                 // The name scope lookup gives the page itself. Bindings that use it as their
                 // source read "BindingContext.X" from the page's view model, not from the row's

@@ -11,7 +11,7 @@ namespace BrideLor
 	{
 		#region Load Native Xaml
 
-		private sealed partial class sw
+		private sealed partial class RequestRowTemplate
 		{
 			/// <summary>
 			/// Builds one request row in code: a 4-row by 3-column grid holding the empty notice,

@@ -2,14 +2,14 @@ namespace BrideLor
 {
     public partial class NewTimeOffView
     {
-        private sealed partial class sv
+        private sealed partial class BalanceRowTemplate
         {
             internal object[] parentValues;
             internal NewTimeOffView root;
         }
 
         /// <summary>
-        /// One balance row of AccrualCategories: the cell built by sv.
+        /// One balance row of AccrualCategories: the cell built by BalanceRowTemplate.
         /// </summary>
         private sealed class BenefitsTemplateLoader
         {
@@ -18,12 +18,12 @@ namespace BrideLor
 
             internal object LoadDataTemplate()
             {
-                return new sv { parentValues = parentValues, root = root }.LoadDataTemplate();
+                return new BalanceRowTemplate { parentValues = parentValues, root = root }.LoadDataTemplate();
             }
         }
 
         /// <summary>
-        /// One request row of TimeOffRequests: the cell built by sw.
+        /// One request row of TimeOffRequests: the cell built by RequestRowTemplate.
         /// </summary>
         private sealed class TimeOffRequestsTemplateLoader
         {
@@ -32,7 +32,7 @@ namespace BrideLor
 
             internal object LoadDataTemplate()
             {
-                return new sw { parentValues = parentValues, root = root }.LoadDataTemplate();
+                return new RequestRowTemplate { parentValues = parentValues, root = root }.LoadDataTemplate();
             }
         }
     }

@@ -9,12 +9,12 @@ namespace BrideLor
 		/// <summary>
 		/// Holds a page reference and an object array, both initially null.
 		/// </summary>
-		private sealed partial class sw
+		private sealed partial class RequestRowTemplate
 		{
 			internal object[] parentValues;
 			internal NewTimeOffView root;
 
-			public sw ()
+			public RequestRowTemplate ()
 			{
 			}
 		}
