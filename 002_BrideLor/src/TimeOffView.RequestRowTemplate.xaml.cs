@@ -6,7 +6,7 @@ namespace BrideLor
 {
 	public partial class TimeOffView : ContentPage, global::BrideLor.Interfaces.IPullToRefreshHandler, global::BrideLor.ITapLock
 	{
-		private sealed partial class hj
+		private sealed partial class RequestRowTemplate
 		{
 			internal object LoadDataTemplate()
 			{

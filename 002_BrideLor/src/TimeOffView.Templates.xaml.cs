@@ -2,14 +2,15 @@ namespace BrideLor
 {
     public partial class TimeOffView
     {
-        private sealed partial class hj
+        private sealed partial class RequestRowTemplate
         {
             internal object[] parentValues;
             internal TimeOffView root;
         }
 
         /// <summary>
-        /// The request row of TimeOffRequests: the cell built by hj, looking up resources on the page.
+        /// The request row of TimeOffRequests: the cell built by RequestRowTemplate, looking up
+        /// resources on the page.
         /// </summary>
         private sealed class RequestTemplateLoader
         {
@@ -17,7 +18,7 @@ namespace BrideLor
 
             internal object LoadDataTemplate()
             {
-                return new hj { parentValues = new object[] { root }, root = root }.LoadDataTemplate();
+                return new RequestRowTemplate { parentValues = new object[] { root }, root = root }.LoadDataTemplate();
             }
         }
     }
