@@ -12,7 +12,7 @@ namespace BrideLor
         /// (an entry while the day is editable) and the manager's other hours, as laid out in
         /// TimeSheetDetailsView.xaml.
         /// </summary>
-        private sealed class nd
+        private sealed class AllocationRowTemplate
         {
             internal object[] parentValues;
             internal TimeSheetDetailsView root;

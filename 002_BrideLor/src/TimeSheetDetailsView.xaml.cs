@@ -312,7 +312,7 @@ namespace BrideLor
             allocations.SetBinding(VisualElement.IsVisibleProperty, "HasAllocations");
             allocations.SetBinding(BindableStackLayout.ItemsSourceProperty, "DailyAllocations");
 
-            var allocationTemplateLoader = new nd();
+            var allocationTemplateLoader = new AllocationRowTemplate();
             var allocationTemplate = new DataTemplate(allocationTemplateLoader.LoadDataTemplate);
             allocationTemplateLoader.parentValues = new object[] { allocationTemplate, allocations, contentLayout, scrollView, rootLayout, this };
             allocationTemplateLoader.root = this;
