@@ -294,7 +294,7 @@ namespace BrideLor.Views.ManagerDashboard
 			};
 			slPunches.SetBinding(VisualElement.IsVisibleProperty, new Binding("HasNoTimeLogged", converter: inverseBool));
 			slPunches.SetBinding(BindableStackLayout.ItemsSourceProperty, "DisplayPunches");
-			var punchTemplateLoader = new ze { root = this };
+			var punchTemplateLoader = new PunchPairTemplate { root = this };
 			var punchTemplate = new DataTemplate(punchTemplateLoader.LoadDataTemplate);
 			punchTemplateLoader.parentValues = new object[] { punchTemplate, slPunches, slActualDetails, contentGrid, scroll, rootStack, this };
 			slPunches.SetValue(BindableStackLayout.ItemTemplateProperty, punchTemplate);

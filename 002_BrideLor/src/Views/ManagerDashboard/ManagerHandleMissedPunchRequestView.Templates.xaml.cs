@@ -12,7 +12,7 @@ namespace BrideLor.Views.ManagerDashboard
         /// valid. Written after CreatePunchesTemplate in ManagerHandleMissedPunchRequestView.ShadowPopupAndPunches,
         /// which is not built.
         /// </summary>
-        private sealed class ze
+        private sealed class PunchPairTemplate
         {
             internal object[] parentValues;
             internal ManagerHandleMissedPunchRequestView root;
