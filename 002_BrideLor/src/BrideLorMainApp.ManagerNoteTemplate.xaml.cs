@@ -6,7 +6,7 @@ using BrideLor.Helpers;
 namespace BrideLor {
     public partial class BrideLorMainApp : global::Xamarin.Forms.Application {
         
-        private sealed partial class bk {
+        private sealed partial class ManagerCommentTemplate {
             
             /// <summary>
             /// Builds one manager-note item: a "notes from" heading over the comment text, both
