@@ -6,7 +6,7 @@ namespace BrideLor
 
     public partial class ChatConversationView : ContentPage
     {
-        private sealed partial class ws
+        private sealed partial class IncomingMessageTemplate
         {
             // Row template for an incoming chat message
             internal object LoadDataTemplate()

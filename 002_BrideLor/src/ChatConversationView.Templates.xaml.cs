@@ -4,7 +4,7 @@ namespace BrideLor
 {
     public partial class ChatConversationView
     {
-        private sealed partial class ws
+        private sealed partial class IncomingMessageTemplate
         {
             internal object[] parentValues;
             internal ChatConversationView root;
@@ -25,7 +25,7 @@ namespace BrideLor
         }
 
         /// <summary>
-        /// An incoming message: the cell built by ws.
+        /// An incoming message: the cell built by IncomingMessageTemplate.
         /// </summary>
         private sealed class IncomingTemplateLoader
         {
@@ -34,7 +34,7 @@ namespace BrideLor
 
             internal object LoadDataTemplate()
             {
-                return new ws { parentValues = parentValues, root = root }.LoadDataTemplate();
+                return new IncomingMessageTemplate { parentValues = parentValues, root = root }.LoadDataTemplate();
             }
         }
 
