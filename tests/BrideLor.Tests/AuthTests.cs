@@ -38,7 +38,7 @@ namespace BrideLor.Tests
 
         static Store Store => Store.Current;
 
-        // Job 1, typed as the README has it (the sign-in button by its text, which also heads the page)
+        // Typed as the README has it (the sign-in button by its text, which also heads the page)
         [Fact]
         public void TheRightPasswordOpensHome()
         {
@@ -70,7 +70,6 @@ namespace BrideLor.Tests
             Assert.Contains("[ALERT Sign In Error: Please enter your username and password.]", screen);
         }
 
-        // Job 2
         [Fact]
         public void AnUnsupportedVersionShowsTheUpdatePage()
         {
@@ -127,7 +126,7 @@ namespace BrideLor.Tests
             Assert.Contains("== PayView", screens.Last());
         }
 
-        // Job 3, and the refused wrong code
+        // Also a wrong code, which is refused
         [Fact]
         public void TheSentMfaCodeSignsInAndAWrongOneIsRefused()
         {
@@ -149,7 +148,6 @@ namespace BrideLor.Tests
             Assert.Contains("Nadia Okafor", screens.Last());
         }
 
-        // Job 4
         [Fact]
         public void AnSsoUserSignsInThroughTheIdentityProvidersPage()
         {
@@ -159,7 +157,6 @@ namespace BrideLor.Tests
             Assert.Contains("Sam Ito", screen);
         }
 
-        // Job 5
         [Fact]
         public void TheClientSwitcherChangesTheClient()
         {
@@ -172,7 +169,7 @@ namespace BrideLor.Tests
             Assert.Contains("Lakeside Clinic\nID: 1002", screens.Last().Replace("\r", ""));
         }
 
-        // Job 6: the phone has no fingerprint hardware, so sign-in offers no fingerprint and goes home.
+        // The phone has no fingerprint hardware, so sign-in offers no fingerprint and goes home.
         [Fact]
         public void WithoutFingerprintHardwareNoFingerprintIsOffered()
         {
@@ -182,7 +179,7 @@ namespace BrideLor.Tests
             Assert.Contains("== HomePage", screens.Last());
         }
 
-        // Job 6 with a fingerprint reader: sign-in offers TouchIdView; enabling signs in with the
+        // With a fingerprint reader: sign-in offers TouchIdView; enabling signs in with the
         // stored refresh token. Restarted and signed out, the page's fingerprint link signs in with it again.
         [Fact]
         public void TheAcceptedFingerprintOfferSignsInWithTheStoredRefreshToken()
@@ -209,7 +206,7 @@ namespace BrideLor.Tests
             }
         }
 
-        // Job 6, declined: "No, thanks" goes home once its content is loaded (the recognition token among it).
+        // Declined: "No, thanks" goes home once its content is loaded (the recognition token among it).
         [Fact]
         public void TheDeclinedFingerprintOfferGoesHomeWithItsTiles()
         {
@@ -261,7 +258,6 @@ namespace BrideLor.Tests
 
         static string After(List<string> screens, string command) => screens.Last(s => s.StartsWith("> " + command + Environment.NewLine));
 
-        // Job 7
         [Fact]
         public void AUserWithoutPermissionsGetsTheNoAccessPage()
         {
@@ -280,7 +276,7 @@ namespace BrideLor.Tests
             Assert.Contains("== WebViewPage", screens.Last());
         }
 
-        // Job 8, and the refresh window: a token with less than four minutes left is refreshed
+        // Also the refresh window: a token with less than four minutes left is refreshed
         // before a call, one with more is not. (A user without recognition: after each refresh the
         // app fetches a recognition token, whose call would refresh a token this short again.)
         [Theory]
@@ -332,7 +328,6 @@ namespace BrideLor.Tests
             Assert.Contains("== LoginView", screens.Last());
         }
 
-        // Job 9
         [Fact]
         public void HomeShowsTheGreetingTilesAndTheDrawer()
         {
@@ -356,7 +351,6 @@ namespace BrideLor.Tests
             Assert.DoesNotContain("[TAP Time Card]", screen);
         }
 
-        // Job 10
         [Theory]
         [InlineData("tap Menu", "tap Sign Out")]
         [InlineData("back", null)]

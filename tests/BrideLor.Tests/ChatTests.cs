@@ -37,7 +37,7 @@ namespace BrideLor.Tests
             return phone.Screens().ToArray();
         }
 
-        // Job 1: the menu's Chat opens the list of conversations, each with the colleague and the last message.
+        // The menu's Chat opens the list of conversations, each with the colleague and the last message.
         [Fact]
         public void TheMenusChatListsConversationsWithTheirLastMessage()
         {
@@ -62,7 +62,7 @@ namespace BrideLor.Tests
             Assert.Contains("== ChatListView", screens[7]);
         }
 
-        // Job 2: search the directory (no match shows the empty state), pick a colleague and send the first message.
+        // Search the directory (no match shows the empty state), pick a colleague and send the first message.
         [Fact]
         public void ASearchedColleagueGetsANewConversationWithTheFirstMessage()
         {
@@ -85,7 +85,7 @@ namespace BrideLor.Tests
             Assert.Equal(("Hello Sam", ChatId("employee")), (message.Body, message.Author));
         }
 
-        // Job 3: older messages load above the last fifteen; a sent message shows at once and is unread for the other
+        // Older messages load above the last fifteen; a sent message shows at once and is unread for the other
         // member, on their own phone, until they open the conversation.
         [Fact]
         public void SentMessagesShowAndAreUnreadForTheOtherMemberUntilOpened()

@@ -40,7 +40,7 @@ namespace BrideLor.Tests
         static string Documents(string name) =>
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify), name);
 
-        // Job 1: the pay overview from the menu, with the next pay date the home tile also shows.
+        // The pay overview from the menu, with the next pay date the home tile also shows.
         [Fact]
         public void PayOverviewShowsNextPayDateAndThisYearsStubs()
         {
@@ -55,7 +55,7 @@ namespace BrideLor.Tests
             Assert.Contains(Row(CheckDate(20001, 0)), pay);
         }
 
-        // Job 2: history, one stub's details (earnings, deductions, taxes, the pie chart), next and previous.
+        // History, one stub's details (earnings, deductions, taxes, the pie chart), next and previous.
         [Fact]
         public void AStubFromTheHistoryOpensWithItsDetailsAndPagesToTheNextAndPrevious()
         {
@@ -76,7 +76,7 @@ namespace BrideLor.Tests
             Assert.DoesNotContain("[IMAGE nextPayCheck]", screens[11]);
         }
 
-        // Job 3: the stub's PDF comes from the API replacement and is shared through the head.
+        // The stub's PDF comes from the API replacement and is shared through the head.
         [Fact]
         public void AStubsPdfOpensAndIsShared()
         {
@@ -92,7 +92,7 @@ namespace BrideLor.Tests
             Assert.Contains("Net pay: $1,352.66", pdf);
         }
 
-        // Job 4: a tax document behind the step-up; once verified, the sign-in is not asked again.
+        // A tax document behind the step-up; once verified, the sign-in is not asked again.
         [Fact]
         public void TheRightSsnOpensTheTaxDocumentAndIsNotAskedAgain()
         {
@@ -109,7 +109,7 @@ namespace BrideLor.Tests
             Assert.StartsWith("%PDF-", File.ReadAllText(Documents($"W2_{year}.pdf")));
         }
 
-        // Job 5: a pay-documents-only user finds a stub in the document history and opens its PDF.
+        // A pay-documents-only user finds a stub in the document history and opens its PDF.
         [Fact]
         public void APayDocumentsUserSearchesTheDocumentHistoryAndOpensAStub()
         {
@@ -124,7 +124,7 @@ namespace BrideLor.Tests
             Assert.Contains("== DocumentPdfView", screens[7]);
         }
 
-        // Job 6: the earned-wage tile opens the link the API replacement generated.
+        // The earned-wage tile opens the link the API replacement generated.
         [Fact]
         public void TheEarnedWagesTileOpensItsLink()
         {

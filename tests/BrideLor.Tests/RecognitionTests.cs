@@ -28,7 +28,6 @@ namespace BrideLor.Tests
 
         static Store Store => Store.Current;
 
-        // Job 1
         [Fact]
         public void CompanyNewsListsPublishedArticlesAndOpensOne()
         {
@@ -59,7 +58,6 @@ namespace BrideLor.Tests
             Assert.Contains("Holiday schedule", screen);
         }
 
-        // Job 2
         [Fact]
         public void TheFeedShowsBadgesAndMyRecognitionCanBeDeleted()
         {
@@ -102,7 +100,6 @@ namespace BrideLor.Tests
             Assert.DoesNotContain("The catering order went out early and complete.", screen);
         }
 
-        // Job 3
         [Fact]
         public void AColleagueGetsMyRecognitionOnceItHasAMessage()
         {
