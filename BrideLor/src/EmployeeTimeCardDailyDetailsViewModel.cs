@@ -976,18 +976,9 @@ namespace BrideLor
 			HasNoTimeLogged = ((data.PunchPairList == null || !data.PunchPairList.Any()) &&
 							   (data.HourList == null || !data.HourList.Any()));
 
-			if (!HasNoTimeLogged)
-			{
-				PunchPairs = data.PunchPairList;
-				Hours = data.HourList;
-				DisplayPunches = FormatPunches(data.PunchPairList ?? new List<PunchPair>());
-			}
-			else
-			{
-				PunchPairs = data.PunchPairList;
-				Hours = data.HourList;
-				DisplayPunches = FormatPunches(new List<PunchPair>());
-			}
+			PunchPairs = data.PunchPairList;
+			Hours = data.HourList;
+			DisplayPunches = FormatPunches(data.PunchPairList ?? new List<PunchPair>());
 
 			FormatExceptions();
 

@@ -25,8 +25,6 @@ namespace BrideLor
 
     // list of future days in the Current Pay Period
     List<CurrentTimeCardHoursOneDay> futurePayPeriodDays = new List<CurrentTimeCardHoursOneDay>();
-    // rows built by LoadPayPeriodData, removed before the next load
-    readonly List<View> _payPeriodRows = new List<View>();
     // heights used for total approval hours rows
     const double TimeCardApprovalDetailsRowHeight_iOS = 40.00;
     const double TimeCardApprovalDetailsRowHeight_Android = 50.00;
@@ -231,12 +229,9 @@ namespace BrideLor
       int day = 0;
       bool hasException;
 
-      foreach (View row in _payPeriodRows)
-      {
-        slPayPeriodDailyHours.Children.Remove(row);
-        slPayPeriodItems.Children.Remove(row);
-      }
-      _payPeriodRows.Clear();
+      // Both layouts hold only the rows built here, so a reload starts them empty.
+      slPayPeriodDailyHours.Children.Clear();
+      slPayPeriodItems.Children.Clear();
 
       foreach (CurrentTimeCardHoursOneDay cTime in _payPeriodTimeCardViewModel.PayPeriodData.Days)
       {
@@ -245,32 +240,26 @@ namespace BrideLor
         hasException = cTime.CriticalExceptions > 0;
 
         StackLayout slPayPeriodDayHours = CreateDayHoursLayout(cTime, day, hasException);
-        AddPayPeriodRow(slPayPeriodDailyHours.Children, slPayPeriodDayHours);//add Day Layout to View
-        AddPayPeriodRow(slPayPeriodDailyHours.Children, CreateDivider());
+        slPayPeriodDailyHours.Children.Add(slPayPeriodDayHours);//add Day Layout to View
+        slPayPeriodDailyHours.Children.Add(CreateDivider());
       }
 
       //Total Scheduled Hours
-      AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalScheduledHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalScheduledHoursFormatted, false));
+      slPayPeriodItems.Children.Add(CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalScheduledHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalScheduledHoursFormatted, false));
       // This divider is darker gray and separates the scheduled total from the earning code rows.
-      AddPayPeriodRow(slPayPeriodItems.Children, CreateDivider(false));
+      slPayPeriodItems.Children.Add(CreateDivider(false));
 
       //Earning Hours
       foreach (WorkedHour wHour in _payPeriodTimeCardViewModel.PayPeriodData.TotalHoursByEarningCode)
       {
-        AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(wHour.EarningDescription, wHour.AmountFormatted, false));
+        slPayPeriodItems.Children.Add(CreateSummaryLayout(wHour.EarningDescription, wHour.AmountFormatted, false));
         // Each earning code row is followed by a light gray divider. No divider is added before
         // the overall total.
-        AddPayPeriodRow(slPayPeriodItems.Children, CreateDivider());
+        slPayPeriodItems.Children.Add(CreateDivider());
       }
 
       //Total Hours
-      AddPayPeriodRow(slPayPeriodItems.Children, CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalWorkedHoursFormatted, true));
-    }
-
-    private void AddPayPeriodRow(IList<View> children, View row)
-    {
-      children.Add(row);
-      _payPeriodRows.Add(row);
+      slPayPeriodItems.Children.Add(CreateSummaryLayout(ResourceHandler.GetPropertyValue("lblTotalHours"), _payPeriodTimeCardViewModel.PayPeriodData.TotalWorkedHoursFormatted, true));
     }
     /// <summary>
     /// Builds one tappable row for a day: a colored strip, an exception icon, the date, the hours
