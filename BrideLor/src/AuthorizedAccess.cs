@@ -5,8 +5,7 @@ namespace BrideLor
     /// Feature permissions for the signed-in user, deserialized by Newtonsoft.Json from the server
     /// response. Each property binds through its JsonProperty name. A property can be renamed
     /// freely, but the attribute string must keep matching the server key. A key missing from the
-    /// payload leaves the property at its initial value, which is false for every flag except
-    /// HasShoutoutsAdminAccess.
+    /// payload leaves the property at its initial value, which is false for every flag.
     /// </summary>
     public class AuthorizedAccess
     {
@@ -98,12 +97,8 @@ namespace BrideLor
         [JsonProperty("HasCreateTimeOffRequest")]
         public bool HasCreateTimeOffRequest { get; set; }
 
-        /// <summary>
-        /// Defaults to true, so this flag is granted whenever the server omits the key. Only an
-        /// explicit false turns it off.
-        /// </summary>
         [JsonProperty("HasShoutoutsAdminAccess")]
-        public bool HasShoutoutsAdminAccess { get; set; } = true;
+        public bool HasShoutoutsAdminAccess { get; set; }
 
         [JsonProperty("IsTerminatedEmployee")]
         public bool IsTerminatedEmployee { get; set; }
