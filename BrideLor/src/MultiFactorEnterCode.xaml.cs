@@ -157,7 +157,7 @@ namespace BrideLor
                 var auth = new AuthResult();
                 // A new client from CreateVanilla is used for each submit. The last argument is
                 // true only for the authenticator app option.
-                var response = await ServiceFactory.CreateMFAService(httpClient).ValidateMFA(new MFAValidateChallengeModel(), _sessionId, entryMFACode.Text, "ZallariaMobile", "secret", _selectedOption == _googleAuth);
+                var response = await ServiceFactory.CreateMFAService(httpClient).ValidateMFA(new MFAValidateChallengeModel { ChallengeCode = entryMFACode.Text, ClientSecret = "secret" }, _sessionId, "ZallariaMobile", _selectedOption == _googleAuth);
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     var responseContent = await response.Content.ReadAsStringAsync();

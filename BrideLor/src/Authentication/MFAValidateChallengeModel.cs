@@ -3,7 +3,8 @@ using Refit;
 namespace BrideLor.Authentication
 {
     /// <summary>
-    /// A body that carries only the app version, filled in at construction.
+    /// The form body of an MFA code check: the app version, filled in at construction, and the
+    /// code and client secret, which stay out of the URL.
     /// </summary>
     public class MFAValidateChallengeModel
     {
@@ -16,5 +17,11 @@ namespace BrideLor.Authentication
 
         [AliasAs("appVersion")]
         public string AppVersion { get; set; }
+
+        [AliasAs("challengeCode")]
+        public string ChallengeCode { get; set; }
+
+        [AliasAs("client_secret")]
+        public string ClientSecret { get; set; }
     }
 }

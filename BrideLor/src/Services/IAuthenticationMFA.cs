@@ -8,7 +8,7 @@ namespace BrideLor.Services
     /// Refit sends parameters that are bound to neither the path nor the body as query-string
     /// values, so sessionId, choice and phoneNumberId travel in the URL. phoneNumberId is a
     /// non-nullable int and is always sent, even when choice is not sms. In ValidateMFA only the
-    /// model is URL-encoded into the body.
+    /// model is URL-encoded into the body, so the code and the client secret go there.
     /// </summary>
     public interface IAuthenticationMFA
 	{
@@ -25,14 +25,12 @@ namespace BrideLor.Services
         /// <summary>
         /// Validates code send through MFA
         /// </summary>
-        /// <param name="model">Model of MFA credentials</param>
+        /// <param name="model">Model of MFA credentials: the code chosen to match and the current client password</param>
         /// <param name="sessionId">Current Session Id</param>
-        /// <param name="challengeCode">code chosen to match</param>
         /// <param name="client_id">current client id</param>
-        /// <param name="client_secret">current client password</param>
         /// <param name="isGoogleAuthenticator">true if using google authenticator</param>
         /// <returns></returns>
         [Post("/mobileinfrastructureservice/api/v2_2/MFA/Challenge")]
-		Task<HttpResponseMessage> ValidateMFA([Body(BodySerializationMethod.UrlEncoded)] MFAValidateChallengeModel model, string sessionId, string challengeCode, string client_id, string client_secret, bool isGoogleAuthenticator);
+		Task<HttpResponseMessage> ValidateMFA([Body(BodySerializationMethod.UrlEncoded)] MFAValidateChallengeModel model, string sessionId, string client_id, bool isGoogleAuthenticator);
 	}
 }

@@ -128,8 +128,10 @@ namespace ApiServer
                 return Results.Json(true, Store.Json);
             });
 
-            app.MapPost(Infra + "/v2_2/MFA/Challenge", (HttpRequest request) =>
+            // The code comes in the form body, never in the URL.
+            app.MapPost(Infra + "/v2_2/MFA/Challenge", async (HttpRequest request) =>
             {
+                var fields = await Requests.ReadFieldsAsync(request);
                 var mfa = store.FindMfaSession(request.Query("sessionId"));
                 if (mfa == null || mfa.Verified)
                 {
@@ -138,7 +140,7 @@ namespace ApiServer
                 lock (store.Sync)
                 {
                     // No authenticator-app secrets are seeded, so only a sent code can match.
-                    var challengeCode = request.Query("challengeCode");
+                    var challengeCode = fields.Field("challengeCode");
                     if (mfa.Code == null || mfa.Code != challengeCode)
                     {
                         // No error code: the app shows its own "invalid code" message.
