@@ -425,10 +425,9 @@ namespace BrideLor
                         TotalDeductionAmount = $"${summary.EmployeeTotalCurrentDeductionAmount:n2}";
                     }
 
-                    // ShowAsterisk holds whatever the last non-waived benefit of the last
-                    // CreateBenefitsCollection call left it as: true for a percentage
-                    // contribution, false otherwise. When true, the total is marked, e.g.
-                    // "$85.00*".
+                    // ShowAsterisk is true when any non-waived benefit of the last
+                    // CreateBenefitsCollection call is a percentage contribution. When true, the
+                    // total is marked, e.g. "$85.00*".
                     if (ShowAsterisk)
                     {
                         TotalDeductionAmount = $"{TotalDeductionAmount}*";
@@ -461,6 +460,7 @@ namespace BrideLor
         {
             var validBenefits = new List<BenefitsModel>();
             var orderedBenefits = new List<BenefitsModel>();
+            ShowAsterisk = false;
 
             foreach (var benefit in benefits)
             {
@@ -478,7 +478,6 @@ namespace BrideLor
                         }
                         else
                         {
-                            ShowAsterisk = false;
                             benefit.FormattedEmployeeDeductionAmount = $"(${benefit.EmployeeDeductionAmount.GetValueOrDefault():n2})";
                         }
 
