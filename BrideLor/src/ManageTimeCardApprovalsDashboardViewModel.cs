@@ -203,12 +203,12 @@ namespace BrideLor
         }
 
         /// <summary>
-        /// Called by the loader with fresh data. Expects the context's TimeCardApprovals to be
-        /// non-null, since the reviews are stored there before the view is built from them.
+        /// Called by the loader with fresh data. The reviews are stored in the context before the
+        /// view is built from them.
         /// </summary>
         public void Initialize(PayPeriodReviewModel model)
         {
-            Util.Instance.AppContext.ManageTimeCardApprovalsContext.TimeCardApprovals.EmployeePayPeriodReviews = model.EmployeePayPeriodReviews;
+            Util.Instance.AppContext.ManageTimeCardApprovalsContext.InitializeTimeCardApprovalsContext(model);
 
             IsRefreshingMyTeam = false;
             BuildView();
