@@ -72,9 +72,9 @@ namespace BrideLor
                     catch (JsonSerializationException ex)
                     {
                         // The anonymous object is serialized and then deserialized into
-                        // NetworkExceptionModel, which fills its Message and StackTrace properties
+                        // NetworkExceptionModel, which fills its Error and Exception properties
                         // by name.
-                        string jsonErrorString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ResourceHandler.GetPropertyValue("UnknownError") });
+                        string jsonErrorString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ResourceHandler.GetPropertyValue("UnknownError") });
                         Logger.ReportException(ex);
                         return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonErrorString);
                     }
@@ -93,25 +93,25 @@ namespace BrideLor
 
                     // The status name is appended to the unknown-error text. For example, 500
                     // appends "InternalServerError".
-                    string jsonString = JsonConvert.SerializeObject(new {Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ResourceHandler.GetPropertyValue("UnknownError") + response.StatusCode.ToString()});
+                    string jsonString = JsonConvert.SerializeObject(new {Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ResourceHandler.GetPropertyValue("UnknownError") + response.StatusCode.ToString()});
                     return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
                 }
             }
             catch (WebException ex)
             {
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message});
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message});
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
             catch (TaskCanceledException ex)
             {
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message });
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message });
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
             catch (HttpRequestException ex)
             {
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message });
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message });
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
@@ -138,7 +138,7 @@ namespace BrideLor
                     }
                     catch (JsonSerializationException ex)
                     {
-                        string jsonErrorString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ResourceHandler.GetPropertyValue("UnknownError") });
+                        string jsonErrorString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ResourceHandler.GetPropertyValue("UnknownError") });
                         Logger.ReportException(ex);
                         return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonErrorString);
                     }
@@ -163,26 +163,26 @@ namespace BrideLor
 
                     // Unlike PostAsync, the status is put into fixed text. For example, 404 gives
                     // "Other Server Error status is NotFound".
-                    string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = "Other Server Error status is " + response.StatusCode.ToString()});
+                    string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = "Other Server Error status is " + response.StatusCode.ToString()});
                     return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
                 }
 
             }
             catch(WebException ex)
             { 
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message });
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message });
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
             catch (TaskCanceledException ex)
             {
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message });
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message });
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
             catch (HttpRequestException ex)
             {
-                string jsonString = JsonConvert.SerializeObject(new { Message = ResourceHandler.GetPropertyValue("NoConnectionMessage"), StackTrace = ex.Message});
+                string jsonString = JsonConvert.SerializeObject(new { Error = ResourceHandler.GetPropertyValue("NoConnectionMessage"), Exception = ex.Message});
                 Logger.ReportException(ex);
                 return JsonConvert.DeserializeObject<NetworkExceptionModel>(jsonString);
             }
