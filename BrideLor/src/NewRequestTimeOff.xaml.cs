@@ -89,6 +89,12 @@ namespace BrideLor
         {
             _timeOffTypes = new List<string>();
             _timeOffTypes = _vm.TimeOffAccrualsData.Balances.Select(x => x.BenefitCode).ToList();
+            // As in the constructor, with no balances a single placeholder keeps index 0 valid for
+            // InitializePickers.
+            if (_timeOffTypes.Count == 0)
+            {
+                _timeOffTypes.Add(ResourceHandler.GetPropertyValue("lblSelectOne"));
+            }
             pkrTimeOffType.ItemsSource = _timeOffTypes;
 
             InitializePickers();
@@ -154,12 +160,16 @@ namespace BrideLor
                 else
                 {
                     // Picker items are the BenefitCodes of Balances in the same order, so the
-                    // matched index picks the same entry in both.
+                    // matched index picks the same entry in both. A request whose policy has no
+                    // balance selects nothing and keeps the BenefitId it was loaded with.
                     var index = Util.Instance.TimeOffAccruals.Balances.ToList()
                         .FindIndex(a => a.BenefitCode == _vm.RequestDetails.BenefitCodeFormatted);
                     pkrTimeOffType.SelectedIndex = index;
-                    _vm.BenefitId = Util.Instance.TimeOffAccruals.Balances[index].BenefitId;
-                    _vm.AvailableBalance = (double)Util.Instance.TimeOffAccruals.Balances[index].AvailableBalance;
+                    if (index != -1)
+                    {
+                        _vm.BenefitId = Util.Instance.TimeOffAccruals.Balances[index].BenefitId;
+                        _vm.AvailableBalance = (double)Util.Instance.TimeOffAccruals.Balances[index].AvailableBalance;
+                    }
                 }
 
                 _vm.BuildDayDisplay();

@@ -99,6 +99,34 @@ namespace BrideLor.Tests
             Assert.DoesNotContain(Day(40, "ddd MMM dd") + "  -  ", screen);
         }
 
+        // A request whose policy has no balance any more still opens for editing.
+        [Fact]
+        public void ARequestOfAPolicyWithoutABalanceOpens()
+        {
+            var day = DateTime.Today.AddDays(50);
+            var request = new TimeOffRecord
+            {
+                Id = Guid.NewGuid().ToString(), BenefitId = "6f0c2a3e-1b1a-4c55-9a0e-0000000000cf", Status = "Pending", Created = DateTime.Today,
+                Days = { new DayBody { Date = day, Hours = 8 } }, Comments = { new CommentReply { Comment = "Jury duty", Source = "Employee", TimeStamp = DateTime.Today } },
+            };
+            lock (Store.Current.Sync)
+                Store.Current.TimeOff.Find(1001, 20602).Requests.Add(request);
+            string screen;
+            try
+            {
+                screen = Phone.Run(As("accrualsuser", "tap Time Off", "tap |  8 Total Hours"));
+            }
+            finally
+            {
+                lock (Store.Current.Sync)
+                    Store.Current.TimeOff.Find(1001, 20602).Requests.Remove(request);
+            }
+
+            Assert.Contains("== NewRequestTimeOff", screen);
+            Assert.Contains("[FIELD HoursFormatted: 8.00]", screen);
+            Assert.Contains("Jury duty", screen);
+        }
+
         [Fact]
         public void AnApprovedRequestIsWithdrawnAndPendingOneCanceled()
         {
