@@ -365,10 +365,11 @@ namespace BrideLor
 
         public void Initialize(TimeOffRequestDetails data)
         {
-            try
+            // Everything that touches bound properties runs inside this main-thread callback, and
+            // so do the catches, which see what it throws.
+            Device.BeginInvokeOnMainThread(() =>
             {
-                // Everything that touches bound properties runs inside this main-thread callback.
-                Device.BeginInvokeOnMainThread(() =>
+                try
                 {
                     HasTimeOffDetailsData = false;
                     // Null data marks "no data found" and leaves HasTimeOffDetailsData false.
@@ -413,18 +414,18 @@ namespace BrideLor
                     GetScheduleDetails();
                     RefreshObj.IsNoRecordsTextVisible = false;
                     HasTimeOffDetailsData = true;
-                });
-            }
-            catch (AppNetworkError exc)
-            {
-                Logger.ReportException(exc);
-                BrideLorMainApp.DisplayNetworkError();
-            }
-            catch (Exception ex)
-            {
-                Logger.ReportException(ex);
-                HandleError(ex);
-            }
+                }
+                catch (AppNetworkError exc)
+                {
+                    Logger.ReportException(exc);
+                    BrideLorMainApp.DisplayNetworkError();
+                }
+                catch (Exception ex)
+                {
+                    Logger.ReportException(ex);
+                    HandleError(ex);
+                }
+            });
         }
 
         private void GetScheduleDetails()
