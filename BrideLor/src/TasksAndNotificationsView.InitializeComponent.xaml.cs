@@ -70,14 +70,14 @@ namespace BrideLor {
             TasksLabel.GestureRecognizers.Add (tasksLabelTap);
             var tasksLabelActiveTrigger = new DataTrigger (typeof (Label)) {
                 Binding = new Binding ("IsNotificationsShowing"),
-                Value = "true"
+                Value = "false"
             };
             tasksLabelActiveTrigger.Setters.Add (new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorBlue2 });
             tasksLabelActiveTrigger.Setters.Add (new Setter { Property = Label.FontAttributesProperty, Value = FontAttributes.Bold });
             TasksLabel.Triggers.Add (tasksLabelActiveTrigger);
             var tasksLabelInactiveTrigger = new DataTrigger (typeof (Label)) {
                 Binding = new Binding ("IsNotificationsShowing"),
-                Value = "false"
+                Value = "true"
             };
             tasksLabelInactiveTrigger.Setters.Add (new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorGray2 });
             tasksLabelInactiveTrigger.Setters.Add (new Setter { Property = Label.FontAttributesProperty, Value = FontAttributes.None });
@@ -127,14 +127,14 @@ namespace BrideLor {
             NotificationsLabel.GestureRecognizers.Add (notificationsLabelTap);
             var notificationsLabelActiveTrigger = new DataTrigger (typeof (Label)) {
                 Binding = new Binding ("IsNotificationsShowing"),
-                Value = "false"
+                Value = "true"
             };
             notificationsLabelActiveTrigger.Setters.Add (new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorBlue2 });
             notificationsLabelActiveTrigger.Setters.Add (new Setter { Property = Label.FontAttributesProperty, Value = FontAttributes.Bold });
             NotificationsLabel.Triggers.Add (notificationsLabelActiveTrigger);
             var notificationsLabelInactiveTrigger = new DataTrigger (typeof (Label)) {
                 Binding = new Binding ("IsNotificationsShowing"),
-                Value = "true"
+                Value = "false"
             };
             notificationsLabelInactiveTrigger.Setters.Add (new Setter { Property = Label.TextColorProperty, Value = AppConstants.ColorGray2 });
             notificationsLabelInactiveTrigger.Setters.Add (new Setter { Property = Label.FontAttributesProperty, Value = FontAttributes.None });
