@@ -183,6 +183,7 @@ namespace BrideLor.Views.MyProfile
 
             if (!BrideLorMainApp.IsNetworkReachable)
             {
+                BrideLorMainApp.DisplayNetworkError();
                 return;
             }
 
@@ -191,7 +192,6 @@ namespace BrideLor.Views.MyProfile
                 return;
             }
 
-            BrideLorMainApp.DisplayNetworkError();
             if (doc.IsImageFile)
             {
                 // Images open in the image viewer. Other files are wrapped as a file-store

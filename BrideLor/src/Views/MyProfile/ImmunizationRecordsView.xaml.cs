@@ -73,6 +73,7 @@ namespace BrideLor.Views.MyProfile
             }
             if (!BrideLorMainApp.IsNetworkReachable)
             {
+                BrideLorMainApp.DisplayNetworkError();
                 return;
             }
 
@@ -80,8 +81,6 @@ namespace BrideLor.Views.MyProfile
             {
                 return;
             }
-
-            BrideLorMainApp.DisplayNetworkError();
 
             if (doc.IsImageFile)
             {
