@@ -224,11 +224,16 @@ namespace BrideLor
 
         private async void ClosePage(object sender = null, EventArgs args = null)
         {
-            // The subscription is keyed by a string rather than this page, so it must be removed
-            // before closing or it stays registered.
-            UnsubscribeMessages();
             _activityIndicator.HideActivityIndicator();
             OnBackButtonPressed();
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            // The subscription is keyed by a string rather than this page, so it must be removed
+            // before closing, by the back button too, or it stays registered.
+            UnsubscribeMessages();
+            return base.OnBackButtonPressed();
         }
 
         private void ChangePunchOptionsPickerFocus(object sender, EventArgs e)
