@@ -141,19 +141,22 @@ namespace BrideLor
         private void RefreshViews()
         {
             var itemList = slPayPeriodDailyHours.Children.ToList();
+            // The hours of the dates inside the period, the ones LoadPayPeriodData builds rows for.
+            var payPeriodData = _payPeriodTimeSheetViewModel.PayPeriodData;
+            var dateHours = payPeriodData.DateHours.Where(d => d.Date >= payPeriodData.PayPeriodStartDate && d.Date <= payPeriodData.PayPeriodEndDate).ToList();
 
-            for (var i = 0; i < _payPeriodTimeSheetViewModel.PayPeriodData.TimeCardDays.Count; i++)
+            for (var i = 0; i < itemList.Count; i++)
             {
                 var hours = 0.0;
-                if (_payPeriodTimeSheetViewModel.PayPeriodData.DateHours.Any())
+                if (i < dateHours.Count)
                 {
-                    hours = (_payPeriodTimeSheetViewModel.PayPeriodData.DateHours[i].Hours);
+                    hours = (dateHours[i].Hours);
                 }
                 payPeriodTotal = payPeriodTotal + hours;
 
-                // Row i is paired with TimeCardDays[i] and DateHours[i] by position, so the day
-                // rows built earlier must be Grids in the same order. When DateHours is non-empty
-                // it needs at least TimeCardDays.Count entries, or the index throws.
+                // Row i is paired with the i-th date inside the period by position, so the day
+                // rows built earlier must be Grids in the same order. A row with no such date
+                // shows zero hours.
                 var gridItem = (Grid)itemList[i];
                 var childItems = gridItem.Children.ToList();
 
