@@ -22,7 +22,7 @@ namespace BrideLor.Services
 
         [Post("/api/appbalanceservice/api/v1/clients/{clientId}/employee/{empUid}/appbalanceinformation")]
         [QueryUriFormat(UriFormat.Unescaped)]
-        IObservable<HttpResponseMessage> GetPayActivInformation([Body(BodySerializationMethod.Serialized)]EarnedWagesRequestModel requestModel);
+        IObservable<HttpResponseMessage> GetPayActivInformation(string clientId, string empUid, [Body(BodySerializationMethod.Serialized)]EarnedWagesRequestModel requestModel);
 
         /// <summary>
         /// Unlike GetPayActivInformation, this form deserializes the response, so an error status
@@ -30,6 +30,6 @@ namespace BrideLor.Services
         /// </summary>
         [Post("/api/appbalanceservice/api/v1/clients/{clientId}/employee/{empUid}/appbalanceinformation")]
         [QueryUriFormat(UriFormat.Unescaped)]
-        Task<EarnedWagesResponseModel> GetPayActivInformationTask([Body(BodySerializationMethod.Serialized)]EarnedWagesRequestModel requestModel);
+        Task<EarnedWagesResponseModel> GetPayActivInformationTask(string clientId, string empUid, [Body(BodySerializationMethod.Serialized)]EarnedWagesRequestModel requestModel);
     }
 }
