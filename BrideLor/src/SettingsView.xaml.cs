@@ -311,10 +311,9 @@ namespace BrideLor
             }
             else if (((Switch)sender).IsToggled)
             {
-                // A prompt is shown only when biometrics are off for the current user, or on but
-                // enrolled for a different user. Otherwise the switch turning on just reflects an
-                // existing enrollment.
-                if ((!Settings.BiometricAuthenticationEnabled && Settings.UserName == Util.Instance.CurrentUsername)
+                // A prompt is shown when biometrics are off, or on but enrolled for a different
+                // user. Otherwise the switch turning on just reflects an existing enrollment.
+                if (!Settings.BiometricAuthenticationEnabled
                     || (Settings.BiometricAuthenticationEnabled && Settings.UserName != Util.Instance.CurrentUsername))
                 {
                     //reset to make sure error is displayed only once per call

@@ -78,6 +78,19 @@ namespace BrideLor.Tests
             }
         }
 
+        // Signed in without remembering the user name, the stored name is not the user's; turning
+        // fingerprint sign-in on still asks for the scan.
+        [Fact]
+        public void FingerprintIsScannedForAUserWhoseNameIsNotRemembered()
+        {
+            using var phone = new Phone(environment: new Dictionary<string, string> { ["BRIDELOR_FINGERPRINT"] = "match" });
+            foreach (var command in new[] { "type Username employee", "tap Next", "type Password Passw0rd!", "type RememberMeSwitch off", "tap LoginButton",
+                "tap No, thanks", "tap Menu", "tap Settings", "type FingerprintToggle on" })
+                phone.Send(command);
+
+            Assert.Contains("[SWITCH FingerprintToggle: on]" + Environment.NewLine + "Turn off to stop signing in with your fingerprint.", phone.Screens().Last());
+        }
+
         static List<string> Run(string folder, Dictionary<string, string> environment, params string[] commands)
         {
             using var phone = new Phone(folder, environment);
