@@ -313,8 +313,7 @@ namespace BrideLor
             {
                 // A prompt is shown when biometrics are off, or on but enrolled for a different
                 // user. Otherwise the switch turning on just reflects an existing enrollment.
-                if (!Settings.BiometricAuthenticationEnabled
-                    || (Settings.BiometricAuthenticationEnabled && Settings.UserName != Util.Instance.CurrentUsername))
+                if (!Settings.BiometricAuthenticationEnabled || Settings.UserName != Util.Instance.CurrentUsername)
                 {
                     //reset to make sure error is displayed only once per call
                     if (Device.RuntimePlatform == Device.Android)
