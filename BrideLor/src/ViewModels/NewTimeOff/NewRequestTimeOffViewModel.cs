@@ -458,11 +458,11 @@ namespace BrideLor.ViewModels.NewTimeOff
                     NewTORRefreshObj = new RefreshObject();
                     GetAccrualDetails();
 
-                    // The day list depends on the fetched shifts, so it is built on a background
-                    // task only after GetScheduleDetails completes.
+                    // The day list depends on the fetched shifts, so it is built on the main
+                    // thread only after GetScheduleDetails completes.
                     if (HasSchedulePriv)
                     {
-                        Task.Run(async () =>
+                        Device.BeginInvokeOnMainThread(async () =>
                         {
                             await GetScheduleDetails();
                             BuildDayDisplay();
